@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//signla event
+public class CEvent
+{
+    
+
+}

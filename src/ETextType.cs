@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public enum ETextType {
+	None,
+	Coin,
+	ItemCost,
+	BalancedTimer,
+	MovesPerformed,
+	Score,
+	CurrentScore,
+	HighScore,
+	ComboPoint,
+	CurrentArcadeScore,
+	CurrentArcadeComboScore,
+	ArcadeSessionScore,
+	CurrentPoolScore,
+	CurrentPoolComboScore,
+	PoolHighScore,
+	RewardComboCount,
+	PlayerLifeCount,
+	RewardStarCount,
+	Exp,
+	Level,
+	HP,
+	AtkPower,
+	Energy,
+	EnergyMax,
+	WinStreak,
+	TournamentWinStreak,
+	RHandWeapon,
+	LHandWeapon,
+	RShoulderWeapon,
+	LShoulderWeapon,
+	Chip,
+	Gem,
+	/// <summary>
+	/// Chip is 30 and Gem 31, so Chip2 and Chip3 land at 32 and 33.
+	/// </summary>
+	Chip2,
+	Chip3,
+	PlayerRobotName,
+	TagTeamName,
+	PlayerName,
+	EnemyName
+}
