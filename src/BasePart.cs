@@ -232,7 +232,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 	}
 	public int GetAtkPowerTotalBasedOnWeight()
 	{
-		if(this.m_WeaponIndex == EWeapon.WEAPON_BLANK)
+		if(this.m_WeaponIndex == EWeapon.None)
 		{
 			return 0;
 		}
@@ -243,7 +243,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			return 0;
 		}
 			
-		return (InventoryBase.m_Data[(int)this.m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
+		return ((int)InventoryBase.m_Data[(int)this.m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
 	}
 	/// <summary>
 	/// The multiplier falls linearly with weapon weight. Weight 0 gives 5.1, weight 10 gives 3.1,
@@ -251,8 +251,8 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 	/// </summary>
 	public int GetAtkPowerBasedOnWeight()
 	{
-		int attackPower = InventoryBase.m_Data[(int)m_WeaponIndex].m_MinDamage;
-		int weight 		= InventoryBase.m_Data[(int)m_WeaponIndex].m_Weight;
+		int attackPower = (int)InventoryBase.m_Data[(int)m_WeaponIndex].m_MinDamage;
+		int weight 		= (int)InventoryBase.m_Data[(int)m_WeaponIndex].m_Weight;
 		float multiplier = 5 - ((float)weight / 25f) * 5.0f + 0.1f;
 	
 		return (int)(attackPower * multiplier * GetPartGradeMultiplier());
@@ -260,21 +260,21 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 
 	public int GetMinDamageTotal()
 	{
-		return (InventoryBase.m_Data[(int)m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
+		return ((int)InventoryBase.m_Data[(int)m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
 	}
 	public int GetMaxDamageTotal()
 	{
-		return (InventoryBase.m_Data[(int)m_WeaponIndex].m_MaxDamage + this.m_MaxDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
+		return ((int)InventoryBase.m_Data[(int)m_WeaponIndex].m_MaxDamage + this.m_MaxDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
 	}
 	public int GetShieldPowerTotalBasedOnWeight()
 	{
-		if(this.m_WeaponIndex == EWeapon.WEAPON_BLANK)
+		if(this.m_WeaponIndex == EWeapon.None)
 		{
 			return 0;
 		}
 		if((this.GetWeaponType() == EWeaponType.ENShield) || (this.GetWeaponType() == EWeaponType.Shield))
 		{
-			return (InventoryBase.m_Data[(int)this.m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
+			return ((int)InventoryBase.m_Data[(int)this.m_WeaponIndex].m_MinDamage + this.m_MinDamage) * GetPartGradeMultiplier() + GetAtkPowerLevelUpAmount(m_Level);
 		}
 
 		return 0;
@@ -284,7 +284,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 		int weight = 0;
 		if(this.m_PartType == EPartSlot.Weapon)
 		{
-			weight = InventoryBase.m_Data[(int)m_WeaponIndex].m_Weight + this.m_Weight;
+			weight = (int)InventoryBase.m_Data[(int)m_WeaponIndex].m_Weight + this.m_Weight;
 		}
 		else if(this.m_PartType == EPartSlot.Core)
 		{
@@ -356,7 +356,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 
 		if(this.m_PartType == EPartSlot.Weapon)
 		{
-			energy = InventoryBase.m_Data[(int)m_WeaponIndex].m_Energy + this.m_Energy;
+			energy = (int)InventoryBase.m_Data[(int)m_WeaponIndex].m_Energy + this.m_Energy;
 		}
 		else if(this.m_PartType == EPartSlot.Core)
 		{
@@ -621,48 +621,48 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 	{
 		bool isEmpty = false;
 
-		if(this.m_PartType == EPartSlot.Nothing)
+		if(this.m_PartType == EPartSlot.None)
 		{
 			isEmpty = true;
 		}
 		else if(this.m_PartType == EPartSlot.Weapon)
 		{
-			if(this.m_WeaponIndex == EWeapon.WEAPON_BLANK)
+			if(this.m_WeaponIndex == EWeapon.None)
 			{
 				isEmpty = true;
 			}
 		}
 		else if(this.m_PartType == EPartSlot.Core)
 		{
-			if(this.m_CoreIndex == ECore.CORE_BLANK)
+			if(this.m_CoreIndex == ECore.None)
 			{
 				isEmpty = true;
 			}
 		}
 		else if(this.m_PartType == EPartSlot.Head)
 		{
-			if(this.m_HeadIndex == EHead.HEAD_BLANK)
+			if(this.m_HeadIndex == EHead.None)
 			{
 				isEmpty = true;
 			}
 		}
 		else if(this.m_PartType == EPartSlot.Arm)
 		{
-			if(this.m_ArmIndex == EArm.ARM_BLANK)
+			if(this.m_ArmIndex == EArm.None)
 			{
 				isEmpty = true;
 			}
 		}
 		else if(this.m_PartType == EPartSlot.Leg)
 		{
-			if(this.m_LegIndex == ELeg.LEG_BLANK)
+			if(this.m_LegIndex == ELeg.None)
 			{
 				isEmpty = true;
 			}
 		}
 		else if(this.m_PartType == EPartSlot.Chip)
 		{
-			if(this.m_ChipIndex == EChip.CHIP_BLANK)
+			if(this.m_ChipIndex == EChip.None)
 			{
 				isEmpty = true;
 			}
@@ -698,7 +698,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}
@@ -739,7 +739,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}
@@ -791,7 +791,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}
@@ -828,7 +828,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}
@@ -872,7 +872,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}
@@ -898,7 +898,7 @@ public class BasePartDataStruct : System.IComparable<BasePartDataStruct>
 			index = 1;
 		}
 
-		if(m_PartType == EPartSlot.Nothing)
+		if(m_PartType == EPartSlot.None)
 		{
 			index = 1;
 		}

@@ -1,5 +1,3 @@
-using AmazingAssets.TextToTexture;
-using RootMotion.FinalIK;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -279,7 +279,7 @@ public class ChampionshipScreen_UI : MonoBehaviour
 
     public void OpenScreen(bool scrollToPlayerRank = true)
     {
-        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECoreIndex.NoCore)
+        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             CEventManager.QueueEvent(new CEventPlayer_NoCoreEquipped());
             print("Open no core screen");
@@ -622,7 +622,7 @@ public class ChampionshipScreen_UI : MonoBehaviour
 
     public void OpenLevelName()
     {
-        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECoreIndex.NoCore)
+        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             CEventManager.QueueEvent(new CEventPlayer_NoCoreEquipped());
             print("Open no core screen");

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
-using Facebook.Unity;
 using TMPro; //Required If we Need TextMeshPro's specific Class (TextMeshProUGUI) 
 
 /// <summary>

@@ -6,11 +6,6 @@ using UnityEngine;
 public class EnumCommon : MonoBehaviour {
 }
 
-public enum ECrateType {
-    Common = 0,
-    Elite = 1,
-}
-
 public enum ECrateSelectType {
     TreasureCore = 0,
     TreasuerWeapon = 1,
@@ -38,28 +33,6 @@ public enum EGrade {
     C = 3,
     D = 4,
     E = 5,
-}
-
-/// <summary>
-/// Values are explicit and not in declaration order (Shop1P2 is 15), so compare by value, never by
-/// position.
-/// </summary>
-public enum ELevelName {
-    MainMenu = 0,
-    Loading = 1,
-    Start = 2,
-    College = 3,
-    RobotCustom = 4,
-    RobotCondition = 5,
-    Garage = 6,
-    Shop1 = 7,
-    Shop1P2 = 15,
-    Shop2 = 8,
-    Shop2P2 = 16,
-    Practice = 9,
-    SpecialQuest = 10,
-    BossBattle = 11,
-    Arena = 12,
 }
 
 /// <summary>
@@ -127,15 +100,6 @@ public enum EPlayerConnectionState {
     Disconnect = 3,
 }
 
-/// <summary>
-/// CPartGenerator bounds indices by the number of names, so members must stay contiguous from 0
-/// with None first.
-/// </summary>
-public enum EChip {
-    None = 0,
-    Chip01 = 1, Chip02 = 2, Chip03 = 3,
-}
-
 public enum EChipStatus {
     Atk = 0,
     AtkUp = 1,
@@ -174,14 +138,6 @@ public enum EChipStatus {
     GoldGain = 34,
 }
 
-/// <summary>
-/// Contiguity matters here too: the part-index check treats the name count minus one as the highest
-/// valid value.
-/// </summary>
-public enum ECore {
-    None = 0,
-    Core01 = 1, Core02 = 2, Core03 = 3, Core04 = 4,
-}
 public enum ECoreStatus {
     HP = 0,
     HPUp = 1,
@@ -197,13 +153,6 @@ public enum ECoreStatus {
     GuardCount = 11,
 }
 
-/// <summary>
-/// Kept contiguous from 0 because of the name-count range check in CPartGenerator.
-/// </summary>
-public enum EHead {
-    None = 0,
-    Head01 = 1, Head02 = 2, Head03 = 3, Head04 = 4,
-}
 public enum EHeadStatus {
     Atk = 0,
     AtkUp = 1,
@@ -217,13 +166,6 @@ public enum EHeadStatus {
     CostCount = 9,
 }
 
-/// <summary>
-/// Kept contiguous from 0 because of the name-count range check in CPartGenerator.
-/// </summary>
-public enum EArm {
-    None = 0,
-    Arm01 = 1, Arm02 = 2, Arm03 = 3, Arm04 = 4,
-}
 public enum EArmStatus {
     AtkUp = 0,
     AtkUpCount = 1,
@@ -235,13 +177,6 @@ public enum EArmStatus {
     ReLoadCount = 7,
 }
 
-/// <summary>
-/// Kept contiguous from 0 because of the name-count range check in CPartGenerator.
-/// </summary>
-public enum ELeg {
-    None = 0,
-    Leg01 = 1, Leg02 = 2, Leg03 = 3, Leg04 = 4,
-}
 public enum ELegStatus {
     Stable = 0,
     StableUp = 1,
@@ -258,13 +193,6 @@ public enum ELegStatus {
     DashSpeedCount = 12
 }
 
-/// <summary>
-/// Members from Weapon03 on take implicit values 3 to 10. Inserting a member shifts them all.
-/// </summary>
-public enum EWeapon {
-    None = 0,
-    Weapon01 = 1, Weapon02 = 2, Weapon03, Weapon04, Weapon05, Weapon06, Weapon07, Weapon08, Weapon09, Weapon10
-}
 public enum EWeaponStatus {
     Atk = 0,
     AtkUp = 1,
@@ -314,20 +242,6 @@ public enum ECoreSlotLevel {
     Basic = 0,
     Middle = 1,
     Advance = 2,
-}
-
-/// <summary>
-/// CreateRobotWeapons sends ShoulderWeapon to the shoulder slots and any other slot to the hand
-/// slots.
-/// </summary>
-public enum EPartSlot {
-    Core = 0,
-    Head = 1,
-    Arm = 2,
-    Leg = 3,
-    Weapon = 4,
-    ShoulderWeapon = 5,
-    Chip = 6,
 }
 
 public enum EPartCategory {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using KBCore.Refs;
 using TMPro;
-using KBCore;
 using UnityEngine.UI;
 
 /// <summary>

@@ -485,7 +485,7 @@ public class RobotCharacter : MonoBehaviour
                 m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 if (!teleport && m_CurrentChipCycleIndex == 0)
                 {
-                    if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != Info.EChip.Chip_None)
+                    if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
                         teleport = true;
@@ -496,7 +496,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 1)
                 {
-                    if (CPlayerData.Chip2 != null && CPlayerData.Chip2.m_ChipIndex != Info.EChip.Chip_None)
+                    if (CPlayerData.Chip2 != null && CPlayerData.Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip2.m_ChipIndex;
                         teleport = true;
@@ -507,7 +507,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 2)
                 {
-                    if (CPlayerData.Chip3 != null && CPlayerData.Chip3.m_ChipIndex != Info.EChip.Chip_None)
+                    if (CPlayerData.Chip3 != null && CPlayerData.Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip3.m_ChipIndex;
                         teleport = true;
@@ -518,7 +518,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 0)
                 {
-                    if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != Info.EChip.Chip_None)
+                    if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
                         teleport = true;
@@ -545,7 +545,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 0)
                 {
-                    if (m_Machine.m_Chip != null && m_Machine.m_Chip.m_ChipIndex != Info.EChip.Chip_None)
+                    if (m_Machine.m_Chip != null && m_Machine.m_Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip.m_ChipIndex;
                         teleport = true;
@@ -556,7 +556,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 1)
                 {
-                    if (m_Machine.m_Chip2 != null && m_Machine.m_Chip2.m_ChipIndex != Info.EChip.Chip_None)
+                    if (m_Machine.m_Chip2 != null && m_Machine.m_Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip2.m_ChipIndex;
                         teleport = true;
@@ -567,7 +567,7 @@ public class RobotCharacter : MonoBehaviour
 
                 if (!teleport && m_CurrentChipCycleIndex == 2)
                 {
-                    if (m_Machine.m_Chip3 != null && m_Machine.m_Chip3.m_ChipIndex != Info.EChip.Chip_None)
+                    if (m_Machine.m_Chip3 != null && m_Machine.m_Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip3.m_ChipIndex;
                         teleport = true;

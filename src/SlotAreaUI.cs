@@ -1,7 +1,5 @@
 using UnityEngine;
-using KBCore.Refs;
 using TMPro;
-using KBCore;
 using UnityEngine.UI;
 
 

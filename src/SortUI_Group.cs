@@ -1,7 +1,5 @@
 using UnityEngine;
-using KBCore.Refs;
 using TMPro;
-using KBCore;
 public class SortUI_Group : MonoBehaviour
 {
     public GameObject               m_ScreenGroup;

@@ -1008,7 +1008,7 @@ public class TagTeamScreen_UI: MonoBehaviour {
     {
         EvaluateGetSharedGroupData();
 
-        if(CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECoreIndex.blank)
+        if(CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             CEventManager.QueueEvent(new CEventPlayer_NoCoreEquipped());
             print("Open no core screen");

@@ -74,7 +74,7 @@ public class UIEquipPartListener : MonoBehaviour
         {
             if (partData.m_WeaponSlot == m_WeaponSlot)
             {
-                if (partData.m_WeaponIndex == EWeaponIndex.Null)
+                if (partData.m_WeaponIndex == EWeapon.None)
                 {
                     // Just name no texture
                     m_Image.gameObject.SetActive(false);
@@ -99,7 +99,7 @@ public class UIEquipPartListener : MonoBehaviour
         {
             if (partData.m_ChipSlot == m_ChipSlot)
             {
-                if (partData.m_ChipIndex == EChipIndex.Null)
+                if (partData.m_ChipIndex == EChip.None)
                 {
                     // Just name no texture
                     m_Image.gameObject.SetActive(false);

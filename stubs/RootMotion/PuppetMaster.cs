@@ -1,0 +1,43 @@
+// Stand-in for RootMotion's PuppetMaster ragdoll: the fields and calls the game uses, with no simulation.
+using UnityEngine;
+
+namespace RootMotion.Dynamics
+{
+    public enum MuscleRemoveMode { Sever, Explode, Numb }
+
+    public class Muscle
+    {
+        public class Props
+        {
+            public float mappingWeight = 1f;
+        }
+        public Props props = new Props();
+        public ConfigurableJoint joint;
+        public bool removed;
+    }
+
+    public class PuppetMaster : MonoBehaviour
+    {
+        public enum Mode { Active, Kinematic, Disabled }
+
+        public Mode mode = Mode.Active;
+        public float mappingWeight = 1f;
+        public float pinWeight = 1f;
+        public Muscle[] muscles = new Muscle[0];
+
+        /// <summary>Marks the joint's muscle removed; nothing else happens without a simulation.</summary>
+        public void RemoveMuscleRecursive(ConfigurableJoint joint, bool attachTarget, bool blockTargetAnimation, MuscleRemoveMode removeMode)
+        {
+            foreach (Muscle m in muscles)
+                if (m.joint == joint) m.removed = true;
+        }
+    }
+
+    public class MuscleCollisionBroadcaster : MonoBehaviour
+    {
+        public PuppetMaster puppetMaster;
+        public int muscleIndex;
+    }
+
+    public class JointBreakBroadcaster : MonoBehaviour { }
+}
