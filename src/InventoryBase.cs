@@ -261,11 +261,12 @@ public static class InventoryBase
 
     /// <summary>
     /// A null part unequips: the slot gets an empty part of its type, so listeners can clear that
-    /// slot. Weapons and chips remember the slot they went into.
+    /// slot; so does a blank part with no type, as a machine that never had a part stores it.
+    /// Weapons and chips remember the slot they went into.
     /// </summary>
     private static void Equip(BasePartDataStruct part, EPartSlot partType, EPartSlot slot, System.Action<BasePartDataStruct> setSlot)
     {
-        if (part == null)
+        if (part == null || part.m_PartType == EPartSlot.None)
         {
             part = new BasePartDataStruct();
             part.m_PartType = partType;
@@ -288,7 +289,7 @@ public static class InventoryBase
     /// <summary>
     /// Recomputes the player's HP, attack and energy from the equipped parts.
     /// </summary>
-    private static void UpdatePlayerStats()
+    public static void UpdatePlayerStats()
     {
         MachineStruct machine = new MachineStruct();
         machine.CreateEmptyParts();

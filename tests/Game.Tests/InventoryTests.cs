@@ -1,0 +1,496 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The inventory screen as the player uses it: cards tapped and dragged onto slots or onto the
+/// side card, slots dragged out, sort buttons pressed, machines switched.
+/// </summary>
+public class InventoryTests : GameTest
+{
+    InventoryMainUI m_Screen;
+    PartImage_ScriptableObject m_Images;
+    UpgradeAreaUI m_SideCardArea;
+    readonly List<CEvent> m_Events = new List<CEvent>();
+
+    InventoryPartData Owned { get { return InventoryBase.m_InventoryPartDataList; } }
+    PartUI[] Cards { get { return m_Screen.m_PartUIGroup.GetComponentsInChildren<PartUI>(); } }
+
+    /// <summary>
+    /// The menu scene up to its save created, then the inventory screen as the scene holds it.
+    /// The online loading is not waited for: the screen does not use it.
+    /// </summary>
+    void OpenMenu()
+    {
+        bool gameDataLoaded = false;
+        CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => gameDataLoaded = true);
+        CEventManager.AddListener<CEventPlayer_OnEquipPart>(m_Events.Add);
+        CEventManager.AddListener<CEventPlayer_OnFuseParts>(m_Events.Add);
+        CEventManager.AddListener<CEventPlayer_OpenedScreen>(m_Events.Add);
+        Scenes.Register();
+        EngineHost.LoadScene("Start");
+        Assert.True(EngineHost.StepUntil(() => gameDataLoaded, 10f));
+
+        m_Images = new PartImage_ScriptableObject
+        {
+            m_WeaponImageList = Sprites(typeof(EWeapon)), m_CoreImageList = Sprites(typeof(ECore)),
+            m_HeadImageList = Sprites(typeof(EHead)), m_ArmImageList = Sprites(typeof(EArm)),
+            m_LegImageList = Sprites(typeof(ELeg)), m_ChipImageList = Sprites(typeof(EChip)),
+        };
+        m_Screen = EngineHost.Spawn<InventoryMainUI>("InventoryScreen", screen =>
+        {
+            screen.m_ScreenGroup = Child("ScreenGroup", screen.transform);
+            screen.m_GroupList = Enum.GetNames(typeof(EInventoryIndex)).Select(n => Child(n, screen.m_ScreenGroup.transform)).ToList();
+            screen.m_PartUIGroup = Child("PartList", screen.m_ScreenGroup.transform).transform;
+            screen.m_PartUIPrefab = Card("PartUI", false, null);
+            screen.m_PartUIPrefab.gameObject.SetActive(false);
+            screen.m_SidePartUI = Card("SidePartUI", true, screen.m_ScreenGroup.transform);
+            screen.m_DraggedPartUI = Card("DraggedPartUI", false, screen.transform);
+        });
+        m_SideCardArea = EngineHost.Spawn<UpgradeAreaUI>("SideCardArea", area => area.m_InventoryMainUI = m_Screen);
+        CPlayerData.m_HasFusedPart = false;
+        EngineHost.Step();
+    }
+
+    static List<Sprite> Sprites(Type partEnum)
+    {
+        return Enum.GetNames(partEnum).Select(n => new Sprite { name = n }).ToList();
+    }
+
+    static GameObject Child(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        return go;
+    }
+
+    /// <summary>
+    /// A part card with every text, image and group its inspector names; child 0 is the look of
+    /// the dragged copy.
+    /// </summary>
+    PartUI Card(string name, bool isSideUI, Transform parent)
+    {
+        return EngineHost.Spawn<PartUI>(name, card =>
+        {
+            Child("DragShadow", card.transform);
+            card.m_IsSideUI = isSideUI;
+            card.m_ImageList = m_Images;
+            foreach (FieldInfo field in typeof(PartUI).GetFields())
+            {
+                if (field.FieldType == typeof(TextMeshProUGUI) || field.FieldType == typeof(Image))
+                    field.SetValue(card, Child(field.Name, card.transform).AddComponent(field.FieldType));
+                else if (field.FieldType == typeof(GameObject))
+                    field.SetValue(card, Child(field.Name, card.transform));
+            }
+            card.m_StarUI = EngineHost.Spawn<StarUI>("Stars", stars =>
+            {
+                stars.m_StarGroup = Enumerable.Range(1, 5).Select(i => Child(i + " stars", stars.transform)).ToList();
+                stars.m_ColorList = Enumerable.Repeat(Color.white, 5).ToList();
+                stars.m_StarImages = new List<Image>();
+            }, card.transform);
+        }, parent);
+    }
+
+    SlotAreaUI Slot(EPartSlot partSlot)
+    {
+        return EngineHost.Spawn<SlotAreaUI>(partSlot + "Slot", slot =>
+        {
+            slot.m_InventoryMainUI = m_Screen;
+            slot.m_PartSlot = partSlot;
+        });
+    }
+
+    /// <summary>
+    /// Shows the weapon or chip of one slot, as the robot page does.
+    /// </summary>
+    UIEquipPartListener SlotDisplay(EPartSlot partType, EPartSlot partSlot)
+    {
+        return EngineHost.Spawn<UIEquipPartListener>(partSlot + "Display", display =>
+        {
+            display.m_ImageList = m_Images;
+            display.m_PartType = partType;
+            display.m_WeaponSlot = partSlot;
+            display.m_ChipSlot = partSlot;
+            display.m_Image = Child("Image", display.transform).AddComponent<Image>();
+            display.m_TextTop = Child("Top", display.transform).AddComponent<TextMeshProUGUI>();
+            display.m_TextBtm = Child("Bottom", display.transform).AddComponent<TextMeshProUGUI>();
+            display.m_TextBtm.text = "Drag here";
+        });
+    }
+
+    static BasePartDataStruct Part(EPartSlot type, int index, int level = 0, int grade = 0, int stars = 1)
+    {
+        return new BasePartDataStruct
+        {
+            m_PartType = type, m_CoreIndex = (ECore)index, m_HeadIndex = (EHead)index, m_ArmIndex = (EArm)index,
+            m_LegIndex = (ELeg)index, m_WeaponIndex = type == EPartSlot.Weapon ? (EWeapon)index : EWeapon.None,
+            m_ChipIndex = type == EPartSlot.Chip ? (EChip)index : EChip.None, m_Level = level, m_PartGrade = grade, m_StarsAmount = stars,
+        };
+    }
+
+    static BasePartDataStruct Equipped(EPartSlot slot)
+    {
+        return (BasePartDataStruct)typeof(CPlayerData).GetProperty(slot.ToString()).GetValue(null);
+    }
+
+    void Open(EInventoryIndex group)
+    {
+        m_Screen.GoToInventoryGroup((int)group);
+        EngineHost.Step();
+    }
+
+    void Tap(PartUI card)
+    {
+        card.OnPress();
+        card.OnRelease();
+        EngineHost.Step();
+    }
+
+    void SetCoins(int amount)
+    {
+        CEventManager.QueueEvent(new CEventPlayer_SetCoin(amount));
+        EngineHost.Step();
+    }
+
+    /// <summary>
+    /// Presses a card, moves the pointer up past the drag distance, enters the target (a slot or
+    /// the side card, or none), and releases there.
+    /// </summary>
+    void DragCard(PartUI card, Behaviour target, Action whileOver = null)
+    {
+        Input.mousePosition = new Vector3(400f, 300f, 0f);
+        card.OnPress();
+        Input.mousePosition = new Vector3(400f, 600f, 0f);
+        EngineHost.Step();
+        target?.Send("HoverToEquipSlotArea");
+        whileOver?.Invoke();
+        card.OnRelease();
+        target?.Send("ExitEquipSlotArea");
+        EngineHost.Step();
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void OpeningAGroupShowsACardPerPartAndATapFillsTheSideCard()
+    {
+        OpenMenu();
+        BasePartDataStruct heavyHead = Part(EPartSlot.Head, (int)EHead.Heavy, level: 4, grade: 1, stars: 3);
+        InventoryBase.AddPart(heavyHead);
+
+        Open(EInventoryIndex.Head);
+
+        Assert.Equal(Owned.m_HeadPartList, Cards.Select(c => c.m_PartData));
+        Assert.Same(m_Images.m_HeadImageList[(int)EHead.Heavy], Cards[1].m_PartImage.sprite);
+        Assert.True(Cards[1].m_NewPartText.activeSelf);
+        Assert.False(m_Screen.m_SidePartUI.gameObject.activeSelf);
+        Assert.Equal(EScreen.InventoryHead, m_Events.OfType<CEventPlayer_OpenedScreen>().Last().m_ScreenOpened);
+
+        Tap(Cards[1]);
+
+        PartUI side = m_Screen.m_SidePartUI;
+        Assert.True(side.gameObject.activeSelf);
+        Assert.Equal("Heavy Head", side.m_NameText.text);
+        Assert.Equal(heavyHead.GetHPTotal().ToString(), side.m_HPText.text);
+        Assert.Equal("5", side.m_LevelText.text);
+        Assert.Equal("2", side.m_ChipSlotText.text);
+        Assert.True(side.m_StarUI.m_StarGroup[(3 + 5 * 1 - 1) % 5].activeSelf);
+        Assert.False(Cards[1].m_NewPartText.activeSelf);
+
+        SlotAreaUI rightSlot = Slot(EPartSlot.RWeapon);
+        rightSlot.OnPressSlotArea();
+        rightSlot.OnReleaseSlotArea();
+        EngineHost.Step();
+
+        Assert.Equal(EInventoryIndex.Weapon, m_Screen.m_CurrentInventoryGroupIndex);
+        Assert.Equal(new[] { "Katana", "Ball" }, Cards.Select(c => c.m_PartData.GetName()));
+        Assert.False(side.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SortButtonOrdersTheOpenGroupThenReversesIt()
+    {
+        OpenMenu();
+        InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Light));
+        InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Heavy));
+        InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Bumblebee));
+        SortUI sort = EngineHost.Spawn<SortUI>("SortHP", s =>
+        {
+            s.m_InventoryUI = m_Screen;
+            s.m_SortMethod = ESortMethod.HP_Ascending;
+            s.m_SortMethod_Inverse = ESortMethod.HP_Descending;
+        });
+        Open(EInventoryIndex.Head);
+
+        sort.OnPressSort();
+        Assert.Equal(new[] { "Light Head", "Medium Head", "Bumblebee Head", "Heavy Head" }, Cards.Select(c => c.m_NameText.text));
+
+        sort.OnPressSort();
+        Assert.Equal(new[] { "Heavy Head", "Bumblebee Head", "Medium Head", "Light Head" }, Cards.Select(c => c.m_NameText.text));
+        Assert.Equal(Owned.m_HeadPartList, Cards.Select(c => c.m_PartData));
+    }
+
+    [Fact]
+    public void DraggingCardsOntoSlotsEquipsThemAndDraggingOutUnequips()
+    {
+        OpenMenu();
+        SlotAreaUI coreSlot = Slot(EPartSlot.Core);
+        SlotAreaUI leftSlot = Slot(EPartSlot.LWeapon);
+        SlotAreaUI rightSlot = Slot(EPartSlot.RWeapon);
+        UIEquipPartListener leftDisplay = SlotDisplay(EPartSlot.Weapon, EPartSlot.LWeapon);
+        GameObject buildPrompt = new GameObject("TapToBuild");
+        EngineHost.Spawn<TapToBuildUI>("TapToBuildUI", ui => ui.m_TextImageDisplay = buildPrompt);
+        Assert.True(buildPrompt.activeSelf);
+
+        Open(EInventoryIndex.Core);
+        DragCard(Cards[0], coreSlot);
+
+        Assert.Same(Owned.m_CorePartList[0], CPlayerData.Core);
+        Assert.Same(CPlayerData.Core, m_Events.OfType<CEventPlayer_OnEquipPart>().Last().m_PartData);
+        Assert.False(buildPrompt.activeSelf);
+        Assert.Equal(CPlayerData.Core.GetHPTotal(), CPlayerData.HP);
+
+        Open(EInventoryIndex.Weapon);
+        BasePartDataStruct katana = Cards[0].m_PartData;
+        DragCard(Cards[0], leftSlot);
+        Assert.Same(katana, CPlayerData.LWeapon);
+        Assert.Equal("Katana", leftDisplay.m_TextBtm.text);
+
+        DragCard(Cards[0], rightSlot);
+        Assert.Same(katana, CPlayerData.RWeapon);
+        Assert.True(CPlayerData.LWeapon.IsEmptyPart());
+        Assert.Equal("Drag here", leftDisplay.m_TextBtm.text);
+
+        DragCard(Cards[1], null);
+        Assert.True(CPlayerData.LWeapon.IsEmptyPart());
+        Assert.Same(katana, CPlayerData.RWeapon);
+
+        Input.mousePosition = new Vector3(400f, 300f, 0f);
+        rightSlot.HoverToEquipSlotArea();
+        rightSlot.OnPressSlotArea();
+        Input.mousePosition = new Vector3(600f, 300f, 0f);
+        EngineHost.Step();
+        rightSlot.ExitEquipSlotArea();
+        rightSlot.OnReleaseSlotArea();
+        EngineHost.Step();
+        Assert.True(CPlayerData.RWeapon.IsEmptyPart());
+        Assert.Equal(EPartSlot.RWeapon, m_Events.OfType<CEventPlayer_OnEquipPart>().Last().m_PartData.m_WeaponSlot);
+    }
+
+    [Fact]
+    public void DroppingACardOnTheSideCardFusesItForCoins()
+    {
+        OpenMenu();
+        NotEnoughMoneyScreen warning = EngineHost.Spawn<NotEnoughMoneyScreen>("NotEnoughMoney", s => s.m_ScreenGroup = new GameObject("Warning"));
+        warning.m_ScreenGroup.SetActive(false);
+        InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Light));
+        BasePartDataStruct target = Owned.m_HeadPartList[0];
+        Open(EInventoryIndex.Head);
+        Tap(Cards[0]);
+
+        DragCard(Cards[1], m_SideCardArea, () =>
+        {
+            Assert.True(m_Screen.m_SidePartUI.m_FuseIndicatorGroup.activeSelf);
+            Assert.Equal(0.5f, m_Screen.m_SidePartUI.m_EXPBarVisualized.fillAmount);
+        });
+
+        Assert.Equal(900, CPlayerData.CoinAmount);
+        Assert.Equal(50, target.m_CurrentExp);
+        Assert.Equal(new[] { target }, Owned.m_HeadPartList);
+        Assert.Single(Cards);
+        Assert.False(m_Events.OfType<CEventPlayer_OnFuseParts>().Single().m_IsRecurringUser);
+        Assert.True(CPlayerData.m_HasFusedPart);
+        Assert.False(m_Screen.m_SidePartUI.m_FuseIndicatorGroup.activeSelf);
+
+        SetCoins(target.GetCoinAmountRequiredToFuse() - 1);
+        InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Light));
+        Open(EInventoryIndex.Head);
+        Tap(Cards[0]);
+        DragCard(Cards[1], m_SideCardArea);
+
+        Assert.True(warning.m_ScreenGroup.activeSelf);
+        Assert.Equal(99, CPlayerData.CoinAmount);
+        Assert.Equal(50, target.m_CurrentExp);
+        Assert.Equal(2, Owned.m_HeadPartList.Count);
+        Assert.Single(m_Events.OfType<CEventPlayer_OnFuseParts>());
+    }
+
+    [Fact]
+    public void APartTheRobotWearsIsNotFed()
+    {
+        OpenMenu();
+        BasePartDataStruct worn = Part(EPartSlot.Head, (int)EHead.Light);
+        InventoryBase.AddPart(worn);
+        InventoryBase.Equip_Head(worn, false);
+        Open(EInventoryIndex.Head);
+        Tap(Cards[0]);
+
+        DragCard(Cards[1], m_SideCardArea, () => Assert.False(m_Screen.m_SidePartUI.m_FuseIndicatorGroup.activeSelf));
+
+        Assert.Equal(1000, CPlayerData.CoinAmount);
+        Assert.Equal(0, Owned.m_HeadPartList[0].m_CurrentExp);
+        Assert.Contains(worn, Owned.m_HeadPartList);
+        Assert.Same(worn, CPlayerData.Head);
+    }
+
+    [Fact]
+    public void SwitchingMachinesStoresTheRobotAndRestoresItOnReturn()
+    {
+        OpenMenu();
+        MachineSwitchUI machines = EngineHost.Spawn<MachineSwitchUI>("MachineSwitch", ui =>
+            ui.m_ImageList = Enumerable.Range(0, 3).Select(i => Child("Machine" + i, ui.transform).AddComponent<Image>()).ToList());
+        TextMeshProUGUI leftName = Child("LeftWeaponName", null).AddComponent<TextMeshProUGUI>();
+        leftName.gameObject.AddComponent<TextUpdate>().m_TextDataType = ETextType.LHandWeapon;
+        BasePartDataStruct core = Owned.m_CorePartList[0];
+        BasePartDataStruct katana = Owned.m_WeaponPartList[0];
+        InventoryBase.Equip_Core(core, false);
+        InventoryBase.Equip_LWeapon(katana, false);
+        EngineHost.Step();
+        int hp = CPlayerData.HP;
+
+        machines.OnPressSwitchMachine(1);
+        EngineHost.Step();
+
+        Assert.Equal(1, CPlayerData.m_CurrentSelectedMachineIndex);
+        Assert.True(CPlayerData.Core.IsEmptyPart());
+        Assert.Equal("Drag here", leftName.text);
+        Assert.Same(core, CPlayerData.m_Machine1.m_Core);
+        Assert.Equal("Robo", CPlayerData.m_Machine1.m_Name);
+        CPlayerData.RobotName = "Second";
+
+        machines.OnPressSwitchMachine(0);
+        EngineHost.Step();
+
+        Assert.Same(core, CPlayerData.Core);
+        Assert.Same(katana, CPlayerData.LWeapon);
+        Assert.Equal("Katana", leftName.text);
+        Assert.Equal("Robo", CPlayerData.RobotName);
+        Assert.Equal(hp, CPlayerData.HP);
+        Assert.Equal("Second", CPlayerData.m_Machine2.m_Name);
+    }
+
+    /// <summary>
+    /// The price is the target's; EXP comes from the fed part's grade and level, several levels
+    /// can come at once, and a part at the top level takes nothing and costs nothing.
+    /// </summary>
+    [Theory]
+    [InlineData(0, 0, 1, 0, 0, 1000, 900, 0, 50)]
+    [InlineData(10, 2, 3, 1, 4, 5200, 0, 10, 105)]
+    [InlineData(0, 0, 1, 1, 10, 1000, 900, 5, 85)]
+    [InlineData(48, 0, 1, 4, 30, 5000, 100, 49, 1500)]
+    [InlineData(49, 0, 1, 4, 49, 5000, 5000, 49, 0)]
+    public void FuseCostAndLevelUp(int level, int grade, int stars, int fedGrade, int fedLevel, int coins,
+        int coinsLeft, int levelAfter, int expAfter)
+    {
+        OpenMenu();
+        SetCoins(coins);
+        Owned.m_HeadPartList.Clear();
+        BasePartDataStruct target = Part(EPartSlot.Head, (int)EHead.Medium, level, grade, stars);
+        BasePartDataStruct fed = Part(EPartSlot.Head, (int)EHead.Light, fedLevel, fedGrade);
+        InventoryBase.AddPart(target);
+        InventoryBase.AddPart(fed);
+        Open(EInventoryIndex.Head);
+        Tap(Cards[0]);
+        float preview = -1f;
+
+        DragCard(Cards[1], m_SideCardArea, () => preview = m_Screen.m_SidePartUI.m_EXPBarVisualized.fillAmount);
+
+        Assert.Equal(coinsLeft, CPlayerData.CoinAmount);
+        Assert.Equal(levelAfter, target.m_Level);
+        Assert.Equal(expAfter, target.m_CurrentExp);
+        Assert.Equal(coinsLeft != coins, !Owned.m_HeadPartList.Contains(fed));
+        if (coinsLeft != coins)
+            Assert.Equal(target.m_EXPRatio, preview);
+    }
+
+    /// <summary>
+    /// Each key sorts its group one way on the first press and the other way on the second;
+    /// weapons asked for HP fall back to catalogue order.
+    /// </summary>
+    [Theory]
+    [InlineData(EInventoryIndex.Head, ESortMethod.HP_Ascending, ESortMethod.HP_Descending, "HP")]
+    [InlineData(EInventoryIndex.Weapon, ESortMethod.HP_Ascending, ESortMethod.HP_Descending, "Index")]
+    [InlineData(EInventoryIndex.Weapon, ESortMethod.Atk_Ascending, ESortMethod.Atk_Descending, "Atk")]
+    [InlineData(EInventoryIndex.Core, ESortMethod.Energy_Ascending, ESortMethod.Energy_Descending, "Energy")]
+    [InlineData(EInventoryIndex.Arm, ESortMethod.Energy_Ascending, ESortMethod.Energy_Descending, "EnergyCost")]
+    [InlineData(EInventoryIndex.Leg, ESortMethod.Level_Ascending, ESortMethod.Level_Descending, "Level")]
+    [InlineData(EInventoryIndex.Chip, ESortMethod.Index_Ascending, ESortMethod.Index_Descending, "Index")]
+    [InlineData(EInventoryIndex.Core, ESortMethod.Stars_Ascending, ESortMethod.Stars_Descending, "Stars")]
+    public void SortOrderPerKey(EInventoryIndex group, ESortMethod normal, ESortMethod inverse, string key)
+    {
+        OpenMenu();
+        EPartSlot type = (EPartSlot)Enum.Parse(typeof(EPartSlot), group.ToString());
+        List<BasePartDataStruct> parts = (List<BasePartDataStruct>)typeof(InventoryPartData).GetField("m_" + group + "PartList").GetValue(Owned);
+        parts.Clear();
+        int[] index = { 3, 1, 4, 2 }, level = { 2, 0, 3, 1 }, stars = { 2, 5, 1, 3 }, grade = { 1, 0, 0, 0 };
+        for (int i = 0; i < 4; i++)
+            InventoryBase.AddPart(Part(type, index[i], level[i], grade[i], stars[i]));
+        Func<BasePartDataStruct, int> keyOf = key switch
+        {
+            "HP" => p => p.GetHPTotal(),
+            "Atk" => p => p.GetAtkPowerTotalBasedOnWeight(),
+            "Energy" => p => p.GetEnergyTotal(),
+            "EnergyCost" => p => p.GetEnergyTotal(true),
+            "Level" => p => p.m_Level,
+            "Stars" => p => p.GetRarity(),
+            _ => p => (int)p.m_WeaponIndex + (int)p.m_ChipIndex,
+        };
+        SortUI sort = EngineHost.Spawn<SortUI>("Sort", s =>
+        {
+            s.m_InventoryUI = m_Screen;
+            s.m_SortMethod = normal;
+            s.m_SortMethod_Inverse = inverse;
+        });
+        Open(group);
+
+        sort.OnPressSort();
+        int[] keys = Cards.Select(c => keyOf(c.m_PartData)).ToArray();
+        Assert.Equal(4, keys.Distinct().Count());
+        Assert.Equal(keys.OrderBy(k => k), keys);
+
+        sort.OnPressSort();
+        Assert.Equal(keys.Reverse(), Cards.Select(c => keyOf(c.m_PartData)));
+    }
+
+    /// <summary>
+    /// Hand slots take hand weapons and shoulder slots shoulder weapons; the second and third chip
+    /// slots need a head with that many chip slots; a card dropped on no slot is not equipped.
+    /// </summary>
+    [Theory]
+    [InlineData(EPartSlot.LWeapon, "Katana", EHead.None, true)]
+    [InlineData(EPartSlot.RWeapon, "Katana", EHead.None, true)]
+    [InlineData(EPartSlot.LShoulderWeapon, "Rocket", EHead.None, true)]
+    [InlineData(EPartSlot.RShoulderWeapon, "MiniMissle", EHead.None, true)]
+    [InlineData(EPartSlot.LShoulderWeapon, "Katana", EHead.None, false)]
+    [InlineData(EPartSlot.RWeapon, "Rocket", EHead.None, false)]
+    [InlineData(EPartSlot.Chip, "LeftPunch", EHead.None, true)]
+    [InlineData(EPartSlot.Chip2, "LeftPunch", EHead.Medium, false)]
+    [InlineData(EPartSlot.Chip2, "LeftPunch", EHead.Heavy, true)]
+    [InlineData(EPartSlot.Chip3, "LeftPunch", EHead.Heavy, false)]
+    [InlineData(EPartSlot.Chip3, "LeftPunch", EHead.Bumblebee, true)]
+    [InlineData(EPartSlot.None, "Katana", EHead.None, false)]
+    public void EquipIntoEachSlotKind(EPartSlot slot, string partName, EHead head, bool equipped)
+    {
+        OpenMenu();
+        bool isWeapon = Enum.TryParse(partName, out EWeapon weapon);
+        EPartSlot type = isWeapon ? EPartSlot.Weapon : EPartSlot.Chip;
+        BasePartDataStruct part = Part(type, isWeapon ? (int)weapon : (int)Enum.Parse(typeof(EChip), partName));
+        Owned.m_WeaponPartList.Clear();
+        Owned.m_ChipPartList.Clear();
+        InventoryBase.AddPart(part);
+        InventoryBase.Equip_Head(Part(EPartSlot.Head, (int)head), false);
+        UIEquipPartListener display = SlotDisplay(type, slot);
+        Open(isWeapon ? EInventoryIndex.Weapon : EInventoryIndex.Chip);
+
+        DragCard(Cards[0], slot == EPartSlot.None ? null : Slot(slot));
+
+        string[] slots = { "Core", "Head", "Arm", "Leg", "LWeapon", "RWeapon", "LShoulderWeapon", "RShoulderWeapon", "Chip", "Chip2", "Chip3" };
+        Assert.Equal(equipped ? new[] { slot.ToString() } : new string[0],
+            slots.Where(s => Equipped((EPartSlot)Enum.Parse(typeof(EPartSlot), s)) == part));
+        Assert.Equal(equipped ? part.GetName() : "Drag here", display.m_TextBtm.text);
+    }
+}
