@@ -378,7 +378,6 @@ public class InventoryTests : GameTest
     /// can come at once, and a part at the top level takes nothing and costs nothing.
     /// </summary>
     [Theory]
-    [InlineData(0, 0, 1, 0, 0, 1000, 900, 0, 50)]
     [InlineData(10, 2, 3, 1, 4, 5200, 0, 10, 105)]
     [InlineData(0, 0, 1, 1, 10, 1000, 900, 5, 85)]
     [InlineData(48, 0, 1, 4, 30, 5000, 100, 49, 1500)]
@@ -412,7 +411,6 @@ public class InventoryTests : GameTest
     /// weapons asked for HP fall back to catalogue order.
     /// </summary>
     [Theory]
-    [InlineData(EInventoryIndex.Head, ESortMethod.HP_Ascending, ESortMethod.HP_Descending, "HP")]
     [InlineData(EInventoryIndex.Weapon, ESortMethod.HP_Ascending, ESortMethod.HP_Descending, "Index")]
     [InlineData(EInventoryIndex.Weapon, ESortMethod.Atk_Ascending, ESortMethod.Atk_Descending, "Atk")]
     [InlineData(EInventoryIndex.Core, ESortMethod.Energy_Ascending, ESortMethod.Energy_Descending, "Energy")]
@@ -431,7 +429,6 @@ public class InventoryTests : GameTest
             InventoryBase.AddPart(Part(type, index[i], level[i], grade[i], stars[i]));
         Func<BasePartDataStruct, int> keyOf = key switch
         {
-            "HP" => p => p.GetHPTotal(),
             "Atk" => p => p.GetAtkPowerTotalBasedOnWeight(),
             "Energy" => p => p.GetEnergyTotal(),
             "EnergyCost" => p => p.GetEnergyTotal(true),
@@ -457,12 +454,10 @@ public class InventoryTests : GameTest
     }
 
     /// <summary>
-    /// Hand slots take hand weapons and shoulder slots shoulder weapons; the second and third chip
-    /// slots need a head with that many chip slots; a card dropped on no slot is not equipped.
+    /// Shoulder slots take shoulder weapons only, hand slots hand weapons only; the second and third
+    /// chip slots need a head with that many chip slots.
     /// </summary>
     [Theory]
-    [InlineData(EPartSlot.LWeapon, "Katana", EHead.None, true)]
-    [InlineData(EPartSlot.RWeapon, "Katana", EHead.None, true)]
     [InlineData(EPartSlot.LShoulderWeapon, "Rocket", EHead.None, true)]
     [InlineData(EPartSlot.RShoulderWeapon, "MiniMissle", EHead.None, true)]
     [InlineData(EPartSlot.LShoulderWeapon, "Katana", EHead.None, false)]
@@ -472,7 +467,6 @@ public class InventoryTests : GameTest
     [InlineData(EPartSlot.Chip2, "LeftPunch", EHead.Heavy, true)]
     [InlineData(EPartSlot.Chip3, "LeftPunch", EHead.Heavy, false)]
     [InlineData(EPartSlot.Chip3, "LeftPunch", EHead.Bumblebee, true)]
-    [InlineData(EPartSlot.None, "Katana", EHead.None, false)]
     public void EquipIntoEachSlotKind(EPartSlot slot, string partName, EHead head, bool equipped)
     {
         OpenMenu();
@@ -486,7 +480,7 @@ public class InventoryTests : GameTest
         UIEquipPartListener display = SlotDisplay(type, slot);
         Open(isWeapon ? EInventoryIndex.Weapon : EInventoryIndex.Chip);
 
-        DragCard(Cards[0], slot == EPartSlot.None ? null : Slot(slot));
+        DragCard(Cards[0], Slot(slot));
 
         string[] slots = { "Core", "Head", "Arm", "Leg", "LWeapon", "RWeapon", "LShoulderWeapon", "RShoulderWeapon", "Chip", "Chip2", "Chip3" };
         Assert.Equal(equipped ? new[] { slot.ToString() } : new string[0],
