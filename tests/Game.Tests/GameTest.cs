@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -29,10 +28,16 @@ public abstract class GameTest : IDisposable
         Directory.Delete(DataPath, true);
     }
 
+    /// <summary>
+    /// A new process has no queued events and no listeners.
+    /// </summary>
     static void ClearQueuedEvents()
     {
-        FieldInfo queue = typeof(CEventManager).GetField("m_EventQueue", BindingFlags.Static | BindingFlags.NonPublic);
-        queue.FieldType.GetMethod("Clear").Invoke(queue.GetValue(null), null);
+        foreach (string name in new[] { "m_EventQueue", "m_Listeners" })
+        {
+            FieldInfo field = typeof(CEventManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
+            field.FieldType.GetMethod("Clear").Invoke(field.GetValue(null), null);
+        }
     }
 
     /// <summary>

@@ -1,6 +1,13 @@
+using System.Collections.Generic;
+using System.IO;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
+/// <summary>
+/// Issue 2: the start, the save, time away, reset, money and the main menu.
+/// </summary>
 public class StartTests : GameTest
 {
     [Fact]
@@ -12,5 +19,167 @@ public class StartTests : GameTest
         Assert.Equal(1000, CPlayerData.CoinAmount);
         Assert.Equal(200, CPlayerData.GemAmount);
         Assert.Equal("Robo", CPlayerData.RobotName);
+        Assert.NotEmpty(InventoryBase.m_InventoryPartDataList.m_CorePartList);
+        Assert.True(PlayFabLogin.m_HasLogin);
+        Assert.False(Object.FindObjectOfType<LoadingScreen>());
+
+        QuitGame();
+        Assert.True(File.Exists(Path.Combine(DataPath, "savedGames.gd")));
+    }
+
+    [Fact]
+    public void SecondStartLoadsWhatWasSaved()
+    {
+        StartGame();
+        BasePartDataStruct core = InventoryBase.m_InventoryPartDataList.m_CorePartList[0];
+        InventoryBase.Equip_Core(core, false);
+        CPlayerData.RobotName = "Ironclad";
+        CEventManager.QueueEvent(new CEventPlayer_AddCoin(500));
+        CEventManager.QueueEvent(new CEventPlayer_AddGem(-50));
+        int partCount = InventoryBase.m_InventoryPartDataList.m_WeaponPartList.Count;
+        QuitGame();
+        CPlayerData.CreateDefaultData();
+
+        StartGame();
+
+        Assert.Contains("Load save data", EngineHost.Log);
+        Assert.Equal(1500, CPlayerData.CoinAmount);
+        Assert.Equal(150, CPlayerData.GemAmount);
+        Assert.Equal("Ironclad", CPlayerData.RobotName);
+        Assert.Equal(core.m_CoreIndex, CPlayerData.Core.m_CoreIndex);
+        Assert.Equal(partCount, InventoryBase.m_InventoryPartDataList.m_WeaponPartList.Count);
+    }
+
+    [Fact]
+    public void TimeAwayAdvancesTheTimers()
+    {
+        StartGame();
+        CPlayerData.m_HasActivatedCrateTimer = true;
+        QuitGame();
+        PlayerPrefs.SetString("SavedTime", (long.Parse(PlayerPrefs.GetString("SavedTime")) - 600).ToString());
+        CPlayerData.CrateTimePassed = 0;
+        CPlayerData.FreeCrateTimePassed = 0;
+
+        StartGame();
+        EngineHost.Run(0.5f);
+
+        Assert.InRange(CPlayerData.CrateTimePassed, 600, 700);
+        Assert.InRange(CPlayerData.FreeCrateTimePassed, 600, 700);
+    }
+
+    [Fact]
+    public void ResetStartsOverWithANewSave()
+    {
+        StartGame();
+        CEventManager.QueueEvent(new CEventPlayer_AddCoin(500));
+        EngineHost.Run(1f);
+        EngineHost.Log.Clear();
+
+        new GameObject("ResetButton").AddComponent<ResetGame>().ResetGameData();
+        EngineHost.StepUntil(() => EngineHost.Log.Contains("Create new save data"), 5f);
+        EngineHost.Run(0.5f);
+
+        Assert.Contains("Create new save data", EngineHost.Log);
+        Assert.Equal(1000, CPlayerData.CoinAmount);
+        Assert.Equal(0, PlayerPrefs.GetInt("ResetGame"));
+    }
+
+    [Fact]
+    public void MoneyEventsUpdateTheAmountsAndTheirLabels()
+    {
+        StartGame();
+        TextMeshProUGUI coinLabel = EngineHost.Spawn<TextMeshProUGUI>("CoinText");
+        coinLabel.gameObject.AddComponent<TextUpdate>().m_TextDataType = ETextType.Coin;
+
+        CEventManager.QueueEvent(new CEventPlayer_AddCoin(250));
+        CEventManager.QueueEvent(new CEventPlayer_AddGem(30));
+        EngineHost.Run(0.1f);
+
+        Assert.Equal(1250, CPlayerData.CoinAmount);
+        Assert.Equal(230, CPlayerData.GemAmount);
+        Assert.Equal("1250", coinLabel.text);
+    }
+
+    [Theory]
+    [InlineData(false, 999999990, 20, 999999999)]
+    [InlineData(false, 0, -300, -300)]
+    [InlineData(true, 99990, 20, 99999)]
+    [InlineData(true, 0, 100000, 99999)]
+    public void CoinsAndGemsStopAtTheirCaps(bool gems, int start, int add, int expected)
+    {
+        StartGame();
+
+        CEventManager.QueueEvent(gems ? new CEventPlayer_SetGem(start) : new CEventPlayer_SetCoin(start));
+        EngineHost.Step();
+        CEventManager.QueueEvent(gems ? new CEventPlayer_AddGem(add) : new CEventPlayer_AddCoin(add));
+        EngineHost.Step();
+
+        Assert.Equal(expected, gems ? CPlayerData.GemAmount : CPlayerData.CoinAmount);
+    }
+
+    [Fact]
+    public void MainMenuUnlocksAndShowsRankAndExp()
+    {
+        GameObject starGroup = new GameObject("Stars1");
+        Image star = EngineHost.Spawn<Image>("Star");
+        StarUI stars = EngineHost.Spawn<StarUI>("TierStars", ui =>
+        {
+            ui.m_StarGroup = new List<GameObject> { starGroup, new GameObject("Stars2") };
+            ui.m_ColorList = new List<Color> { Color.white, Color.gray };
+            ui.m_StarImages = new List<Image> { star };
+        });
+        MainMenuMasterUI menu = EngineHost.Spawn<MainMenuMasterUI>("MainMenu", ui =>
+        {
+            ui.m_ScreenGroup = new GameObject("MenuGroup");
+            ui.m_TagTeamButton = EngineHost.Spawn<Button>("TagTeam");
+            ui.m_ChampionshipButton = EngineHost.Spawn<Button>("Championship");
+            ui.m_TierDisplayStarUI = stars;
+            ui.m_TierNumberText = EngineHost.Spawn<TextMeshProUGUI>("Tier");
+            ui.m_ExpBarImage = EngineHost.Spawn<Image>("ExpBar");
+            ui.m_ExpAmountText = EngineHost.Spawn<TextMeshProUGUI>("Exp");
+        });
+        Assert.False(menu.m_TagTeamButton.interactable);
+
+        StartGame();
+        CPlayerData.AddExp(40);
+        EngineHost.Run(0.5f);
+
+        Assert.True(menu.m_TagTeamButton.interactable);
+        Assert.True(menu.m_ChampionshipButton.interactable);
+        Assert.Equal("1", menu.m_TierNumberText.text);
+        Assert.True(starGroup.activeSelf);
+        Assert.Equal("0 / 100", menu.m_ExpAmountText.text);
+    }
+
+    [Fact]
+    public void EventsAreDeliveredOnTheNextFrameAndAHandlerMayRemoveItself()
+    {
+        List<int> delivered = new List<int>();
+        CEventManager.EventDelegate<CEventPlayer_AddCoin> once = null;
+        once = evt =>
+        {
+            delivered.Add(evt.m_CoinValue);
+            CEventManager.RemoveListener(once);
+        };
+        CEventManager.AddListener(once);
+        CEventManager.RemoveListener<CEventPlayer_SetCoin>(evt => { });
+
+        CEventManager.QueueEvent(new CEventPlayer_AddCoin(1));
+        CEventManager.QueueEvent(new CEventPlayer_AddCoin(2));
+        Assert.Empty(delivered);
+        EngineHost.Step();
+        EngineHost.Step();
+
+        Assert.Equal(new[] { 1 }, delivered);
+    }
+
+    [Fact]
+    public void AMissingOrUnreadableSaveLoadsAsFalse()
+    {
+        Assert.False(CSaveLoad.Load());
+
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "savedGames.gd"), "not a save");
+
+        Assert.False(CSaveLoad.Load());
     }
 }
