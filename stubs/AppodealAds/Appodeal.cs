@@ -1,5 +1,5 @@
 // Stand-in for the Appodeal ads SDK (rewarded video): a blank ad plays at once and reports to the
-// listener that it was shown and finished.
+// listener that it was shown, finished and closed.
 using AppodealAds.Unity.Common;
 
 namespace AppodealAds.Unity.Common
@@ -26,7 +26,7 @@ namespace AppodealAds.Unity.Api
 
         public static bool show(int adTypes)
         {
-            if (s_Listener == null) return false;
+            if (s_Listener == null || (adTypes & REWARDED_VIDEO) == 0) return false;
             s_Listener.onRewardedVideoLoaded(false);
             s_Listener.onRewardedVideoShown();
             s_Listener.onRewardedVideoFinished(1, "reward");
