@@ -25,7 +25,10 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.Reset();
         ClearQueuedEvents();
-        Directory.Delete(DataPath, true);
+        if (Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
     }
 
     /// <summary>
