@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -18,7 +19,9 @@ public static class Scenes
     {
         new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(GameInstance), typeof(CPartsManager));
         new GameObject("PlayFab", typeof(PlayFabLogin), typeof(PlayFabFriendGroup));
-        new GameObject("SoundManager", typeof(SoundManager));
+        EngineHost.Spawn<SoundManager>("SoundManager", sound => sound.m_AudioClipList = new[] { "SFX_UIChime", "SFX_UIChime2",
+            "SFX_Booster", "SFX_Explosion1", "SFX_Explosion2", "SFX_ProjectileHit", "SFX_DamageHit" }.Select(n => new AudioClip { name = n }).ToList());
+        new GameObject("Analytics", typeof(UnityAnalytic), typeof(FacebookManager));
         GameObject screenGroup = new GameObject("LoadingScreenGroup");
         EngineHost.Spawn<LoadingScreen>("LoadingScreen", loading => loading.m_ScreenGrp = screenGroup);
     }

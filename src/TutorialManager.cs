@@ -432,7 +432,7 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	private void EvaluateTutorial()
 	{
-		if (m_CurrentTutorialIndex >= m_MaxTutorialIndex)
+		if (m_CurrentTutorialIndex > m_MaxTutorialIndex)
 		{
 			this.gameObject.SetActive(false);
 			return;

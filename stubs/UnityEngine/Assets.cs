@@ -16,5 +16,4 @@ namespace UnityEngine
         public float x, y, z, w;
         public static implicit operator Vector4(Vector3 v) { return new Vector4 { x = v.x, y = v.y, z = v.z }; }
     }
-    public class AudioClip : Object { }
 }

@@ -90,6 +90,9 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Application.Reset();
+            Microphone.Reset();
+            TouchScreenKeyboard.Reset();
+            Analytics.Analytics.Sent.Clear();
             PlayerPrefs.Reload();
         }
 
