@@ -110,8 +110,6 @@ public class UnityAnalytic : MonoBehaviour
 
         else if (CPlayerData.CurrentScreenIndex == 2)
         {
-            // The "R Shoulder Weapon" key is filled from LShoulderWeapon, so both shoulder keys
-            // carry the same value.
             Analytics.CustomEvent
            (
                "Match Lose",
@@ -128,7 +126,7 @@ public class UnityAnalytic : MonoBehaviour
                     {"Robot L Weapon", CPlayerData.LWeapon.m_WeaponIndex},
                     {"Robot R Weapon", CPlayerData.RWeapon.m_WeaponIndex},
                     {"Robot L Shoulder Weapon", CPlayerData.LShoulderWeapon.m_WeaponIndex},
-                    {"Robot R Shoulder Weapon", CPlayerData.LShoulderWeapon.m_WeaponIndex},
+                    {"Robot R Shoulder Weapon", CPlayerData.RShoulderWeapon.m_WeaponIndex},
                     {"Robot Chip", CPlayerData.Chip.m_ChipIndex}
                }
            );
@@ -179,7 +177,7 @@ public class UnityAnalytic : MonoBehaviour
                     {"Robot L Weapon", CPlayerData.LWeapon.m_WeaponIndex},
                     {"Robot R Weapon", CPlayerData.RWeapon.m_WeaponIndex},
                     {"Robot L Shoulder Weapon", CPlayerData.LShoulderWeapon.m_WeaponIndex},
-                    {"Robot R Shoulder Weapon", CPlayerData.LShoulderWeapon.m_WeaponIndex},
+                    {"Robot R Shoulder Weapon", CPlayerData.RShoulderWeapon.m_WeaponIndex},
                     {"Robot Chip", CPlayerData.Chip.m_ChipIndex}
                }
            );

@@ -1,4 +1,4 @@
-// Stand-in for Unity's art and sound assets (sprites, meshes, materials, audio clips): blank placeholders.
+// Stand-in for Unity's art assets (sprites, meshes, materials): blank placeholders.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,14 @@ public class MenuTests : GameTest
         EngineHost.StepUntil(() => PlayFabLogin.m_FinishedAllDataLoading, 5f);
     }
 
+    /// <summary>The player quits (the game saves) and starts the game again: a fresh process loads the save.</summary>
+    void Restart(Action<MenuScene> screens)
+    {
+        QuitGame();
+        CPlayerData.CreateDefaultData();
+        StartMenu(screens);
+    }
+
     static void MenuScreens(MenuScene scene)
     {
         scene.Screen<TutorialManager>(tutorial =>
@@ -33,7 +42,11 @@ public class MenuTests : GameTest
             tutorial.m_CrateTutorialGroup = scene.Part<TutorialGroup>();
             tutorial.m_TuningTutorialGroup = scene.Part<TutorialGroup>();
         });
-        scene.Screen<StartPlayerNameScreen>();
+        scene.Screen<StartPlayerNameScreen>(nameScreen =>
+        {
+            nameScreen.m_ScreenGroup = new GameObject("NameScreenGroup");
+            nameScreen.m_ScreenGroup.SetActive(false);
+        });
         scene.Screen<PlayerRenameUI>();
         scene.Screen<ItemGainedUIScreen>();
     }
@@ -41,7 +54,7 @@ public class MenuTests : GameTest
     /// <summary>The steps whose prompt the tutorial shows.</summary>
     static int[] Shown(TutorialManager tutorial)
     {
-        return Enumerable.Range(0, tutorial.m_ScreenGroup.Count).Where(i => tutorial.m_ScreenGroup[i].activeSelf).ToArray();
+        return Enumerable.Range(0, tutorial.m_ScreenGroup.Count).Where(i => tutorial.m_ScreenGroup[i].activeInHierarchy).ToArray();
     }
 
     void NameThePlayer(string name)
@@ -68,11 +81,6 @@ public class MenuTests : GameTest
         StartPlayerNameScreen nameScreen = m_Scene.Screen<StartPlayerNameScreen>();
         PlayerRenameUI rename = m_Scene.Screen<PlayerRenameUI>();
         TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
-        Assert.True(nameScreen.m_ScreenGroup.activeSelf);
-
-        TypeOnKeyboard(rename.OnEditNameButtonPress, "Al");
-        nameScreen.CloseScreen();
-        Assert.Equal("PlayerName", CPlayerData.PlayerName);
         Assert.True(nameScreen.m_ScreenGroup.activeSelf);
 
         TypeOnKeyboard(rename.OnEditNameButtonPress, "Alice");
@@ -106,30 +114,24 @@ public class MenuTests : GameTest
 
         // Dropping a part card on its slot equips it (InventoryMainUI, a skeleton today, calls these).
         InventoryPartData parts = InventoryBase.m_InventoryPartDataList;
-        InventoryBase.Equip_Core(parts.m_CorePartList[0], false);
-        EngineHost.Run(0.1f);
-        Assert.Equal(new[] { 3 }, Shown(tutorial));
-        InventoryBase.Equip_Head(parts.m_HeadPartList[0], false);
-        InventoryBase.Equip_Leg(parts.m_LegPartList[0], false);
-        EngineHost.Run(0.1f);
-        Assert.Equal(new[] { 3 }, Shown(tutorial));
-        InventoryBase.Equip_Arm(parts.m_ArmPartList[0], false);
-        EngineHost.Run(0.1f);
-        Assert.Equal(new[] { 4 }, Shown(tutorial));
-        InventoryBase.Equip_LWeapon(parts.m_WeaponPartList[0], false);
-        EngineHost.Run(0.1f);
-        Assert.Equal(new[] { 5 }, Shown(tutorial));
-        InventoryBase.Equip_Chip(parts.m_ChipPartList[0], false);
-        EngineHost.Run(2.1f);
-        Assert.Equal(new[] { 6 }, Shown(tutorial));
+        Action<Action, int> drop = (equip, step) =>
+        {
+            equip();
+            EngineHost.Run(2.1f);
+            Assert.Equal(new[] { step }, Shown(tutorial));
+        };
+        drop(() => InventoryBase.Equip_Core(parts.m_CorePartList[0], false), 3);
+        drop(() => { InventoryBase.Equip_Head(parts.m_HeadPartList[0], false); InventoryBase.Equip_Leg(parts.m_LegPartList[0], false); }, 3);
+        drop(() => InventoryBase.Equip_Arm(parts.m_ArmPartList[0], false), 4);
+        drop(() => InventoryBase.Equip_LWeapon(parts.m_WeaponPartList[0], false), 5);
+        drop(() => InventoryBase.Equip_Chip(parts.m_ChipPartList[0], false), 6);
         Assert.True(tutorial.m_ShopButton.activeSelf);
         tutorial.ExitInventoryScreen();
         Assert.Equal(7, CPlayerData.m_TutorialIndex);
 
         // Three quick-fight wins in the arena, then back to the menu: the crate they earn is step 8.
         CPlayerData.SetQuickFightWinAmount(3);
-        QuitGame();
-        StartMenu(MenuScreens);
+        Restart(MenuScreens);
         tutorial = m_Scene.Screen<TutorialManager>();
         EngineHost.Run(0.2f);
         Assert.Equal(new[] { 8 }, Shown(tutorial));
@@ -160,8 +162,7 @@ public class MenuTests : GameTest
 
         // A championship round played in the arena (CGameMode counts it), then back to the menu.
         GameInstance.m_ChampionshipRoundsPlayed++;
-        QuitGame();
-        StartMenu(MenuScreens);
+        Restart(MenuScreens);
         tutorial = m_Scene.Screen<TutorialManager>();
         Assert.Equal(new[] { 14 }, Shown(tutorial));
         m_Scene.Screen<ChampionshipScreen_UI>().OpenTierMapButton();
@@ -176,5 +177,222 @@ public class MenuTests : GameTest
         Assert.True(CPlayerData.m_HasFinishedTutorial);
         Assert.False(tutorial.gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    [Theory]
+    [InlineData(null, "PlayerName", true)]
+    [InlineData("Al", "PlayerName", true)]
+    [InlineData("Ali", "Ali", false)]
+    [InlineData("ABCDEFGHIJKLMNOPQRSTUVWXYZ", "ABCDEFGHIJKLMNOPQRST", false)]
+    public void NameShorterThanThreeCharactersIsRefusedAndTheKeyboardKeepsTwenty(string typed, string name, bool screenStaysOpen)
+    {
+        StartMenu(MenuScreens);
+        StartPlayerNameScreen nameScreen = m_Scene.Screen<StartPlayerNameScreen>();
+
+        TypeOnKeyboard(m_Scene.Screen<PlayerRenameUI>().OnEditNameButtonPress, typed);
+        nameScreen.CloseScreen();
+
+        Assert.Equal(name, CPlayerData.PlayerName);
+        Assert.Equal(screenStaysOpen, nameScreen.m_ScreenGroup.activeSelf);
+    }
+
+    [Fact]
+    public void RenamedRobotAndItsMachineKeepTheNameAfterARestart()
+    {
+        Action<MenuScene> screens = scene => scene.Screen<RobotRenameUI>();
+        StartMenu(screens);
+        RobotRenameUI rename = m_Scene.Screen<RobotRenameUI>();
+        Assert.Equal("Robo", rename.m_NameText.text);
+
+        TypeOnKeyboard(rename.OnEditNameButtonPress, "Titan");
+        Assert.Equal("Titan", CPlayerData.RobotName);
+        Assert.Equal("Titan", CPlayerData.m_Machine1.m_Name);
+        Restart(screens);
+
+        Assert.Equal("Titan", m_Scene.Screen<RobotRenameUI>().m_NameText.text);
+        Assert.Equal("Titan", CPlayerData.m_Machine1.m_Name);
+    }
+
+    [Fact]
+    public void SettingsShowThePlayerNameSwitchTheLightsAndOpenTheCommunity()
+    {
+        StartMenu(scene => { MenuScreens(scene); scene.Screen<Setting_UI>(); });
+        NameThePlayer("Alice");
+        Setting_UI settings = m_Scene.Screen<Setting_UI>();
+
+        settings.OpenScreen();
+        settings.OnSelectLigh2();
+        settings.GoToFacebookGroup();
+
+        Assert.Equal("Alice", settings.m_NameText.text);
+        Assert.True(settings.m_LightGroup2.activeSelf);
+        Assert.False(settings.m_LightGroup1_Light.activeSelf || settings.m_LightGroup1_BG.activeSelf || settings.m_LightGroup1_Floor.activeSelf);
+        Assert.Equal(new[] { "https://www.facebook.com/groups/examplegamecommunity" }, Application.OpenedURLs);
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void ChosenLightSetupIsAppliedAgainOnTheNextStart(int light)
+    {
+        Action<MenuScene> screens = scene => scene.Screen<Setting_UI>();
+        StartMenu(screens);
+        Setting_UI settings = m_Scene.Screen<Setting_UI>();
+        if (light == 0) settings.OnSelectLigh1();
+        else settings.OnSelectLigh2();
+        Restart(screens);
+
+        settings = m_Scene.Screen<Setting_UI>();
+        Assert.Equal(light, CPlayerData.m_SelectedLightIndex);
+        Assert.Equal(light == 1, settings.m_LightGroup2.activeSelf);
+        Assert.Equal(light == 0, settings.m_LightGroup1_Light.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(0, new[] { 0 }, ECore.None, false)]
+    [InlineData(7, new[] { 7 }, ECore.Medium, false)]
+    [InlineData(17, new int[0], ECore.Medium, true)]
+    public void TutorialResumesAtItsSavedStep(int savedStep, int[] shown, ECore core, bool finished)
+    {
+        bool finishedEvent = false;
+        CEventManager.AddListener<CEventPlayer_TutorialFinished>(evt => finishedEvent = true);
+        StartMenu(MenuScreens);
+        CPlayerData.PlayerName = "Alice";
+        InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList.Find(p => p.m_CoreIndex == ECore.Medium), false);
+        CPlayerData.m_TutorialIndex = savedStep;
+        Restart(MenuScreens);
+        EngineHost.Run(0.5f);
+
+        TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
+        Assert.Equal(shown, Shown(tutorial));
+        Assert.Equal(core, CPlayerData.Core.m_CoreIndex);
+        Assert.Equal(finished, finishedEvent && CPlayerData.m_HasFinishedTutorial && !tutorial.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void VoiceIsRecordedAfterTheCountdownPlaysBackAndPlaysWhenAMatchStarts()
+    {
+        StartMenu(scene => scene.Screen<RecordAudioScreen>());
+        RecordAudioScreen screen = m_Scene.Screen<RecordAudioScreen>();
+        AudioSource[] sources = UnityEngine.Object.FindObjectOfType<SoundManager>().GetComponentsInChildren<AudioSource>();
+
+        screen.OpenScreen();
+        Assert.True(screen.m_MainScreenNoRecordingGrp.activeSelf);
+        screen.OnPressRecord();
+        EngineHost.Run(1.1f);
+        Assert.Equal("2", screen.m_StartRecordCountdownTimerText.text);
+        EngineHost.Run(3f);
+        Assert.True(screen.m_RecordingScreen.activeSelf);
+        Assert.True(sources.All(s => s.mute));
+        float recordingStart = Time.time;
+        Assert.True(EngineHost.StepUntil(() => screen.m_RecordDoneScreen.activeSelf, 10f));
+
+        Assert.InRange(Time.time - recordingStart, 6f, 6.5f);
+        Assert.False(screen.m_RecordingScreen.activeSelf);
+        Assert.True(SoundManager.HasValidRecording());
+        Assert.False(sources.Any(s => s.mute));
+        screen.OnPressPlayRecord();
+        AudioSource voice = sources.Single(s => s.isPlaying);
+        Assert.Equal(6f, voice.clip.length);
+
+        EngineHost.Run(6f);
+        Assert.False(voice.isPlaying);
+        EngineHost.RegisterScene("Robot", 1, () => new MenuScene().Screen<CGameMode>());
+        EngineHost.LoadScene("Robot");
+        CSingleton<CGameMode>.Instance.TapScreenStartGame();
+        Assert.True(voice.isPlaying);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Theory]
+    [InlineData(RuntimePlatform.Android, "https://play.google.com/store/apps/details?id=com.example.gameone", "https://play.google.com/store/apps/details?id=com.example.gametwo")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "https://itunes.apple.com/us/app/example-game-one/id0000000001", "https://itunes.apple.com/us/app/example-game-two/id0000000002")]
+    [InlineData(RuntimePlatform.LinuxPlayer, "https://itunes.apple.com/us/app/example-game-one/id0000000001", "https://itunes.apple.com/us/app/example-game-two/id0000000002")]
+    public void LinkButtonsOpenTheirAddressesAndEscapeQuits(RuntimePlatform platform, string game1, string game2)
+    {
+        Application.platform = platform;
+        DevScreen dev = new MenuScene().Screen<DevScreen>();
+        GoToWebsite website = EngineHost.Spawn<GoToWebsite>("Website", link => link.m_WebLink = "https://example.com/game");
+        EngineHost.Spawn<CloseApp>("CloseApp");
+
+        dev.OpenScreen();
+        dev.PressDiscordButton();
+        dev.PressFBGroupButton();
+        dev.PressGame1Button();
+        dev.PressGame2Button();
+        website.GoToLink();
+        EngineHost.Step();
+        Assert.False(EngineHost.QuitRequested);
+        Input.KeysDown.Add(KeyCode.Escape);
+        EngineHost.Step();
+
+        Assert.Equal(new[] { "https://discord.gg/exampleinvite", "https://www.facebook.com/groups/examplegroup", game1, game2, "https://example.com/game" }, Application.OpenedURLs);
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void DraggingOverTheFoodEatsItStageByStageUntilTheLoveModelShows()
+    {
+        Camera camera = EngineHost.Spawn<Camera>("Main Camera", cam => cam.tag = "MainCamera");
+        camera.transform.position = new Vector3(0f, 0f, -10f);
+        EngineHost.Spawn<Collider>("Mouth", mouth => mouth.tag = "Trigger");
+        TouchRaycastFeedFood feed = new MenuScene().Screen<TouchRaycastFeedFood>();
+        TouchRaycastBackup backup = new MenuScene().Screen<TouchRaycastBackup>();
+        GameObject[] models = { feed.m_Model1, feed.m_Model2, feed.m_Model3, feed.m_LoveModel };
+        Func<bool[]> shown = () => models.Select(m => m.activeSelf).ToArray();
+
+        Input.mousePosition = new Vector3(100f, 100f, 0f);
+        feed.TouchScreenButton();
+        backup.TouchScreenButton();
+        EngineHost.Run(2f);
+        Assert.DoesNotContain("Eat", EngineHost.Log);
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        EngineHost.Step();
+        Assert.Contains("Eat", EngineHost.Log);
+        Assert.Equal(true, feed.m_Animator.Parameters["Eating"]);
+        EngineHost.Run(1.55f);
+        Assert.Equal(new[] { false, true, false, false }, shown());
+        EngineHost.Run(1.55f);
+        Assert.Equal(new[] { false, false, true, false }, shown());
+        EngineHost.Run(1.55f);
+
+        Assert.Equal(new[] { false, false, false, true }, shown());
+        Assert.Equal(true, feed.m_Animator.Parameters["FinishEating"]);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void EachGameEventSendsItsAnalyticsEventAndCrateAndTutorialAlsoLogToFacebook()
+    {
+        StartMenu(scene => { });
+        List<BasePartDataStruct> weapons = InventoryBase.m_InventoryPartDataList.m_WeaponPartList;
+        InventoryBase.Equip_LShoulderWeapon(weapons[0], false);
+        InventoryBase.Equip_RShoulderWeapon(weapons.First(w => w.m_WeaponIndex != weapons[0].m_WeaponIndex), false);
+        CPlayerData.CurrentScreenIndex = 2;
+        Facebook.Unity.FB.LoggedEvents.Clear();
+        EngineHost.Run(0.1f);
+        UnityEngine.Analytics.Analytics.Sent.Clear();
+
+        CEvent[] events =
+        {
+            new CEventPlayer_PlayerLose(), new CEventPlayer_PlayerWin(), new CEventPlayer_PlayerGameStarted(),
+            new CEventPlayer_AddCrateBox(1), new CEventPlayer_OpenCrateBox(false, 1), new CEventPlayer_OpenCrateBox(true, 1),
+            new CEventPlayer_TutorialFinished(true), new CEventPlayer_FinishedWatchAd(0), new CEventPlayer_FinishedWatchAd(1),
+            new CEventPlayer_OnFuseParts(true), new CEventPlayer_OnFuseParts(false), new CEventUI_TagTeamMatchesOver(2),
+            new CEventUI_RenameRobot("Titan"), new CEventUI_RenameTagTeamName("Team"), new CEventUI_SwapMachine(),
+            new CEventPlayer_OnBuyCrateBoxWithCoins(), new CEventPlayer_OnOpenCrateBoxCoinShopScreen(), new CEventPlayer_BoostBackward(),
+            new CEventPlayer_BoostForward(), new CEventPlayer_BoostUpward(), new CEventPlayer_OpenShopScreen(), new CEventPlayer_OpenShopButtonUI(3),
+        };
+        foreach (CEvent evt in events) CEventManager.QueueEvent(evt);
+        EngineHost.Run(0.1f);
+
+        var sent = UnityEngine.Analytics.Analytics.Sent;
+        Assert.Equal(new[] { "Match Lose", "Match Win", "Match Started", "Add CrateBox", "Open CrateBox", "Open CrateBox With Gem",
+            "Tutorial Finished", "Skip Time Ad", "Get Gem Ad", "Fuse part recurring", "Fuse part first time", "TagTeamMatchesOver",
+            "RenameRobot", "RenameTagTeamName", "SwapMachine", "BuyCrateBoxWithCoins", "OpenCrateBoxCoinShopScreen", "BoostBackward",
+            "BoostForward", "BoostUpward", "OpenShopScreen", "OpenShopButtonUI" }, sent.Select(e => e.name));
+        Assert.Equal((int)CPlayerData.RShoulderWeapon.m_WeaponIndex, (int)(EWeapon)sent[1].data["Robot R Shoulder Weapon"]);
+        Assert.Equal("Titan", sent[12].data["Name"]);
+        Assert.Equal(new[] { "Open Crate", "Open Crate", Facebook.Unity.AppEventName.CompletedTutorial }, Facebook.Unity.FB.LoggedEvents.Select(e => e.name));
     }
 }
