@@ -5,13 +5,12 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public int samples { get; private set; }
-        public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
         public float length { get { return (float)samples / frequency; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
     }
 
@@ -35,13 +34,11 @@ namespace UnityEngine
             m_Played = true;
             m_StartTime = Time.time;
         }
-        public void Stop() { m_Played = false; }
     }
 
     public static class Microphone
     {
         static AudioClip s_Clip;
-        static bool s_Loop;
         static float s_StartTime;
 
         static float Elapsed { get { return Time.time - s_StartTime; } }
@@ -49,20 +46,17 @@ namespace UnityEngine
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             s_Clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);
-            s_Loop = loop;
             s_StartTime = Time.time;
             return s_Clip;
         }
-        /// <summary>A clip that does not loop stops recording once it is full.</summary>
+        /// <summary>Recording stops once the clip is full (the game records without looping).</summary>
         public static bool IsRecording(string deviceName)
         {
-            return s_Clip != null && (s_Loop || Elapsed < s_Clip.length);
+            return s_Clip != null && Elapsed < s_Clip.length;
         }
         public static int GetPosition(string deviceName)
         {
-            if (s_Clip == null) return 0;
-            int recorded = (int)(Elapsed * s_Clip.frequency);
-            return s_Loop ? recorded % s_Clip.samples : System.Math.Min(recorded, s_Clip.samples);
+            return s_Clip == null ? 0 : System.Math.Min((int)(Elapsed * s_Clip.frequency), s_Clip.samples);
         }
         public static void End(string deviceName) { s_Clip = null; }
 

@@ -8,12 +8,11 @@ namespace UnityEngine
         /// <summary>The keyboard last opened: the one the host types into.</summary>
         public static TouchScreenKeyboard Current { get; private set; }
 
-        public enum Status { Visible, Done, Canceled, LostFocus }
+        public enum Status { Visible, Done, Canceled }
 
         public string text { get; set; }
         public Status status { get; private set; }
         public int characterLimit { get; set; }
-        public bool active { get { return status == Status.Visible; } }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
         {
