@@ -1,4 +1,4 @@
-// Stand-in for Unity's art and sound assets (sprites, meshes, materials, audio clips): blank placeholders.
+// Stand-in for Unity's art assets (sprites, meshes, materials): blank placeholders.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,5 +16,4 @@ namespace UnityEngine
         public float x, y, z, w;
         public static implicit operator Vector4(Vector3 v) { return new Vector4 { x = v.x, y = v.y, z = v.z }; }
     }
-    public class AudioClip : Object { }
 }
