@@ -34,11 +34,22 @@ namespace PlayFab.ClientModels
         public List<LogStatement> Logs = new List<LogStatement>();
     }
 
+    public class LoginWithCustomIDRequest
+    {
+        public string CustomId;
+        public bool? CreateAccount;
+    }
     public class LoginResult
     {
         public string PlayFabId;
         public bool NewlyCreated;
     }
+    public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
+    public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
+    public class GetPlayerProfileRequest { public string PlayFabId; }
+    public class GetPlayerProfileResult { public PlayerProfileModel PlayerProfile; }
+    public class GetTimeRequest { }
+    public class GetTimeResult { public System.DateTime Time; }
     public class RegisterPlayFabUserResult
     {
         public string PlayFabId;
@@ -53,6 +64,47 @@ namespace PlayFab.ClientModels
         public string StatisticName;
         public int Value;
     }
+    public class StatisticUpdate
+    {
+        public string StatisticName;
+        public int Value;
+    }
+    public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
+    public class UpdatePlayerStatisticsResult { }
+    public class GetLeaderboardRequest
+    {
+        public string StatisticName;
+        public int StartPosition;
+        public int? MaxResultsCount;
+    }
+    public class GetLeaderboardAroundPlayerRequest
+    {
+        public string StatisticName;
+        public string PlayFabId;
+        public int? MaxResultsCount;
+    }
+    public class GetLeaderboardResult { public List<PlayerLeaderboardEntry> Leaderboard = new List<PlayerLeaderboardEntry>(); }
+    public class GetLeaderboardAroundPlayerResult { public List<PlayerLeaderboardEntry> Leaderboard = new List<PlayerLeaderboardEntry>(); }
+
+    public class UserDataRecord
+    {
+        public string Value;
+        public System.DateTime LastUpdated;
+        public UserDataPermission? Permission;
+    }
+    public class UpdateUserDataRequest
+    {
+        public Dictionary<string, string> Data;
+        public UserDataPermission? Permission;
+    }
+    public class UpdateUserDataResult { }
+    public class GetUserDataRequest
+    {
+        public string PlayFabId;
+        public List<string> Keys;
+    }
+    public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data = new Dictionary<string, UserDataRecord>(); }
+
     public class PlayerProfileModel
     {
         public string PlayerId;

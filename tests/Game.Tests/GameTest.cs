@@ -18,14 +18,18 @@ public abstract class GameTest : IDisposable
     {
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+        Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
         EngineHost.Reset();
         ClearQueuedEvents();
+        PlayFab.PlayFabBackend.Reset();
     }
 
     public void Dispose()
     {
         EngineHost.Reset();
         ClearQueuedEvents();
+        PlayFab.PlayFabBackend.Reset();
+        Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
         Directory.Delete(DataPath, true);
     }
 
@@ -47,6 +51,15 @@ public abstract class GameTest : IDisposable
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded && PlayFabLogin.m_FinishedAllDataLoading, 30f));
         Assert.Empty(EngineHost.Errors);
+    }
+
+    /// <summary>
+    /// The next start is on another device: its own id (its own backend account) and data folder.
+    /// </summary>
+    protected void UseDevice(string deviceId)
+    {
+        Environment.SetEnvironmentVariable("GAME_DEVICE_ID", deviceId);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(DataPath, deviceId));
     }
 
     /// <summary>
