@@ -55,6 +55,7 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
     private static bool m_HasServerTime;
     private static bool m_HasTagTeamCreatorList;
     private static bool m_HasChampionshipInstantWin;
+    private static PlayFabLogin m_KeptLogin;
 
     private bool m_HasGameDataLoaded;
     private bool m_HasPlayerTags;
@@ -65,16 +66,20 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
     #region Login and loading
     private void Awake()
     {
-        // Nothing is logged in or loaded for this scene yet; the membership comes again from the
-        // player's tags, and the partner's data with it.
+        // One PlayFabLogin is kept through scene loads, as GameInstance is. The copy a later menu
+        // scene brings has the kept one load the online data again, at once: the save is in.
+        if (m_KeptLogin != null && m_KeptLogin != this)
+        {
+            m_KeptLogin.StopAllCoroutines();
+            m_KeptLogin.StartCoroutine(m_KeptLogin.LoadOnlineData());
+            Destroy(gameObject);
+            return;
+        }
+        m_KeptLogin = this;
+        DontDestroyOnLoad(gameObject);
+
         m_HasLogin = false;
-        m_FinishedAllDataLoading = false;
-        m_FinishChampWinCountLoading = false;
-        m_FinishedTagTeamDataLoading = false;
-        m_FinishUpdateTagRobotData = false;
         m_HasServerTime = false;
-        m_HasTagTeamCreatorList = false;
-        m_TagTeamMembership = ETagTeamMembership.None;
         m_TagPartnerID = "";
         m_TagPartnerRobotsData = new PlayerCustomPlayfabData();
         m_TagTeamPartnerMachineData = new CustomMachineData();
@@ -82,6 +87,11 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
 
     private void Start()
     {
+        if (m_KeptLogin != this)
+        {
+            return;
+        }
+
         PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest() { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true },
         result =>
         {
@@ -99,13 +109,26 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
 
     IEnumerator LoadOnlineData()
     {
+        m_FinishedAllDataLoading = false;
+        m_FinishedTagTeamDataLoading = false;
+        m_HasPlayerTags = false;
+        m_HasReadOnlyData = false;
+        m_HasChampionshipRound = false;
+        m_HasTagTeamCreatorList = false;
+        // The membership comes again from the player's tags.
+        m_TagTeamMembership = ETagTeamMembership.None;
+
         // The online data is weighed against the save (tier, robot, saved time), so both must be in.
         while (!m_HasLogin || !m_HasGameDataLoaded)
             yield return null;
 
+        // The time away counts once, at the start; while the game runs, CGameManager counts it.
+        if (!m_HasServerTime)
+        {
+            GetGameStartTimestamp();
+        }
         UpdateUserDisplayName(CPlayerData.PlayerName);
         UpdateUserMachineData();
-        GetGameStartTimestamp();
         PlayFabFriendGroup.GetPlayerTags(m_PlayerPlayFabID);
         GetUserReadOnlyData();
         PF_GetTagTeamCreatorLeaderboard();

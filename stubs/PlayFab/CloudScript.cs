@@ -86,33 +86,39 @@ namespace PlayFab
         /// <summary>A friend request: each becomes the other's friend, tagged requester and requestee.</summary>
         static object AddFriendServerCall(Call call)
         {
-            PlayFabBackend.Account requester = call.Player("requesterPlayfabID");
-            PlayFabBackend.Account friend = call.Player("friendPlayfabID");
-            requester.Friends[friend.PlayFabId] = new List<string> { "requester" };
-            friend.Friends[requester.PlayFabId] = new List<string> { "requestee" };
-            return null;
+            return SetFriendship(call, "requester", "requestee", false);
         }
 
         /// <summary>Accepting a request: both sides are tagged confirmed.</summary>
         static object SetFriendTagsServerCall(Call call)
         {
-            PlayFabBackend.Account requester = call.Player("requesterPlayfabID");
-            PlayFabBackend.Account friend = call.Player("friendPlayfabID");
-            if (!requester.Friends.ContainsKey(friend.PlayFabId) || !friend.Friends.ContainsKey(requester.PlayFabId))
-                throw new PlayFabBackend.Refusal("AccountNotFound: no friend request between these players");
-            requester.Friends[friend.PlayFabId] = new List<string> { "confirmed" };
-            friend.Friends[requester.PlayFabId] = new List<string> { "confirmed" };
-            return null;
+            return SetFriendship(call, "confirmed", "confirmed", true);
         }
 
         /// <summary>Declining a request or ending a friendship: both sides forget the other.</summary>
         static object RemoveFriendServerCall(Call call)
         {
+            return SetFriendship(call, null, null, false);
+        }
+
+        /// <summary>Both sides of the friendship get their tag, or forget the other for a null tag.</summary>
+        static object SetFriendship(Call call, string requesterTag, string friendTag, bool mustBeRequested)
+        {
             PlayFabBackend.Account requester = call.Player("requesterPlayfabID");
             PlayFabBackend.Account friend = call.Player("friendPlayfabID");
-            requester.Friends.Remove(friend.PlayFabId);
-            friend.Friends.Remove(requester.PlayFabId);
+            if (mustBeRequested && (!requester.Friends.ContainsKey(friend.PlayFabId) || !friend.Friends.ContainsKey(requester.PlayFabId)))
+                throw new PlayFabBackend.Refusal("AccountNotFound: no friend request between these players");
+            SetFriend(requester, friend.PlayFabId, requesterTag);
+            SetFriend(friend, requester.PlayFabId, friendTag);
             return null;
+        }
+
+        static void SetFriend(PlayFabBackend.Account player, string friendID, string tag)
+        {
+            if (tag == null)
+                player.Friends.Remove(friendID);
+            else
+                player.Friends[friendID] = new List<string> { tag };
         }
         #endregion
 

@@ -43,6 +43,28 @@ public class BackendTests : GameTest
     }
 
     [Fact]
+    public void MenuLoadedAgainLoadsTheOnlineDataAgainWithTheSameLogin()
+    {
+        int finished = 0;
+        int timePassedEvaluated = 0;
+        CEventManager.AddListener<CFabEvent_FinishPlayfabDataLoading>(evt => finished++);
+        CEventManager.AddListener<CFabEvent_EvaluateTimePassed>(evt => timePassedEvaluated++);
+        StartGame();
+        string playerID = PlayFabLogin.m_PlayerPlayFabID;
+        EngineHost.Run(1f);
+
+        CEventManager.QueueEvent(new CEventPlayer_ChangeScene(ELevelName.Start));
+        Assert.True(EngineHost.StepUntil(() => !PlayFabLogin.m_FinishedAllDataLoading, 2f));
+        Assert.True(EngineHost.StepUntil(() => PlayFabLogin.m_FinishedAllDataLoading, 2f));
+        EngineHost.Step();
+
+        Assert.Equal(2, finished);
+        Assert.Equal(1, timePassedEvaluated);
+        Assert.Equal(playerID, PlayFabLogin.m_PlayerPlayFabID);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void SecondStartAdvancesTheTimersByTheTimeAway()
     {
         StartGame();
