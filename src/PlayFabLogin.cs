@@ -9,7 +9,8 @@ using UnityEngine;
 /// The game's side of the backend. At start it logs in with the device's id and, once the save has
 /// loaded, loads the online data: the time away, the tag-team membership (from the player's tags),
 /// the championship tier, round and players, the open tag teams and the defended count; then it
-/// queues CFabEvent_FinishPlayfabDataLoading. Each menu scene logs in and loads again.
+/// queues CFabEvent_FinishPlayfabDataLoading. It is kept through scene loads, and each later menu
+/// scene has it load the online data again.
 /// </summary>
 public class PlayFabLogin : CSingleton<PlayFabLogin>
 {
