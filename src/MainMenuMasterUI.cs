@@ -55,6 +55,8 @@ public class MainMenuMasterUI : MonoBehaviour
         {
             m_ChampionshipButton.interactable = true;
         }
+
+        UpdateExpBarDisplay();
     }
 
     public void AddExp()

@@ -68,9 +68,9 @@ public class BackendTests : GameTest
     public void SecondStartAdvancesTheTimersByTheTimeAway()
     {
         StartGame();
-        CPlayerData.m_HasActivatedCrateTimer = true;
         QuitGame();
-        double[] before = { CPlayerData.CrateTimePassed, CPlayerData.TagTeamTimePassed, CPlayerData.ChampionshipTimePassed, CPlayerData.FreeCrateTimePassed };
+        // The crate timer runs only while a crate unlocks: CrateTests covers it.
+        double[] before = { CPlayerData.TagTeamTimePassed, CPlayerData.ChampionshipTimePassed, CPlayerData.FreeCrateTimePassed };
         // An hour away.
         PlayerPrefs.SetString("SavedTime", (Convert.ToDouble(PlayerPrefs.GetString("SavedTime")) - 3600).ToString());
 
@@ -81,7 +81,7 @@ public class BackendTests : GameTest
 
         Assert.Contains("Load save data", EngineHost.Log);
         Assert.InRange(timePassed, 3600, 3610);
-        double[] after = { CPlayerData.CrateTimePassed, CPlayerData.TagTeamTimePassed, CPlayerData.ChampionshipTimePassed, CPlayerData.FreeCrateTimePassed };
+        double[] after = { CPlayerData.TagTeamTimePassed, CPlayerData.ChampionshipTimePassed, CPlayerData.FreeCrateTimePassed };
         for (int i = 0; i < after.Length; i++)
         {
             Assert.InRange(after[i] - before[i], 3600, 3620);

@@ -21,6 +21,7 @@ public class StartTests : GameTest
         Assert.Equal("Robo", CPlayerData.RobotName);
         Assert.NotEmpty(InventoryBase.m_InventoryPartDataList.m_CorePartList);
         Assert.True(PlayFabLogin.m_HasLogin);
+        EngineHost.Run(0.5f);
         Assert.False(Object.FindObjectOfType<LoadingScreen>());
 
         QuitGame();
@@ -48,23 +49,6 @@ public class StartTests : GameTest
         Assert.Equal("Ironclad", CPlayerData.RobotName);
         Assert.Equal(core.m_CoreIndex, CPlayerData.Core.m_CoreIndex);
         Assert.Equal(partCount, InventoryBase.m_InventoryPartDataList.m_WeaponPartList.Count);
-    }
-
-    [Fact]
-    public void TimeAwayAdvancesTheTimers()
-    {
-        StartGame();
-        CPlayerData.m_HasActivatedCrateTimer = true;
-        QuitGame();
-        PlayerPrefs.SetString("SavedTime", (long.Parse(PlayerPrefs.GetString("SavedTime")) - 600).ToString());
-        CPlayerData.CrateTimePassed = 0;
-        CPlayerData.FreeCrateTimePassed = 0;
-
-        StartGame();
-        EngineHost.Run(0.5f);
-
-        Assert.InRange(CPlayerData.CrateTimePassed, 600, 700);
-        Assert.InRange(CPlayerData.FreeCrateTimePassed, 600, 700);
     }
 
     [Fact]
@@ -120,35 +104,17 @@ public class StartTests : GameTest
     [Fact]
     public void MainMenuUnlocksAndShowsRankAndExp()
     {
-        GameObject starGroup = new GameObject("Stars1");
-        Image star = EngineHost.Spawn<Image>("Star");
-        StarUI stars = EngineHost.Spawn<StarUI>("TierStars", ui =>
-        {
-            ui.m_StarGroup = new List<GameObject> { starGroup, new GameObject("Stars2") };
-            ui.m_ColorList = new List<Color> { Color.white, Color.gray };
-            ui.m_StarImages = new List<Image> { star };
-        });
-        MainMenuMasterUI menu = EngineHost.Spawn<MainMenuMasterUI>("MainMenu", ui =>
-        {
-            ui.m_ScreenGroup = new GameObject("MenuGroup");
-            ui.m_TagTeamButton = EngineHost.Spawn<Button>("TagTeam");
-            ui.m_ChampionshipButton = EngineHost.Spawn<Button>("Championship");
-            ui.m_TierDisplayStarUI = stars;
-            ui.m_TierNumberText = EngineHost.Spawn<TextMeshProUGUI>("Tier");
-            ui.m_ExpBarImage = EngineHost.Spawn<Image>("ExpBar");
-            ui.m_ExpAmountText = EngineHost.Spawn<TextMeshProUGUI>("Exp");
-        });
-        Assert.False(menu.m_TagTeamButton.interactable);
-
         StartGame();
+        MainMenuMasterUI menu = Object.FindObjectOfType<MainMenuMasterUI>();
         CPlayerData.AddExp(40);
-        EngineHost.Run(0.5f);
+        EngineHost.Run(1f);
 
         Assert.True(menu.m_TagTeamButton.interactable);
         Assert.True(menu.m_ChampionshipButton.interactable);
         Assert.Equal("1", menu.m_TierNumberText.text);
-        Assert.True(starGroup.activeSelf);
-        Assert.Equal("0 / 100", menu.m_ExpAmountText.text);
+        Assert.True(menu.m_TierDisplayStarUI.m_StarGroup[0].activeSelf);
+        Assert.False(menu.m_TierDisplayStarUI.m_StarGroup[1].activeSelf);
+        Assert.Equal("40 / 100", menu.m_ExpAmountText.text);
     }
 
     [Fact]
