@@ -36,11 +36,12 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// A new process has no queued events and no listeners.
+    /// A new process has no queued events and no listeners; a test's own listeners stay through
+    /// its restarts.
     /// </summary>
-    static void ClearQueuedEvents()
+    static void ClearQueuedEvents(bool listenersToo = true)
     {
-        foreach (string name in new[] { "m_EventQueue", "m_Listeners" })
+        foreach (string name in listenersToo ? new[] { "m_EventQueue", "m_Listeners" } : new[] { "m_EventQueue" })
         {
             FieldInfo field = typeof(CEventManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
             field.FieldType.GetMethod("Clear").Invoke(field.GetValue(null), null);
@@ -78,6 +79,6 @@ public abstract class GameTest : IDisposable
         EngineHost.Run(1f);
         EngineHost.Quit();
         EngineHost.Reset();
-        ClearQueuedEvents();
+        ClearQueuedEvents(false);
     }
 }

@@ -30,6 +30,9 @@ public class MenuScene
     Component Build(Type type, Transform parent, bool shared, Action<Component> inspector)
     {
         if (shared && m_Screens.TryGetValue(type, out Component screen) && screen != null) return screen;
+        // The menu scene's own screens (example/Scenes.cs) are the ones the tutorial points at.
+        Component inScene = shared ? (Component)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null) : null;
+        if (inScene != null) return m_Screens[type] = inScene;
         GameObject go = new GameObject(type.Name);
         go.SetActive(false);
         go.transform.parent = parent;
