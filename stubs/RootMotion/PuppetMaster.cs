@@ -25,11 +25,12 @@ namespace RootMotion.Dynamics
         public float pinWeight = 1f;
         public Muscle[] muscles = new Muscle[0];
 
-        /// <summary>Marks the joint's muscle removed; nothing else happens without a simulation.</summary>
+        /// <summary>Marks the joint's muscle and the muscles below it removed; nothing else happens without a simulation.</summary>
         public void RemoveMuscleRecursive(ConfigurableJoint joint, bool attachTarget, bool blockTargetAnimation, MuscleRemoveMode removeMode)
         {
             foreach (Muscle m in muscles)
-                if (m.joint == joint) m.removed = true;
+                for (Transform t = m.joint == null ? null : m.joint.transform; t != null; t = t.parent)
+                    if (joint != null && t == joint.transform) m.removed = true;
         }
     }
 
@@ -39,5 +40,16 @@ namespace RootMotion.Dynamics
         public int muscleIndex;
     }
 
-    public class JointBreakBroadcaster : MonoBehaviour { }
+    /// <summary>Sits on a muscle's joint; a broken joint removes its muscle and those below it from the puppet.</summary>
+    public class JointBreakBroadcaster : MonoBehaviour
+    {
+        public PuppetMaster puppetMaster;
+        public int muscleIndex;
+
+        void OnJointBreak()
+        {
+            if (!enabled || puppetMaster == null) return;
+            puppetMaster.RemoveMuscleRecursive(puppetMaster.muscles[muscleIndex].joint, true, true, MuscleRemoveMode.Sever);
+        }
+    }
 }

@@ -132,7 +132,18 @@ namespace UnityEngine
             Type[] types = File.ReadAllLines(file).Where(l => l.Trim() != "").Select(l => FindType(l.Trim())).ToArray();
             Object asset;
             if (types.Length == 1 && typeof(ScriptableObject).IsAssignableFrom(types[0]))
+            {
                 asset = (Object)Activator.CreateInstance(types[0], true);
+                // Its art (meshes, materials, ...) is a blank placeholder named after the asset and field.
+                foreach (var f in types[0].GetFields().Where(f => typeof(Object).IsAssignableFrom(f.FieldType)
+                    && !typeof(GameObject).IsAssignableFrom(f.FieldType) && !typeof(Component).IsAssignableFrom(f.FieldType)
+                    && !typeof(ScriptableObject).IsAssignableFrom(f.FieldType)))
+                {
+                    Object art = (Object)Activator.CreateInstance(f.FieldType, true);
+                    art.name = Path.GetFileName(path) + "." + f.Name;
+                    f.SetValue(asset, art);
+                }
+            }
             else
             {
                 GameObject prefab = new GameObject(Path.GetFileName(path), false);
