@@ -16,7 +16,10 @@ public static class Scenes
     /// </summary>
     public static void BuildMenu()
     {
-        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(GameInstance), typeof(CPartsManager));
+        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
+        // On an object of its own: it keeps itself across scenes, while each scene loads the save
+        // with its own GameManager.
+        new GameObject("GameInstance", typeof(GameInstance));
         new GameObject("PlayFab", typeof(PlayFabLogin), typeof(PlayFabFriendGroup));
         new GameObject("SoundManager", typeof(SoundManager));
         GameObject screenGroup = new GameObject("LoadingScreenGroup");

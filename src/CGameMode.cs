@@ -545,6 +545,7 @@ public class CGameMode : CSingleton<CGameMode>
         m_IsMatchOver = false;
         m_MatchStarted = false;
         m_FinishLoading = false;
+        m_IsChallengingRealPlayer = false;
         m_ActiveRobots.Clear();
         m_DestroyedRobots.Clear();
 
