@@ -26,7 +26,7 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.Reset();
         ClearQueuedEvents();
-        Directory.Delete(DataPath, true);
+        if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
     }
 
     static void ClearQueuedEvents()
