@@ -281,6 +281,11 @@ public class ArenaTests : GameTest
         RobotCharacter player = ArenaScene.Player;
         Transform body = player.m_Movement.transform;
 
+        // The opponent's first move, within a second, is a boost by the same buttons.
+        ParticleSystem enemyBoostFX = ArenaScene.Enemy.m_Movement.m_BoostFX;
+        Assert.True(EngineHost.StepUntil(() => enemyBoostFX.PlayCount > 0, 1f));
+        Assert.True(ArenaScene.Enemy.m_Booster <= 0f);
+
         float y = body.position.y;
         player.OnPressBoostUpButton();
         EngineHost.Run(0.1f);
@@ -303,12 +308,6 @@ public class ArenaTests : GameTest
         player.OnPressBoostLeftButton();
         EngineHost.Run(0.2f);
         Assert.True(body.position.x < x - 0.5f);
-
-        // The opponent boosts by the same buttons.
-        ParticleSystem enemyBoostFX = ArenaScene.Enemy.m_Movement.m_BoostFX;
-        int enemyBoosts = enemyBoostFX.PlayCount;
-        Assert.True(EngineHost.StepUntil(() => enemyBoostFX.PlayCount > enemyBoosts, 4f));
-        Assert.True(ArenaScene.Enemy.m_Booster <= 0f);
         Assert.Empty(EngineHost.Errors);
     }
 
