@@ -21,7 +21,10 @@ public static class Scenes
     /// </summary>
     public static void BuildMenu()
     {
-        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(GameInstance), typeof(CPartsManager));
+        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
+        // On an object of its own: it keeps itself across scenes, while each scene loads the save
+        // with its own GameManager.
+        new GameObject("GameInstance", typeof(GameInstance));
         new GameObject("PlayFab", typeof(PlayFabLogin), typeof(PlayFabFriendGroup));
         EngineHost.Spawn<SoundManager>("SoundManager", sound => sound.m_AudioClipList = new[] { "SFX_UIChime", "SFX_UIChime2",
             "SFX_Booster", "SFX_Explosion1", "SFX_Explosion2", "SFX_ProjectileHit", "SFX_DamageHit" }.Select(n => new AudioClip { name = n }).ToList());
