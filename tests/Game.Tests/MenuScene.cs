@@ -30,6 +30,8 @@ public class MenuScene
     Component Build(Type type, Transform parent, bool shared, Action<Component> inspector)
     {
         if (shared && m_Screens.TryGetValue(type, out Component screen) && screen != null) return screen;
+        // A screen the menu scene itself already holds (Scenes.BuildMenu) is that one.
+        if (shared && typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null) is Component held) return m_Screens[type] = held;
         GameObject go = new GameObject(type.Name);
         go.SetActive(false);
         go.transform.parent = parent;

@@ -97,8 +97,6 @@ public class MenuTests : GameTest
     [Fact]
     public void TutorialAdvancesOnItsButtonsAndEventsAcrossRestartsUntilFinished()
     {
-        bool finished = false;
-        CEventManager.AddListener<CEventPlayer_TutorialFinished>(evt => finished = true);
         StartMenu(MenuScreens);
         NameThePlayer("Alice");
         TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
@@ -170,6 +168,8 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 15 }, Shown(tutorial));
         tutorial.FinishedTierMapScreenTutorial();
         Assert.Equal(new[] { 16 }, Shown(tutorial));
+        bool finished = false;
+        CEventManager.AddListener<CEventPlayer_TutorialFinished>(evt => finished = true);
         tutorial.EndTutorial();
         EngineHost.Run(0.1f);
 
