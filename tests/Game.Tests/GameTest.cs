@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         ClearQueuedEvents();
         PlayFab.PlayFabBackend.Reset();
+        // A new process has played no championship match yet.
+        GameInstance.m_ChampionshipMatchCount = GameInstance.m_ChampionshipWinCount = GameInstance.m_ChampionshipRoundsPlayed = 0;
     }
 
     public void Dispose()

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using PlayFab;
+using PlayFab.ClientModels;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The championship: the round's ranking, its fights, its end with prizes and promotion, the tier
+/// map and reincarnation, through ChampionshipScreen_UI, PlayFabLogin and the backend stand-in.
+/// </summary>
+public class ChampionshipTests : GameTest
+{
+    MenuScene m_Menu;
+    CGameMode m_Arena;
+    ChampionshipWinStreakScreenUI m_WinStreakScreen;
+    int m_ArenaLoads;
+
+    ChampionshipScreen_UI Screen { get { return m_Menu.Screen<ChampionshipScreen_UI>(); } }
+
+    /// <summary>
+    /// The other players of the round: accounts holding round wins (the ChampionshipElo statistic).
+    /// </summary>
+    static List<string> Rivals(params int[] wins)
+    {
+        List<string> ids = new List<string>();
+        for (int i = 0; i < wins.Length; i++)
+        {
+            ids.Add(Ask<LoginResult>(done => PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival" + i, CreateAccount = true }, done, null)).PlayFabId);
+            PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Rival" + i }, null, null);
+            PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "ChampionshipElo", Value = wins[i] } } }, null, null);
+        }
+        return ids;
+    }
+
+    static T Ask<T>(Action<Action<T>> request) where T : class
+    {
+        T result = null;
+        request(r => result = r);
+        Assert.True(EngineHost.StepUntil(() => result != null, 1f));
+        return result;
+    }
+
+    static string ReadOnly(string key)
+    {
+        return Ask<GetUserDataResult>(done => PlayFabClientAPI.GetUserReadOnlyData(new GetUserDataRequest(), done, null)).Data[key].Value;
+    }
+
+    static int RoundWins()
+    {
+        return Ask<GetLeaderboardResult>(done => PlayFabClientAPI.GetLeaderboard(new GetLeaderboardRequest { StatisticName = "ChampionshipElo", MaxResultsCount = 20 }, done, null))
+            .Leaderboard.Single(entry => entry.PlayFabId == PlayFabLogin.m_PlayerPlayFabID).StatValue;
+    }
+
+    /// <summary>
+    /// The player starts the game: the menu with its championship screen (the fight button goes to
+    /// the arena as screen 4) and a core on the robot, once the online data is in.
+    /// </summary>
+    void StartMenu()
+    {
+        EngineHost.RegisterScene("Start", 0, () =>
+        {
+            Scenes.BuildMenu();
+            m_Menu = new MenuScene();
+            m_Menu.Screen<ChampionshipScreen_UI>(screen =>
+            {
+                screen.m_LevelName = ELevelName.Robot;
+                screen.m_CurrentScreenIndex = 4;
+                screen.m_TierUpScreen = Hidden("TierUpScreen");
+                screen.m_ReincarnationScreen = Hidden("ReincarnationScreen");
+                screen.m_TierMapGrp = m_Menu.Screen<TierMapScreen_UI>(map => map.m_TierUnlockedPartScreen = Hidden("TierUnlockedPartScreen"));
+            });
+        });
+        EngineHost.RegisterScene("Robot", 1, BuildArena);
+        EngineHost.LoadScene("Start");
+        WaitForMenu();
+        InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
+        // The menu takes scene changes after its first half second.
+        EngineHost.Run(0.5f);
+    }
+
+    static GameObject Hidden(string name)
+    {
+        GameObject screen = new GameObject(name);
+        screen.SetActive(false);
+        return screen;
+    }
+
+    void WaitForMenu()
+    {
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start" && PlayFabLogin.m_FinishedAllDataLoading, 10f));
+        EngineHost.Run(0.1f);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    void Restart()
+    {
+        QuitGame();
+        StartMenu();
+    }
+
+    /// <summary>
+    /// The player's wins in fights, as CGameMode hands them on at the end of the fights.
+    /// </summary>
+    static void WinInFights(int wins)
+    {
+        PlayFabLogin.AddChampionshipWinCountCache(PlayFabLogin.m_PlayerPlayFabID, wins);
+        PlayFabLogin.UpdateChampionshipWinCountDisplayData();
+    }
+
+    static void RoundStartedYesterday()
+    {
+        double start = CSingleton<CGameManager>.Instance.DateTimeToUnixTimestamp(DateTime.UtcNow.AddDays(-1));
+        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "ChampionshipTimestamp", start.ToString() } } }, null, null);
+    }
+
+    /// <summary>
+    /// The arena's championship part ("Robot", 1): its game mode with the match counter, the end and
+    /// skip buttons and the win streak screen. The robots come with issue "Arena fights".
+    /// </summary>
+    void BuildArena()
+    {
+        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
+        m_WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
+        {
+            screen.m_ScreenGroup = new GameObject("WinStreakScreenGroup");
+            screen.m_ScreenGroup.SetActive(false);
+            screen.m_WinStreakBonusText = new GameObject("BonusText").AddComponent<TextMeshProUGUI>();
+            screen.m_WinStreakText = new GameObject("StreakText").AddComponent<TextMeshProUGUI>();
+            screen.m_WinCountText = new GameObject("WinCountText").AddComponent<TextMeshProUGUI>();
+        });
+        m_Arena = EngineHost.Spawn<CGameMode>("GameMode", mode =>
+        {
+            mode.m_ChampionshipEndWinStreakScreen = m_WinStreakScreen;
+            foreach (string name in new[] { "m_NormalStatUI", "m_TagTeamStatUI", "m_ChampionshipUI", "m_ChampionshipSkipMatchBtn", "m_TapRaycastWholeScreen", "m_TapToStartScreen" })
+            {
+                typeof(CGameMode).GetField(name).SetValue(mode, new GameObject(name));
+            }
+            mode.m_ChampionshipEndMatchBtn = new GameObject("EndMatchButton", typeof(Button));
+            mode.m_ChampionshipMatchText = new GameObject("MatchText").AddComponent<TextMeshProUGUI>();
+        });
+        m_ArenaLoads++;
+    }
+
+    /// <summary>
+    /// Waits until the arena has loaded the given number of times and shows its championship match.
+    /// </summary>
+    void WaitForArena(int loads)
+    {
+        Assert.True(EngineHost.StepUntil(() => m_ArenaLoads == loads && m_Arena.m_ChampionshipUI.activeSelf, 10f));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    /// <summary>
+    /// The arena's verdict, as CGameMode.AddToRobotDestroyedList gives it once one side is left.
+    /// </summary>
+    void Result(bool won)
+    {
+        typeof(CGameMode).GetMethod(won ? "PlayerWin" : "PlayerLose", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_Arena, null);
+    }
+
+    /// <summary>
+    /// The win streak screen has counted into the total and closed: the menu is back.
+    /// </summary>
+    void CloseWinStreakScreen()
+    {
+        Assert.True(EngineHost.StepUntil(() => m_WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
+        m_WinStreakScreen.CloseScreen();
+        WaitForMenu();
+    }
+
+    [Fact]
+    public void OpeningTheScreenListsTheRoundByWinsWithThePlayersRowTheTiersPrizesAndTheCountdown()
+    {
+        Rivals(5, 9, 2);
+        StartMenu();
+        CPlayerData.AddPlayerRank();
+        WinInFights(3);
+
+        Screen.OpenScreen();
+        EngineHost.Run(1f);
+
+        ChampionshipScreen_UI screen = Screen;
+        Assert.True(screen.m_ScreenGroup.activeSelf);
+        string[] rows = screen.m_RankUIList.Where(row => row.gameObject.activeSelf)
+            .Select(row => row.m_RankText.text + " " + row.m_TeamNameText.text + " " + row.m_WinCountText.text).ToArray();
+        Assert.Equal(new[] { "1 Rival1 9", "2 Rival0 5", "3 PlayerName 3", "4 Rival2 2" }, rows);
+        Assert.Equal(new[] { false, false, true, false }, screen.m_RankUIList.Take(4).Select(row => row.m_RowBGImage.color != Color.white));
+        Assert.True(screen.m_FightButton.interactable);
+        Assert.True(screen.m_Group7.activeSelf);
+        // Tier 2's prize table.
+        Assert.Equal(new[] { "20000", "10000", "3500", "1500", "25", "15", "5", "2" },
+            new[] { screen.m_PrizeCoin1_Text, screen.m_PrizeCoin2_Text, screen.m_PrizeCoin3_Text, screen.m_PrizeCoin4_Text,
+                screen.m_PrizeGem1_Text, screen.m_PrizeGem2_Text, screen.m_PrizeGem3_Text, screen.m_PrizeGem4_Text }.Select(text => text.text));
+        // The round ends at UTC midnight.
+        int[] shown = screen.m_TimerText.text.Split(' ').Select(part => int.Parse(part.TrimEnd('d', 'h', 'm', 's'))).ToArray();
+        double left = (DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+        Assert.InRange(shown[0] * 86400 + shown[1] * 3600 + shown[2] * 60 + shown[3], left - 2, left + 1);
+        Assert.False(screen.m_TimerReachedImage.activeSelf);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void FightsMeetTheOpponentsInTurnAndTheStreakBonusReachesTheBackendBackInTheMenu()
+    {
+        List<string> rivals = Rivals(3, 2, 1);
+        StartMenu();
+        Screen.OpenScreen();
+
+        Screen.OpenLevelName();
+        WaitForArena(1);
+        Assert.Equal(4, CPlayerData.CurrentScreenIndex);
+        Assert.Equal(rivals[0], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
+        Assert.Equal("1", m_Arena.m_ChampionshipMatchText.text);
+
+        Result(true);
+        WaitForArena(2);
+        Assert.Equal(rivals[1], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
+        Assert.Equal("2", m_Arena.m_ChampionshipMatchText.text);
+
+        Result(false);
+        WaitForArena(3);
+        Assert.Equal(rivals[2], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
+        Assert.Equal("3", m_Arena.m_ChampionshipMatchText.text);
+
+        // The last fight won: two wins and their bonus of one.
+        Result(true);
+        Assert.True(EngineHost.StepUntil(() => m_WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
+        Assert.Equal(new[] { "1", "2", "0" }, new[] { m_WinStreakScreen.m_WinStreakBonusText.text, m_WinStreakScreen.m_WinStreakText.text, m_WinStreakScreen.m_WinCountText.text });
+        ChampionshipWinStreakScreenUI winStreakScreen = m_WinStreakScreen;
+        CloseWinStreakScreen();
+
+        Assert.Equal(new[] { "0", "0", "3" }, new[] { winStreakScreen.m_WinStreakBonusText.text, winStreakScreen.m_WinStreakText.text, winStreakScreen.m_WinCountText.text });
+        Assert.Equal(3, RoundWins());
+        Screen.OpenScreen();
+        // The opponent who won is credited with a win in the round as the player sees it.
+        string[] rows = Screen.m_RankUIList.Where(row => row.gameObject.activeSelf).Select(row => row.m_TeamNameText.text + " " + row.m_WinCountText.text).ToArray();
+        Assert.Equal(new[] { "Rival0 3", "Rival1 3", "PlayerName 3", "Rival2 1" }.OrderBy(row => row), rows.OrderBy(row => row));
+        Assert.False(Screen.m_TierUpScreen.activeSelf);
+        Assert.Equal(0, GameInstance.m_ChampionshipMatchCount);
+    }
+}
