@@ -43,7 +43,7 @@ public class CPlayerData : CSingleton<CPlayerData>
     public static int m_SelectedLightIndex = 0;
 
     //Tag Team Name
-    private static string m_TagTeamName;
+    private static string m_TagTeamName = "";
     public static int m_OldExpAmount = 0;
 
 

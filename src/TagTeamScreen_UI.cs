@@ -490,7 +490,7 @@ public class TagTeamScreen_UI: MonoBehaviour {
         print("CPlayer_OnCreateSharedGroupSuccess, update tag team name on server");
         // The name is written to the group only after creation succeeds, because the group must
         // exist before data can be written to it.
-        PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "TagTeamName", CPlayerData.TagTeamName);
+        PlayFabFriendGroup.UpdateSharedGroupData(evt.m_GroupDataID, "TagTeamName", CPlayerData.TagTeamName);
     }
 
     public void OnPressCreatorDeclineMember(string declinedID)
@@ -550,6 +550,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             
             CPlayerData.m_TagGroupID = "TagTeamID_" + PlayFabLogin.m_PlayerPlayFabID;
             SetTagTeamMembership(ETagTeamMembership.Creator);
+            PlayFabFriendGroup.RemovePlayerTagServerCall(PlayFabLogin.m_PlayerPlayFabID, "TagTeamCreatorPending");
+            PlayFabFriendGroup.AddPlayerTagServerCall(PlayFabLogin.m_PlayerPlayFabID, "TagTeamCreator");
             PlayFabLogin.m_TagPartnerID = evt.m_JoinerID;
 
             m_CreatorStatusScreenGroup.SetActive(false);
@@ -619,20 +621,19 @@ public class TagTeamScreen_UI: MonoBehaviour {
 
         PlayFabFriendGroup.TagTeamJoinerJoinTeam(groupId, creatorID);
 
-        SetTagTeamMembership(ETagTeamMembership.Joiner);
-        PlayFabFriendGroup.RemoveAllJoinedTagTeamGroup(groupId);
+        // The request waits for the creator: a pending joiner polls its requests until accepted.
+        SetTagTeamMembership(ETagTeamMembership.PendingJoiner);
+        PlayFabFriendGroup.AddPlayerTagServerCall(PlayFabLogin.m_PlayerPlayFabID, "TagTeamJoinerPending");
 
         CPlayerData.m_TagGroupID = groupId;
 
-        CPlayerData.m_JoinedTeamIdList.Clear();
+        CPlayerData.m_JoinedTeamIdList.Add(groupId);
 
         EvaluateMainScreenOpen();
 
         // The joiner's machine index is stored in the shared group so the creator can show this
         // robot.
         PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex", CPlayerData.m_CurrentSelectedMachineIndex.ToString());
-
-        PlayFabLogin.UpdateTagTeamPartnerRobotData(creatorID);
     }
 
     public void OnPressCancelTeam(string groupId)
@@ -928,7 +929,6 @@ public class TagTeamScreen_UI: MonoBehaviour {
         CPlayerData.TagTeamWinAmount = 0;
         CPlayerData.TagTeamTimePassed = 0f;
         m_HasReachedTime = false;
-        UpdatePlayerTagTeamDataName();
 
         CEventManager.QueueEvent(new CEventUI_TagTeamMatchesOver(m_PlayerRanking));
 
@@ -945,6 +945,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
         {
             m_CrateManager.GetCrateContent(ECrateType.Normal, m_PrizeCoin3, m_PrizeGem3, 1);
         }
+        // The ranking shows the new round once the prize of the rank reached is given.
+        UpdatePlayerTagTeamDataName();
     }
 
     private void EvaluateTimeLeft()

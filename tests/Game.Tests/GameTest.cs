@@ -49,13 +49,14 @@ public abstract class GameTest : IDisposable
 
     /// <summary>
     /// The game's start: the menu scene, stepped until the save is loaded or created and the
-    /// online loading is done.
+    /// online loading is done. The scene may hold more screens (the ones under test).
     /// </summary>
-    protected void StartGame()
+    protected void StartGame(Action screens = null)
     {
         bool gameDataLoaded = false;
         CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => gameDataLoaded = true);
         Scenes.Register();
+        if (screens != null) EngineHost.RegisterScene("Start", 0, () => { Scenes.BuildMenu(); screens(); });
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded && PlayFabLogin.m_FinishedAllDataLoading, 30f));
         Assert.Empty(EngineHost.Errors);
