@@ -60,7 +60,7 @@ public class TagTeamTests : GameTest
 
     /// <summary>
     /// The player of that device starts the game after the one before quits: a fresh process, whose
-    /// tag-team data in memory is what the device saved.
+    /// tag-team data in memory is what the device saved (a new device: no name, group or requests).
     /// </summary>
     void Start(string device)
     {
