@@ -13,6 +13,7 @@ using UnityEngine.UI;
 public static class ArenaScene
 {
     public static RobotCharacter Player, Enemy;
+    public static RobotCharacter PlayerTag, EnemyTag;
     public static CGameMode GameMode;
     public static TimeUpSawBlade SawBladeLeft, SawBladeRight;
     public static WinScreenUI WinScreen;
@@ -40,6 +41,14 @@ public static class ArenaScene
 
         Player = Robot("PlayerRobot", true, -2f);
         Enemy = Robot("EnemyRobot", false, 2f);
+        // The tag-team pair, inactive until the game mode brings them in: the partner fights on
+        // the player's side (team 0) under the AI.
+        PlayerTag = Robot("PlayerTagRobot", false, -3f);
+        PlayerTag.m_TeamIndex = 0;
+        PlayerTag.m_Mesh.transform.rotation = Player.m_Mesh.transform.rotation;
+        EnemyTag = Robot("EnemyTagRobot", false, 3f);
+        PlayerTag.gameObject.SetActive(false);
+        EnemyTag.gameObject.SetActive(false);
 
         GameObject pooledFX = Prefab("PooledHitFX", typeof(ParticleSystem), typeof(DeactivateAfterTime));
         Pool = EngineHost.Spawn<PoolingManager>("PoolingManager", pool =>
@@ -69,6 +78,8 @@ public static class ArenaScene
         {
             cam.m_Player = Player.m_Movement.transform;
             cam.m_Enemy = Enemy.m_Movement.transform;
+            cam.m_PlayerTag = PlayerTag.m_Movement.transform;
+            cam.m_EnemyTag = EnemyTag.m_Movement.transform;
         });
 
         GameMode = EngineHost.Spawn<CGameMode>("GameMode", mode =>
@@ -77,6 +88,8 @@ public static class ArenaScene
             mode.m_WinScreen = WinScreen;
             mode.m_SawBladeLeft = SawBladeLeft;
             mode.m_SawBladeRight = SawBladeRight;
+            mode.m_TagTeamRobotPlayer = PlayerTag;
+            mode.m_TagTeamRobotEnemy = EnemyTag;
             mode.m_NormalStatUI = new GameObject("NormalStatUI");
             mode.m_TagTeamStatUI = new GameObject("TagTeamStatUI");
             mode.m_TapRaycastWholeScreen = new GameObject("TapRaycastWholeScreen");
@@ -177,6 +190,8 @@ public static class ArenaScene
             blade.m_Wall = new GameObject(name + "Wall");
             blade.m_PlayerRobot = Player;
             blade.m_EnemyRobot = Enemy;
+            blade.m_PlayerRobotTag = PlayerTag;
+            blade.m_EnemyRobotTag = EnemyTag;
         });
     }
 

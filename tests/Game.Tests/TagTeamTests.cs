@@ -71,6 +71,7 @@ public class TagTeamTests : GameTest
         CPlayerData.m_TagTeamData = new TagTeamData();
         PlayFabLogin.m_TagPartnerMachineIndex = 0;
         UseDevice(device);
+        ArenaScene.Register();
         StartGame(TagTeamScreens);
         m_IDs[device] = PlayFabLogin.m_PlayerPlayFabID;
     }
@@ -360,29 +361,46 @@ public class TagTeamTests : GameTest
     }
 
     /// <summary>
-    /// The fight goes to the arena as the tag-team screen (3) with a core on the robot, and is
-    /// refused without one. The arena's side (the partner's robot beside the player's, the win
-    /// counted) comes with the arena.
+    /// Bob takes the team to a fight, refused while his robot has no core. In the arena Alice's
+    /// robot stands beside his against two generated ones; when both fall to the team's blows the
+    /// win counts for the team and for Bob, and the menu's ranking shows it.
     /// </summary>
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void TheTeamFightGoesToTheArenaOnlyWithACore(bool hasCore)
+    [Fact]
+    public void TheTeamFightPutsThePartnersRobotBesideThePlayersAndItsWinCountsForTheTeam()
     {
-        NewPlayer("A", "Alice");
-        CPlayerData.CurrentScreenIndex = 0;
-        if (!hasCore) InventoryBase.Equip_Core(null, true);
-        CEventPlayer_ChangeScene change = null;
+        FormTeam();
+        // Past the tutorial's first fights, where the arena's other robots fight unarmed.
+        CPlayerData.m_TutorialIndex = 11;
         bool noCore = false;
-        CEventManager.AddListener<CEventPlayer_ChangeScene>(evt => change = evt);
         CEventManager.AddListener<CEventPlayer_NoCoreEquipped>(evt => noCore = true);
-
+        BasePartDataStruct core = CPlayerData.Core;
+        InventoryBase.Equip_Core(null, true);
         Screen.OpenLevelName();
-        EngineHost.Run(0.1f);
+        EngineHost.Run(0.5f);
+        Assert.True(noCore && EngineHost.ActiveScene == "Start");
 
-        Assert.Equal(hasCore ? ELevelName.Robot : ELevelName.None, change == null ? ELevelName.None : change.m_SceneName);
-        Assert.Equal(hasCore ? 3 : 0, CPlayerData.CurrentScreenIndex);
-        Assert.Equal(!hasCore, noCore);
+        InventoryBase.Equip_Core(core, true);
+        Screen.OpenLevelName();
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Robot" && CGameMode.m_ActiveRobots.Count == 4, 5f));
+        RobotCharacter partner = ArenaScene.PlayerTag;
+        Assert.Equal(("Alice", ECore.Medium, 0), (partner.m_NameTextTop.text, partner.m_Machine.m_Core.m_CoreIndex, partner.m_TeamIndex));
+        Assert.True(partner.m_Machine.m_IsRealPlayerData);
+        Assert.All(new[] { ArenaScene.Enemy, ArenaScene.EnemyTag }, foe => Assert.NotEqual(ECore.None, foe.m_Machine.m_Core.m_CoreIndex));
+
+        ArenaScene.GameMode.TapScreenStartGame();
+        // Each foe in turn falls to a blow beyond its HP, as a hurt box hands it on.
+        foreach (RobotCharacter foe in new[] { ArenaScene.Enemy, ArenaScene.EnemyTag })
+        {
+            EngineHost.Run(0.5f);
+            foe.ReceiveDamage(foe.m_HPMax + 1f);
+        }
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start", 5f));
+        EngineHost.Run(0.5f);
+
+        Assert.Equal((1, 1), (CPlayerData.m_TagTeamData.winCount, CPlayerData.TagTeamWinAmount));
+        TagTeamRanking_UI row = Screen.m_RankUIList.Single(rank => rank.m_TeamNameText.text == "Wolves");
+        Assert.Equal("1", row.m_WinCountText.text);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Theory]
