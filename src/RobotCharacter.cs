@@ -876,7 +876,7 @@ public class RobotCharacter : MonoBehaviour
             m_AiTimer += Time.deltaTime;
             if (m_AiTimer >= m_AiTime)
             {
-                float dotResult = Vector3.Dot((m_Movement.transform.position - m_Movement.transform.position).normalized, m_Movement.transform.forward);
+                float dotResult = Vector3.Dot((m_PlayerTransform.position - m_Movement.transform.position).normalized, m_Movement.transform.forward);
                 // This is the percentage chance, out of a 0-99 roll, that the AI picks the left
                 // boost. It starts at 50 and moves to 80 or 20 depending on facing when the dot
                 // result is at or beyond plus or minus 0.5.
