@@ -17,7 +17,8 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The menu scene's managers and its loading screen.
+    /// The menu scene's managers, its loading screen and the screen that pays for the robot's
+    /// defences while the player was away.
     /// </summary>
     public static void BuildMenu()
     {
@@ -31,6 +32,12 @@ public static class Scenes
         new GameObject("Analytics", typeof(UnityAnalytic), typeof(FacebookManager));
         GameObject screenGroup = new GameObject("LoadingScreenGroup");
         EngineHost.Spawn<LoadingScreen>("LoadingScreen", loading => loading.m_ScreenGrp = screenGroup);
+        EngineHost.Spawn<DefendedCountScreen>("DefendedCountScreen", screen =>
+        {
+            screen.m_ScreenGroup = Group("DefendedCountScreenGroup", false);
+            screen.m_WinCountText = UI<TextMeshProUGUI>("DefendedCountText");
+            screen.m_CoinRewardText = UI<TextMeshProUGUI>("DefendedCoinRewardText");
+        });
         BuildCrateScreens();
     }
 

@@ -16,20 +16,20 @@ public static class ArenaScene
     public static CGameMode GameMode;
     public static TimeUpSawBlade SawBladeLeft, SawBladeRight;
     public static WinScreenUI WinScreen;
+    public static ChampionshipWinStreakScreenUI WinStreakScreen;
     public static GameObject TapToFightGroup;
     public static Image BoostButton;
     public static PoolingManager Pool;
 
     /// <summary>
-    /// The menu ("Start", 0) and the arena ("Robot", 1).
+    /// The arena ("Robot", 1), beside the menu that GameTest.StartGame registers.
     /// </summary>
     public static void Register()
     {
-        Scenes.Register();
         EngineHost.RegisterScene("Robot", 1, Build);
     }
 
-    static void Build()
+    public static void Build()
     {
         new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
 
@@ -71,16 +71,59 @@ public static class ArenaScene
             cam.m_Enemy = Enemy.m_Movement.transform;
         });
 
+        WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
+        {
+            screen.m_ScreenGroup = Make("WinStreakScreenGroup", screen.transform, Vector3.zero);
+            screen.m_ScreenGroup.SetActive(false);
+            screen.m_WinStreakBonusText = Make("BonusText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            screen.m_WinStreakText = Make("StreakText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            screen.m_WinCountText = Make("WinCountText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        });
+
         GameMode = EngineHost.Spawn<CGameMode>("GameMode", mode =>
         {
             mode.m_Camera = camera;
             mode.m_WinScreen = WinScreen;
+            mode.m_ChampionshipEndWinStreakScreen = WinStreakScreen;
             mode.m_SawBladeLeft = SawBladeLeft;
             mode.m_SawBladeRight = SawBladeRight;
             mode.m_NormalStatUI = new GameObject("NormalStatUI");
             mode.m_TagTeamStatUI = new GameObject("TagTeamStatUI");
             mode.m_TapRaycastWholeScreen = new GameObject("TapRaycastWholeScreen");
+            mode.m_TapToStartScreen = new GameObject("TapToStartScreen");
+            mode.m_ChampionshipUI = new GameObject("ChampionshipUI");
+            mode.m_ChampionshipMatchText = new GameObject("MatchText", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            mode.m_ChampionshipEndMatchBtn = new GameObject("EndMatchButton", typeof(Button));
+            mode.m_ChampionshipSkipMatchBtn = new GameObject("SkipMatchButton", typeof(Button));
         });
+    }
+
+    /// <summary>
+    /// The player taps the screen: the tap-to-start button starts the match, and the touch ends.
+    /// </summary>
+    public static void TapToFight()
+    {
+        Input.MouseDown.Add(0);
+        EngineHost.Step();
+        GameMode.TapScreenStartGame();
+        Input.MouseUp.Add(0);
+        EngineHost.Step();
+    }
+
+    /// <summary>
+    /// Runs the robot's HP out with the desktop keys that hit for 1000: F the opponent, G the player.
+    /// </summary>
+    public static void KnockOut(RobotCharacter robot)
+    {
+        Xunit.Assert.True(EngineHost.StepUntil(() =>
+        {
+            if (robot.m_IsDead)
+            {
+                return true;
+            }
+            Input.KeysDown.Add(robot.m_IsPlayer ? KeyCode.G : KeyCode.F);
+            return false;
+        }, 1f));
     }
 
     /// <summary>

@@ -9,16 +9,13 @@ using Xunit;
 public class ArenaTests : GameTest
 {
     /// <summary>
-    /// The menu with its save loaded (the online loading is not waited for) and the starter robot
-    /// built: the starter core, head, arm and leg, a katana in the left hand and a ball in the right.
+    /// The game started and the starter robot built: the starter core, head, arm and leg, a katana
+    /// in the left hand and a ball in the right.
     /// </summary>
-    static void OpenMenuWithStarterRobot()
+    void OpenMenuWithStarterRobot()
     {
-        bool loaded = false;
-        CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => loaded = true);
         ArenaScene.Register();
-        EngineHost.LoadScene("Start");
-        Assert.True(EngineHost.StepUntil(() => loaded, 10f));
+        StartGame();
 
         InventoryPartData parts = InventoryBase.m_InventoryPartDataList;
         InventoryBase.Equip_Core(parts.m_CorePartList[0], false);
@@ -52,34 +49,6 @@ public class ArenaTests : GameTest
             button.m_CurrentScreenIndex = screenIndex;
         });
         EnterArena(fightButton.OpenLevelName);
-    }
-
-    /// <summary>
-    /// The player taps the screen: the tap-to-start button starts the match, and the touch ends.
-    /// </summary>
-    static void TapToFight()
-    {
-        Input.MouseDown.Add(0);
-        EngineHost.Step();
-        ArenaScene.GameMode.TapScreenStartGame();
-        Input.MouseUp.Add(0);
-        EngineHost.Step();
-    }
-
-    /// <summary>
-    /// Runs the robot's HP out with the desktop keys that hit for 1000: F the opponent, G the player.
-    /// </summary>
-    static void KnockOut(RobotCharacter robot)
-    {
-        Assert.True(EngineHost.StepUntil(() =>
-        {
-            if (robot.m_IsDead)
-            {
-                return true;
-            }
-            Input.KeysDown.Add(robot.m_IsPlayer ? KeyCode.G : KeyCode.F);
-            return false;
-        }, 1f));
     }
 
     static Weapon WeaponAt(GameObject mount)
@@ -137,7 +106,7 @@ public class ArenaTests : GameTest
         Assert.Equal((float)CPlayerData.HP, player.m_HPMax);
         Assert.NotEqual(ECore.None, enemy.m_Machine.m_Core.m_CoreIndex);
         Assert.Equal((float)enemy.m_Machine.GetHPTotal(), enemy.m_HPMax);
-        TapToFight();
+        ArenaScene.TapToFight();
         Assert.False(ArenaScene.TapToFightGroup.activeSelf);
 
         // Melee: the katana touches the opponent's body.
@@ -157,7 +126,7 @@ public class ArenaTests : GameTest
         Assert.True(EngineHost.StepUntil(() => playerShot() != null, 2f));
         Assert.Same(shot, playerShot());
 
-        KnockOut(enemy);
+        ArenaScene.KnockOut(enemy);
         Assert.False(enemy.m_Mesh.GetComponent<CharacterController>().enabled);
         EngineHost.Run(4.5f);
 
@@ -220,8 +189,8 @@ public class ArenaTests : GameTest
         Assert.Equal(opponent.m_Name, ArenaScene.Enemy.m_NameTextTop.text);
         Assert.Equal(opponent.core, ArenaScene.Enemy.m_Machine.m_Core.m_CoreIndex);
         Assert.Equal(opponent.LWeapon, ArenaScene.Enemy.m_Machine.m_LWeapon.m_WeaponIndex);
-        TapToFight();
-        KnockOut(ArenaScene.Enemy);
+        ArenaScene.TapToFight();
+        ArenaScene.KnockOut(ArenaScene.Enemy);
 
         // Back in the menu about four seconds later, the saved win count has grown by one.
         Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start", 5f));
@@ -277,7 +246,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        TapToFight();
+        ArenaScene.TapToFight();
         RobotCharacter player = ArenaScene.Player;
         Transform body = player.m_Movement.transform;
 
@@ -316,7 +285,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        TapToFight();
+        ArenaScene.TapToFight();
         RobotCharacter player = ArenaScene.Player;
         float rate = player.m_BoosterRefillRate;
         Assert.Equal((float)CPlayerData.Energy / CPlayerData.EnergyMax + 0.2f, rate);
@@ -343,7 +312,7 @@ public class ArenaTests : GameTest
         CEventManager.AddListener<CEventPlayer_SawbladeActivated>(evt => activated = true);
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        TapToFight();
+        ArenaScene.TapToFight();
         TimeUpSawBlade blade = ArenaScene.SawBladeLeft;
         RobotCharacter player = ArenaScene.Player, enemy = ArenaScene.Enemy;
         float startX = blade.transform.position.x;
@@ -407,31 +376,6 @@ public class ArenaTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    [Fact]
-    public void DefendedCountScreenPaysAHundredCoinsPerDefence()
-    {
-        OpenMenuWithStarterRobot();
-        DefendedCountScreen screen = Spawn<DefendedCountScreen>(ui =>
-        {
-            ui.m_ScreenGroup = Hidden("DefendedCountScreen");
-            ui.m_WinCountText = Text("WinCount");
-            ui.m_CoinRewardText = Text("CoinReward");
-        });
-        int coins = CPlayerData.CoinAmount;
-
-        // What the backend reports on a start after three defences (the count itself waits on it).
-        CEventManager.QueueEvent(new CEventUI_OpenDefendedCountScreen(3));
-        EngineHost.Step();
-        Assert.True(screen.m_ScreenGroup.activeSelf);
-        Assert.Equal("3", screen.m_WinCountText.text);
-        Assert.Equal("+300", screen.m_CoinRewardText.text);
-
-        screen.CollectReward();
-        EngineHost.Step();
-        Assert.False(screen.m_ScreenGroup.activeSelf);
-        Assert.Equal(coins + 300, CPlayerData.CoinAmount);
-    }
-
     [Theory]
     [InlineData(EWeapon.Katana, 0f, 0.25f)]
     [InlineData(EWeapon.Axe, 0f, 0.625f)]
@@ -444,7 +388,7 @@ public class ArenaTests : GameTest
         EnterArena(2);
         RobotCharacter player = ArenaScene.Player, enemy = ArenaScene.Enemy;
         player.m_Movement.m_MoveSpeed = 0f;
-        TapToFight();
+        ArenaScene.TapToFight();
         EngineHost.Step();
         Weapon weapon = WeaponAt(player.m_RWeapon);
         Assert.Equal(InventoryBase.m_Data[(int)weaponIndex].m_MinDamage, weapon.m_MinDamage);
@@ -508,9 +452,9 @@ public class ArenaTests : GameTest
         EnterArena(screenIndex);
         int menuLoads = 0;
         CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => menuLoads++);
-        TapToFight();
+        ArenaScene.TapToFight();
 
-        KnockOut(playerWins ? ArenaScene.Enemy : ArenaScene.Player);
+        ArenaScene.KnockOut(playerWins ? ArenaScene.Enemy : ArenaScene.Player);
         EngineHost.Run(5f);
 
         // A return to the menu reloads the save that the arena wrote.
@@ -525,39 +469,54 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
-    public void QuickFightAgainstAnotherPlayersRobotTakesItsStoredStats()
+    public void QuickFightsLostToAnotherPlayersRobotPayItsOwnerAHundredCoinsPerDefenceAtTheirNextStart()
     {
+        // Another player's robot, published as that player's game saves.
+        UseDevice("rival");
         OpenMenuWithStarterRobot();
-        // A streak of one or more always meets another player's robot when the backend has one.
-        CPlayerData.WinStreak = 1;
-        PlayFabLogin.m_HasLogin = true;
-        PlayFabLogin.m_QuickFightPlayerData = new PlayerCustomPlayfabData { playfabID = "RIVAL", playerName = "Rival" };
-        PlayFabLogin.m_QuickFightMachineData = new CustomMachineData
-        {
-            m_Name = "Crusher", core = ECore.Heavy, head = EHead.Heavy, arm = EArm.Heavy, leg = ELeg.Heavy,
-            LWeapon = EWeapon.Axe, RWeapon = EWeapon.Sword, LWeaponAtk = 21, RWeaponAtk = 23, AtkTotal = 44,
-            HP = 777, EN = 30, ENMax = 60, isRealPlayerData = true
-        };
-        try
-        {
-            EnterArena(2);
-        }
-        finally
-        {
-            PlayFabLogin.m_HasLogin = false;
-            PlayFabLogin.m_QuickFightMachineData = default(CustomMachineData);
-        }
+        CPlayerData.RobotName = "Crusher";
+        int rivalHP = CPlayerData.HP;
+        float rivalAtk = CPlayerData.LWeapon.GetMinDamageTotal();
+        QuitGame();
 
-        RobotCharacter enemy = ArenaScene.Enemy;
-        Assert.Equal("Rival", enemy.m_NameTextTop.text);
-        Assert.Equal("Crusher", enemy.m_NameText.text);
-        Assert.Equal(777f, enemy.m_HPMax);
-        Assert.Equal(0.7f, enemy.m_BoosterRefillRate, 4);
-        Assert.Equal(21f, WeaponAt(enemy.m_LWeapon).m_MinDamage);
-        Assert.Equal(23f, WeaponAt(enemy.m_RWeapon).m_MinDamage);
-        Assert.Equal("44", enemy.m_HPBar.m_AtkText.text);
-        // A loss credits this player's robot with a defence on the backend.
-        Assert.True(CGameMode.m_IsChallengingRealPlayer);
-        Assert.Equal("RIVAL", CGameMode.m_RealPlayerPlayfabID);
+        UseDevice("player");
+        OpenMenuWithStarterRobot();
+        for (int fight = 0; fight < 2; fight++)
+        {
+            // A streak of one or more always meets another player's robot when the round has one.
+            CPlayerData.WinStreak = 1;
+            QuickFightUI quickFight = Spawn<QuickFightUI>(ui => { ui.m_LevelName = ELevelName.Robot; ui.m_CurrentScreenIndex = 2; });
+            EnterArena(quickFight.OnPressQuickFightButton);
+
+            RobotCharacter enemy = ArenaScene.Enemy;
+            Assert.Equal("Crusher", enemy.m_NameText.text);
+            Assert.Equal((float)rivalHP, enemy.m_HPMax);
+            Assert.Equal(rivalAtk, WeaponAt(enemy.m_LWeapon).m_MinDamage);
+            ArenaScene.TapToFight();
+            ArenaScene.KnockOut(ArenaScene.Player);
+            Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start" && PlayFabLogin.m_FinishedAllDataLoading, 6f));
+            EngineHost.Run(0.5f);
+        }
+        QuitGame();
+
+        UseDevice("rival");
+        StartGame();
+        int coins = CPlayerData.CoinAmount;
+        DefendedCountScreen screen = UnityEngine.Object.FindObjectOfType<DefendedCountScreen>();
+        EngineHost.Step();
+        Assert.True(screen.m_ScreenGroup.activeSelf);
+        Assert.Equal(new[] { "2", "+200" }, new[] { screen.m_WinCountText.text, screen.m_CoinRewardText.text });
+        screen.CollectReward();
+        EngineHost.Step();
+        Assert.False(screen.m_ScreenGroup.activeSelf);
+        Assert.Equal(coins + 200, CPlayerData.CoinAmount);
+        QuitGame();
+
+        // The count was cleared on the backend: the next start shows no screen.
+        StartGame();
+        EngineHost.Run(0.5f);
+        Assert.False(UnityEngine.Object.FindObjectOfType<DefendedCountScreen>().m_ScreenGroup.activeSelf);
+        Assert.Equal(coins + 200, CPlayerData.CoinAmount);
+        Assert.Empty(EngineHost.Errors);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using PlayFab;
 using PlayFab.ClientModels;
 using TMPro;
@@ -16,8 +15,6 @@ using Xunit;
 public class ChampionshipTests : GameTest
 {
     MenuScene m_Menu;
-    CGameMode m_Arena;
-    ChampionshipWinStreakScreenUI m_WinStreakScreen;
     int m_ArenaLoads;
 
     ChampionshipScreen_UI Screen { get { return m_Menu.Screen<ChampionshipScreen_UI>(); } }
@@ -76,7 +73,11 @@ public class ChampionshipTests : GameTest
                 screen.m_TierMapGrp = m_Menu.Screen<TierMapScreen_UI>(map => map.m_TierUnlockedPartScreen = Hidden("TierUnlockedPartScreen"));
             });
         });
-        EngineHost.RegisterScene("Robot", 1, BuildArena);
+        EngineHost.RegisterScene("Robot", 1, () =>
+        {
+            ArenaScene.Build();
+            m_ArenaLoads++;
+        });
         EngineHost.LoadScene("Start");
         WaitForMenu();
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
@@ -120,47 +121,21 @@ public class ChampionshipTests : GameTest
     }
 
     /// <summary>
-    /// The arena's championship part ("Robot", 1): its game mode with the match counter, the end and
-    /// skip buttons and the win streak screen. The robots come with issue "Arena fights".
-    /// </summary>
-    void BuildArena()
-    {
-        new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
-        m_WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
-        {
-            screen.m_ScreenGroup = Hidden("WinStreakScreenGroup");
-            screen.m_WinStreakBonusText = new GameObject("BonusText").AddComponent<TextMeshProUGUI>();
-            screen.m_WinStreakText = new GameObject("StreakText").AddComponent<TextMeshProUGUI>();
-            screen.m_WinCountText = new GameObject("WinCountText").AddComponent<TextMeshProUGUI>();
-        });
-        m_Arena = EngineHost.Spawn<CGameMode>("GameMode", mode =>
-        {
-            mode.m_ChampionshipEndWinStreakScreen = m_WinStreakScreen;
-            foreach (string name in new[] { "m_NormalStatUI", "m_TagTeamStatUI", "m_ChampionshipUI", "m_ChampionshipSkipMatchBtn", "m_TapRaycastWholeScreen", "m_TapToStartScreen" })
-            {
-                typeof(CGameMode).GetField(name).SetValue(mode, new GameObject(name));
-            }
-            mode.m_ChampionshipEndMatchBtn = new GameObject("EndMatchButton", typeof(Button));
-            mode.m_ChampionshipMatchText = new GameObject("MatchText").AddComponent<TextMeshProUGUI>();
-        });
-        m_ArenaLoads++;
-    }
-
-    /// <summary>
     /// Waits until the arena has loaded the given number of times and shows its championship match.
     /// </summary>
     void WaitForArena(int loads)
     {
-        Assert.True(EngineHost.StepUntil(() => m_ArenaLoads == loads && m_Arena.m_ChampionshipUI.activeSelf, 10f));
+        Assert.True(EngineHost.StepUntil(() => m_ArenaLoads == loads && ArenaScene.GameMode.m_ChampionshipUI.activeSelf, 10f));
         Assert.Empty(EngineHost.Errors);
     }
 
     /// <summary>
-    /// The arena's verdict, as CGameMode.AddToRobotDestroyedList gives it once one side is left.
+    /// The match, started by a tap and ended when one robot is destroyed.
     /// </summary>
-    void Result(bool won)
+    static void Fight(bool won)
     {
-        typeof(CGameMode).GetMethod(won ? "PlayerWin" : "PlayerLose", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_Arena, null);
+        ArenaScene.TapToFight();
+        ArenaScene.KnockOut(won ? ArenaScene.Enemy : ArenaScene.Player);
     }
 
     /// <summary>
@@ -168,8 +143,8 @@ public class ChampionshipTests : GameTest
     /// </summary>
     void CloseWinStreakScreen()
     {
-        Assert.True(EngineHost.StepUntil(() => m_WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
-        m_WinStreakScreen.CloseScreen();
+        Assert.True(EngineHost.StepUntil(() => ArenaScene.WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
+        ArenaScene.WinStreakScreen.CloseScreen();
         WaitForMenu();
     }
 
@@ -213,6 +188,7 @@ public class ChampionshipTests : GameTest
         string rivalID = PlayFabLogin.m_PlayerPlayFabID;
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
         ECore rivalCore = CPlayerData.Core.m_CoreIndex;
+        int rivalHP = CPlayerData.HP;
         WinInFights(3);
         QuitGame();
         UseDevice("player");
@@ -225,25 +201,26 @@ public class ChampionshipTests : GameTest
         WaitForArena(1);
         Assert.Equal(4, CPlayerData.CurrentScreenIndex);
         Assert.Equal(rivals[0], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
-        Assert.True(PlayFabLogin.m_ChampionshipMachineData.isRealPlayerData);
-        Assert.Equal(rivalCore, PlayFabLogin.m_ChampionshipMachineData.core);
-        Assert.Equal("1", m_Arena.m_ChampionshipMatchText.text);
+        // The opponent's robot is the one the rival published.
+        Assert.Equal(rivalCore, ArenaScene.Enemy.m_Machine.m_Core.m_CoreIndex);
+        Assert.Equal((float)rivalHP, ArenaScene.Enemy.m_HPMax);
+        Assert.Equal("1", ArenaScene.GameMode.m_ChampionshipMatchText.text);
 
-        Result(true);
+        Fight(true);
         WaitForArena(2);
         Assert.Equal(rivals[1], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
-        Assert.Equal("2", m_Arena.m_ChampionshipMatchText.text);
+        Assert.Equal("2", ArenaScene.GameMode.m_ChampionshipMatchText.text);
 
-        Result(false);
+        Fight(false);
         WaitForArena(3);
         Assert.Equal(rivals[2], PlayFabLogin.m_ChampionshipOpponentPlayerData.playfabID);
-        Assert.Equal("3", m_Arena.m_ChampionshipMatchText.text);
+        Assert.Equal("3", ArenaScene.GameMode.m_ChampionshipMatchText.text);
 
         // The last fight won: two wins and their bonus of one.
-        Result(true);
-        Assert.True(EngineHost.StepUntil(() => m_WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
-        Assert.Equal(new[] { "1", "2", "0" }, new[] { m_WinStreakScreen.m_WinStreakBonusText.text, m_WinStreakScreen.m_WinStreakText.text, m_WinStreakScreen.m_WinCountText.text });
-        ChampionshipWinStreakScreenUI winStreakScreen = m_WinStreakScreen;
+        Fight(true);
+        Assert.True(EngineHost.StepUntil(() => ArenaScene.WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
+        Assert.Equal(new[] { "1", "2", "0" }, new[] { ArenaScene.WinStreakScreen.m_WinStreakBonusText.text, ArenaScene.WinStreakScreen.m_WinStreakText.text, ArenaScene.WinStreakScreen.m_WinCountText.text });
+        ChampionshipWinStreakScreenUI winStreakScreen = ArenaScene.WinStreakScreen;
         CloseWinStreakScreen();
 
         Assert.Equal(new[] { "0", "0", "3" }, new[] { winStreakScreen.m_WinStreakBonusText.text, winStreakScreen.m_WinStreakText.text, winStreakScreen.m_WinCountText.text });
@@ -434,11 +411,11 @@ public class ChampionshipTests : GameTest
         WaitForArena(1);
 
         GameInstance.m_ChampionshipWinCount = wins;
-        m_Arena.OnPressChampionshipEndButton();
+        ArenaScene.GameMode.OnPressChampionshipEndButton();
         if (wins > 0)
         {
-            Assert.True(EngineHost.StepUntil(() => m_WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
-            Assert.Equal(bonus.ToString(), m_WinStreakScreen.m_WinStreakBonusText.text);
+            Assert.True(EngineHost.StepUntil(() => ArenaScene.WinStreakScreen.m_ScreenGroup.activeSelf, 5f));
+            Assert.Equal(bonus.ToString(), ArenaScene.WinStreakScreen.m_WinStreakBonusText.text);
             CloseWinStreakScreen();
         }
         WaitForMenu();
@@ -456,7 +433,7 @@ public class ChampionshipTests : GameTest
         Screen.OpenLevelName();
         WaitForArena(1);
 
-        Result(true);
+        Fight(true);
         CloseWinStreakScreen();
 
         ChampionshipScreen_UI screen = Screen;

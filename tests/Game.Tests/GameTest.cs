@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
         PlayFab.PlayFabBackend.Reset();
         // A new process has played no championship match yet.
         GameInstance.m_ChampionshipMatchCount = GameInstance.m_ChampionshipWinCount = GameInstance.m_ChampionshipRoundsPlayed = 0;
+        // Nor met another player's robot.
+        PlayFabLogin.m_QuickFightMachineData = PlayFabLogin.m_ChampionshipMachineData = new CustomMachineData();
     }
 
     public void Dispose()
