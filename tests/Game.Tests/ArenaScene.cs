@@ -73,11 +73,11 @@ public static class ArenaScene
 
         WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
         {
-            screen.m_ScreenGroup = Make("WinStreakScreenGroup", screen.transform, Vector3.zero);
+            screen.m_ScreenGroup = new GameObject("WinStreakScreenGroup");
             screen.m_ScreenGroup.SetActive(false);
-            screen.m_WinStreakBonusText = Make("BonusText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            screen.m_WinStreakText = Make("StreakText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            screen.m_WinCountText = Make("WinCountText", screen.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            screen.m_WinStreakBonusText = Text("BonusText");
+            screen.m_WinStreakText = Text("StreakText");
+            screen.m_WinCountText = Text("WinCountText");
         });
 
         GameMode = EngineHost.Spawn<CGameMode>("GameMode", mode =>
@@ -92,7 +92,7 @@ public static class ArenaScene
             mode.m_TapRaycastWholeScreen = new GameObject("TapRaycastWholeScreen");
             mode.m_TapToStartScreen = new GameObject("TapToStartScreen");
             mode.m_ChampionshipUI = new GameObject("ChampionshipUI");
-            mode.m_ChampionshipMatchText = new GameObject("MatchText", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            mode.m_ChampionshipMatchText = Text("MatchText");
             mode.m_ChampionshipEndMatchBtn = new GameObject("EndMatchButton", typeof(Button));
             mode.m_ChampionshipSkipMatchBtn = new GameObject("SkipMatchButton", typeof(Button));
         });
@@ -235,6 +235,11 @@ public static class ArenaScene
             prefab.AddComponent(component);
         }
         return prefab;
+    }
+
+    static TextMeshProUGUI Text(string name)
+    {
+        return new GameObject(name, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
     }
 
     public static GameObject Make(string name, Transform parent, Vector3 localPosition, params Type[] components)

@@ -74,11 +74,6 @@ public class ArenaTests : GameTest
         return screen;
     }
 
-    static TextMeshProUGUI Text(string name)
-    {
-        return new GameObject(name, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-    }
-
     static BasePartDataStruct NewWeapon(EWeapon weapon)
     {
         return new BasePartDataStruct { m_PartType = EPartSlot.Weapon, m_WeaponIndex = weapon };

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static InventoryScreen;
 
 /// <summary>
 /// The inventory screen as the player uses it: cards tapped and dragged onto slots or onto the
@@ -19,7 +19,7 @@ public class InventoryTests : GameTest
     readonly List<CEvent> m_Events = new List<CEvent>();
 
     InventoryPartData Owned { get { return InventoryBase.m_InventoryPartDataList; } }
-    PartUI[] Cards { get { return m_Screen.m_PartUIGroup.GetComponentsInChildren<PartUI>(); } }
+    PartUI[] Cards { get { return InventoryScreen.Cards(m_Screen); } }
 
     /// <summary>
     /// The menu scene up to its save created, then the inventory screen as the scene holds it.
@@ -36,73 +36,16 @@ public class InventoryTests : GameTest
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded, 10f));
 
-        m_Images = new PartImage_ScriptableObject
-        {
-            m_WeaponImageList = Sprites(typeof(EWeapon)), m_CoreImageList = Sprites(typeof(ECore)),
-            m_HeadImageList = Sprites(typeof(EHead)), m_ArmImageList = Sprites(typeof(EArm)),
-            m_LegImageList = Sprites(typeof(ELeg)), m_ChipImageList = Sprites(typeof(EChip)),
-        };
-        m_Screen = EngineHost.Spawn<InventoryMainUI>("InventoryScreen", screen =>
-        {
-            screen.m_ScreenGroup = Child("ScreenGroup", screen.transform);
-            screen.m_GroupList = Enum.GetNames(typeof(EInventoryIndex)).Select(n => Child(n, screen.m_ScreenGroup.transform)).ToList();
-            screen.m_PartUIGroup = Child("PartList", screen.m_ScreenGroup.transform).transform;
-            screen.m_PartUIPrefab = Card("PartUI", false, null);
-            screen.m_PartUIPrefab.gameObject.SetActive(false);
-            screen.m_SidePartUI = Card("SidePartUI", true, screen.m_ScreenGroup.transform);
-            screen.m_DraggedPartUI = Card("DraggedPartUI", false, screen.transform);
-        });
+        m_Screen = InventoryScreen.Build();
+        m_Images = m_Screen.m_SidePartUI.m_ImageList;
         m_SideCardArea = EngineHost.Spawn<UpgradeAreaUI>("SideCardArea", area => area.m_InventoryMainUI = m_Screen);
         CPlayerData.m_HasFusedPart = false;
         EngineHost.Step();
     }
 
-    static List<Sprite> Sprites(Type partEnum)
-    {
-        return Enum.GetNames(partEnum).Select(n => new Sprite { name = n }).ToList();
-    }
-
-    static GameObject Child(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
-    /// <summary>
-    /// A part card with every text, image and group its inspector names; child 0 is the look of
-    /// the dragged copy.
-    /// </summary>
-    PartUI Card(string name, bool isSideUI, Transform parent)
-    {
-        return EngineHost.Spawn<PartUI>(name, card =>
-        {
-            Child("DragShadow", card.transform);
-            card.m_IsSideUI = isSideUI;
-            card.m_ImageList = m_Images;
-            foreach (FieldInfo field in typeof(PartUI).GetFields())
-            {
-                if (field.FieldType == typeof(TextMeshProUGUI) || field.FieldType == typeof(Image))
-                    field.SetValue(card, Child(field.Name, card.transform).AddComponent(field.FieldType));
-                else if (field.FieldType == typeof(GameObject))
-                    field.SetValue(card, Child(field.Name, card.transform));
-            }
-            card.m_StarUI = EngineHost.Spawn<StarUI>("Stars", stars =>
-            {
-                stars.m_StarGroup = Enumerable.Range(1, 5).Select(i => Child(i + " stars", stars.transform)).ToList();
-                stars.m_ColorList = Enumerable.Repeat(Color.white, 5).ToList();
-                stars.m_StarImages = new List<Image>();
-            }, card.transform);
-        }, parent);
-    }
-
     SlotAreaUI Slot(EPartSlot partSlot)
     {
-        return EngineHost.Spawn<SlotAreaUI>(partSlot + "Slot", slot =>
-        {
-            slot.m_InventoryMainUI = m_Screen;
-            slot.m_PartSlot = partSlot;
-        });
+        return InventoryScreen.Slot(m_Screen, partSlot);
     }
 
     /// <summary>
@@ -155,24 +98,6 @@ public class InventoryTests : GameTest
     {
         CEventManager.QueueEvent(new CEventPlayer_SetCoin(amount));
         EngineHost.Step();
-    }
-
-    /// <summary>
-    /// Presses a card, moves the pointer up past the drag distance, enters the target (a slot or
-    /// the side card, or none), and releases there.
-    /// </summary>
-    void DragCard(PartUI card, Behaviour target, Action whileOver = null)
-    {
-        Input.mousePosition = new Vector3(400f, 300f, 0f);
-        card.OnPress();
-        Input.mousePosition = new Vector3(400f, 600f, 0f);
-        EngineHost.Step();
-        target?.Send("HoverToEquipSlotArea");
-        whileOver?.Invoke();
-        card.OnRelease();
-        target?.Send("ExitEquipSlotArea");
-        EngineHost.Step();
-        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

@@ -37,6 +37,8 @@ public class MenuTests : GameTest
 
     static void MenuScreens(MenuScene scene)
     {
+        // Built first: the tutorial's inventory screen is the scene's one.
+        InventoryScreen.Build();
         scene.Screen<TutorialManager>(tutorial =>
         {
             tutorial.m_CrateTutorialGroup = scene.Part<TutorialGroup>();
@@ -107,22 +109,28 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 1 }, Shown(tutorial));
         Assert.True(tutorial.m_CoreButton.enabled);
         Assert.False(tutorial.m_HeadButton.enabled);
+        // The core button opens the core page.
+        InventoryMainUI inventory = m_Scene.Screen<InventoryMainUI>();
         tutorial.GoToCoreScreen();
+        inventory.GoToInventoryGroup((int)EInventoryIndex.Core);
         Assert.Equal(new[] { 2 }, Shown(tutorial));
 
-        // Dropping a part card on its slot equips it (InventoryMainUI, a skeleton today, calls these).
-        InventoryPartData parts = InventoryBase.m_InventoryPartDataList;
-        Action<Action, int> drop = (equip, step) =>
+        // On each part's page, its first card dragged onto its slot.
+        Action<EInventoryIndex, EPartSlot, int> drop = (page, slot, step) =>
         {
-            equip();
+            inventory.GoToInventoryGroup((int)page);
+            EngineHost.Step();
+            InventoryScreen.DragCard(InventoryScreen.Cards(inventory)[0], InventoryScreen.Slot(inventory, slot));
             EngineHost.Run(2.1f);
             Assert.Equal(new[] { step }, Shown(tutorial));
         };
-        drop(() => InventoryBase.Equip_Core(parts.m_CorePartList[0], false), 3);
-        drop(() => { InventoryBase.Equip_Head(parts.m_HeadPartList[0], false); InventoryBase.Equip_Leg(parts.m_LegPartList[0], false); }, 3);
-        drop(() => InventoryBase.Equip_Arm(parts.m_ArmPartList[0], false), 4);
-        drop(() => InventoryBase.Equip_LWeapon(parts.m_WeaponPartList[0], false), 5);
-        drop(() => InventoryBase.Equip_Chip(parts.m_ChipPartList[0], false), 6);
+        drop(EInventoryIndex.Core, EPartSlot.Core, 3);
+        drop(EInventoryIndex.Head, EPartSlot.Head, 3);
+        drop(EInventoryIndex.Leg, EPartSlot.Leg, 3);
+        drop(EInventoryIndex.Arm, EPartSlot.Arm, 4);
+        drop(EInventoryIndex.Weapon, EPartSlot.LWeapon, 5);
+        drop(EInventoryIndex.Chip, EPartSlot.Chip, 6);
+        Assert.Equal(EInventoryIndex.Main, inventory.m_CurrentInventoryGroupIndex);
         Assert.True(tutorial.m_ShopButton.activeSelf);
         tutorial.ExitInventoryScreen();
         Assert.Equal(7, CPlayerData.m_TutorialIndex);
@@ -154,6 +162,15 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 11 }, Shown(tutorial));
         tutorial.GoToInventoryScreen();
         Assert.Equal(new[] { 12 }, Shown(tutorial));
+        // Tuning: a part page shows its prompt, the robot page the first one again.
+        inventory = m_Scene.Screen<InventoryMainUI>();
+        Func<int> tuningShown = () => tutorial.m_TuningTutorialGroup.m_GroupList.FindIndex(prompt => prompt.activeSelf);
+        inventory.GoToInventoryGroup((int)EInventoryIndex.Head);
+        EngineHost.Step();
+        Assert.Equal(2, tuningShown());
+        inventory.GoToInventoryGroup((int)EInventoryIndex.Main);
+        EngineHost.Step();
+        Assert.Equal(0, tuningShown());
         m_Scene.Screen<ChampionshipScreen_UI>().OpenScreen();
         EngineHost.Run(0.1f);
         Assert.Equal(new[] { 13 }, Shown(tutorial));
