@@ -17,20 +17,20 @@ public static class ArenaScene
     public static CGameMode GameMode;
     public static TimeUpSawBlade SawBladeLeft, SawBladeRight;
     public static WinScreenUI WinScreen;
+    public static ChampionshipWinStreakScreenUI WinStreakScreen;
     public static GameObject TapToFightGroup;
     public static Image BoostButton;
     public static PoolingManager Pool;
 
     /// <summary>
-    /// The menu ("Start", 0) and the arena ("Robot", 1).
+    /// The arena ("Robot", 1), beside the menu that GameTest.StartGame registers.
     /// </summary>
     public static void Register()
     {
-        Scenes.Register();
         EngineHost.RegisterScene("Robot", 1, Build);
     }
 
-    static void Build()
+    public static void Build()
     {
         new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
 
@@ -82,10 +82,20 @@ public static class ArenaScene
             cam.m_EnemyTag = EnemyTag.m_Movement.transform;
         });
 
+        WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
+        {
+            screen.m_ScreenGroup = new GameObject("WinStreakScreenGroup");
+            screen.m_ScreenGroup.SetActive(false);
+            screen.m_WinStreakBonusText = Text("BonusText");
+            screen.m_WinStreakText = Text("StreakText");
+            screen.m_WinCountText = Text("WinCountText");
+        });
+
         GameMode = EngineHost.Spawn<CGameMode>("GameMode", mode =>
         {
             mode.m_Camera = camera;
             mode.m_WinScreen = WinScreen;
+            mode.m_ChampionshipEndWinStreakScreen = WinStreakScreen;
             mode.m_SawBladeLeft = SawBladeLeft;
             mode.m_SawBladeRight = SawBladeRight;
             mode.m_TagTeamRobotPlayer = PlayerTag;
@@ -93,7 +103,40 @@ public static class ArenaScene
             mode.m_NormalStatUI = new GameObject("NormalStatUI");
             mode.m_TagTeamStatUI = new GameObject("TagTeamStatUI");
             mode.m_TapRaycastWholeScreen = new GameObject("TapRaycastWholeScreen");
+            mode.m_TapToStartScreen = new GameObject("TapToStartScreen");
+            mode.m_ChampionshipUI = new GameObject("ChampionshipUI");
+            mode.m_ChampionshipMatchText = Text("MatchText");
+            mode.m_ChampionshipEndMatchBtn = new GameObject("EndMatchButton", typeof(Button));
+            mode.m_ChampionshipSkipMatchBtn = new GameObject("SkipMatchButton", typeof(Button));
         });
+    }
+
+    /// <summary>
+    /// The player taps the screen: the tap-to-start button starts the match, and the touch ends.
+    /// </summary>
+    public static void TapToFight()
+    {
+        Input.MouseDown.Add(0);
+        EngineHost.Step();
+        GameMode.TapScreenStartGame();
+        Input.MouseUp.Add(0);
+        EngineHost.Step();
+    }
+
+    /// <summary>
+    /// Runs the robot's HP out with the desktop keys that hit for 1000: F the opponent, G the player.
+    /// </summary>
+    public static void KnockOut(RobotCharacter robot)
+    {
+        Xunit.Assert.True(EngineHost.StepUntil(() =>
+        {
+            if (robot.m_IsDead)
+            {
+                return true;
+            }
+            Input.KeysDown.Add(robot.m_IsPlayer ? KeyCode.G : KeyCode.F);
+            return false;
+        }, 1f));
     }
 
     /// <summary>
@@ -207,6 +250,11 @@ public static class ArenaScene
             prefab.AddComponent(component);
         }
         return prefab;
+    }
+
+    static TextMeshProUGUI Text(string name)
+    {
+        return new GameObject(name, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
     }
 
     public static GameObject Make(string name, Transform parent, Vector3 localPosition, params Type[] components)
