@@ -387,7 +387,7 @@ public class TagTeamTests : GameTest
         Assert.True(partner.m_Machine.m_IsRealPlayerData);
         Assert.All(new[] { ArenaScene.Enemy, ArenaScene.EnemyTag }, foe => Assert.NotEqual(ECore.None, foe.m_Machine.m_Core.m_CoreIndex));
 
-        ArenaScene.GameMode.TapScreenStartGame();
+        ArenaScene.TapToFight();
         // Each foe in turn falls to a blow beyond its HP, as a hurt box hands it on.
         foreach (RobotCharacter foe in new[] { ArenaScene.Enemy, ArenaScene.EnemyTag })
         {
