@@ -25,30 +25,22 @@ public class ChampionshipTests : GameTest
         List<string> ids = new List<string>();
         for (int i = 0; i < wins.Length; i++)
         {
-            ids.Add(Ask<LoginResult>(done => PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival" + i, CreateAccount = true }, done, null)).PlayFabId);
+            ids.Add(Fetch<LoginResult>(done => PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "rival" + i, CreateAccount = true }, done, null)).PlayFabId);
             PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Rival" + i }, null, null);
             PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "ChampionshipElo", Value = wins[i] } } }, null, null);
         }
         return ids;
     }
 
-    static T Ask<T>(Action<Action<T>> request) where T : class
-    {
-        T result = null;
-        request(r => result = r);
-        Assert.True(EngineHost.StepUntil(() => result != null, 1f));
-        return result;
-    }
-
     static string ReadOnly(string key)
     {
-        Dictionary<string, UserDataRecord> data = Ask<GetUserDataResult>(done => PlayFabClientAPI.GetUserReadOnlyData(new GetUserDataRequest(), done, null)).Data;
+        Dictionary<string, UserDataRecord> data = Fetch<GetUserDataResult>(done => PlayFabClientAPI.GetUserReadOnlyData(new GetUserDataRequest(), done, null)).Data;
         return data.ContainsKey(key) ? data[key].Value : null;
     }
 
     static int RoundWins()
     {
-        return Ask<GetLeaderboardResult>(done => PlayFabClientAPI.GetLeaderboard(new GetLeaderboardRequest { StatisticName = "ChampionshipElo", MaxResultsCount = 20 }, done, null))
+        return Fetch<GetLeaderboardResult>(done => PlayFabClientAPI.GetLeaderboard(new GetLeaderboardRequest { StatisticName = "ChampionshipElo", MaxResultsCount = 20 }, done, null))
             .Leaderboard.Single(entry => entry.PlayFabId == PlayFabLogin.m_PlayerPlayFabID).StatValue;
     }
 

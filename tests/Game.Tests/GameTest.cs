@@ -68,6 +68,17 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// A backend request's result, as the backend hands it on a later frame.
+    /// </summary>
+    protected static T Fetch<T>(Action<Action<T>> request) where T : class
+    {
+        T received = null;
+        request(result => received = result);
+        Assert.True(EngineHost.StepUntil(() => received != null, 2f));
+        return received;
+    }
+
+    /// <summary>
     /// The next start is on another device: its own id (its own backend account) and data folder.
     /// </summary>
     protected void UseDevice(string deviceId)

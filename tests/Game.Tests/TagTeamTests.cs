@@ -144,15 +144,6 @@ public class TagTeamTests : GameTest
         Play("B");
     }
 
-    /// <summary>A request's result, as the backend hands it on a later frame.</summary>
-    static T Fetch<T>(Action<Action<T>> request) where T : class
-    {
-        T received = null;
-        request(result => received = result);
-        Assert.True(EngineHost.StepUntil(() => received != null, 2f));
-        return received;
-    }
-
     static GetSharedGroupDataResult Group(string creatorID)
     {
         return Fetch<GetSharedGroupDataResult>(done => PlayFabClientAPI.GetSharedGroupData(new GetSharedGroupDataRequest { SharedGroupId = "TagTeamID_" + creatorID, GetMembers = true }, done, null));
