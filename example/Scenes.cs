@@ -7,18 +7,20 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part of the start: the scenes are not written, so this creates the objects the
-/// menu scene ("Start", build index 0) holds, with the inspector fields the code needs.
+/// menu scene ("Start", build index 0) and the arena ("Robot", 1) hold, with the inspector fields
+/// the code needs.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
         EngineHost.RegisterScene("Start", 0, BuildMenu);
+        EngineHost.RegisterScene("Robot", 1, ArenaScene.Build);
     }
 
     /// <summary>
-    /// The menu scene's managers, its loading screen and the screen that pays for the robot's
-    /// defences while the player was away.
+    /// The menu scene: its managers, its loading screen, the screen that pays for the robot's
+    /// defences while the player was away, the crate screens and the menu's other screens.
     /// </summary>
     public static void BuildMenu()
     {
@@ -30,22 +32,28 @@ public static class Scenes
         EngineHost.Spawn<SoundManager>("SoundManager", sound => sound.m_AudioClipList = new[] { "SFX_UIChime", "SFX_UIChime2",
             "SFX_Booster", "SFX_Explosion1", "SFX_Explosion2", "SFX_ProjectileHit", "SFX_DamageHit" }.Select(n => new AudioClip { name = n }).ToList());
         new GameObject("Analytics", typeof(UnityAnalytic), typeof(FacebookManager));
-        GameObject screenGroup = new GameObject("LoadingScreenGroup");
-        EngineHost.Spawn<LoadingScreen>("LoadingScreen", loading => loading.m_ScreenGrp = screenGroup);
+        EngineHost.Spawn<LoadingScreen>("LoadingScreen", loading => loading.m_ScreenGrp = Child("LoadingScreenGroup", loading.transform));
         EngineHost.Spawn<DefendedCountScreen>("DefendedCountScreen", screen =>
         {
             screen.m_ScreenGroup = Group("DefendedCountScreenGroup", false);
             screen.m_WinCountText = UI<TextMeshProUGUI>("DefendedCountText");
             screen.m_CoinRewardText = UI<TextMeshProUGUI>("DefendedCoinRewardText");
         });
-        BuildCrateScreens();
+        PartImage_ScriptableObject images = new PartImage_ScriptableObject
+        {
+            m_WeaponImageList = Sprites(typeof(EWeapon)), m_ChipImageList = Sprites(typeof(EChip)), m_CoreImageList = Sprites(typeof(ECore)),
+            m_HeadImageList = Sprites(typeof(EHead)), m_ArmImageList = Sprites(typeof(EArm)), m_LegImageList = Sprites(typeof(ELeg)),
+        };
+        MenuScene scene = new MenuScene();
+        scene.Share(images);
+        BuildMenuScreens(scene, images, BuildCrateScreens(images));
     }
 
     /// <summary>
     /// The four crate slots, the screens that unlock a crate or buy one into an empty slot, the
     /// screen that shows a crate's rewards, and the gem shop with its free crate.
     /// </summary>
-    static void BuildCrateScreens()
+    static MainMenuMasterUI BuildCrateScreens(PartImage_ScriptableObject images)
     {
         CrateImage_ScriptableObject crateImages = new CrateImage_ScriptableObject { m_NormalCrate = new Sprite(), m_SuperCrate = new Sprite() };
         CrateBoxUnlockScreen unlockScreen = EngineHost.Spawn<CrateBoxUnlockScreen>("CrateBoxUnlockScreen", screen =>
@@ -84,11 +92,7 @@ public static class Scenes
         EngineHost.Spawn<ItemGainedUIScreen>("ItemGainedUIScreen", screen =>
         {
             screen.m_StarUI = Stars("ItemStarUI");
-            screen.m_ImageList = new PartImage_ScriptableObject
-            {
-                m_WeaponImageList = Sprites(typeof(EWeapon)), m_ChipImageList = Sprites(typeof(EChip)), m_CoreImageList = Sprites(typeof(ECore)),
-                m_HeadImageList = Sprites(typeof(EHead)), m_ArmImageList = Sprites(typeof(EArm)), m_LegImageList = Sprites(typeof(ELeg)),
-            };
+            screen.m_ImageList = images;
             screen.m_UIGroup = Group("ItemGainedGroup", false);
             screen.m_CrateGrp = Group("GainedCrateGroup", false);
             screen.m_Image = UI<Image>("ItemImage");
@@ -125,6 +129,7 @@ public static class Scenes
             shop.m_TimerText = UI<TextMeshProUGUI>("FreeCrateTimerText");
             shop.m_FreeCrateButton = UI<Button>("FreeCrateButton");
         });
+        return mainMenu;
     }
 
     static GameObject Group(string name, bool active = true)
@@ -162,6 +167,6 @@ public static class Scenes
     /// </summary>
     static List<Sprite> Sprites(Type partEnum)
     {
-        return Enum.GetNames(partEnum).Select(name => new Sprite()).ToList();
+        return Enum.GetNames(partEnum).Select(name => new Sprite { name = name }).ToList();
     }
 }

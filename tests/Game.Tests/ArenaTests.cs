@@ -14,7 +14,6 @@ public class ArenaTests : GameTest
     /// </summary>
     void OpenMenuWithStarterRobot()
     {
-        ArenaScene.Register();
         StartGame();
 
         InventoryPartData parts = InventoryBase.m_InventoryPartDataList;
@@ -41,14 +40,10 @@ public class ArenaTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
+    /// <summary>The fight button of the tournament (screen 1) or the quick fight (screen 2).</summary>
     static void EnterArena(int screenIndex)
     {
-        OpenLevel fightButton = EngineHost.Spawn<OpenLevel>("FightButton", button =>
-        {
-            button.m_LevelName = ELevelName.Robot;
-            button.m_CurrentScreenIndex = screenIndex;
-        });
-        EnterArena(fightButton.OpenLevelName);
+        EnterArena(screenIndex == 1 ? Find<Tournament_UI>().GoToFightScene : Find<QuickFightUI>().OnPressQuickFightButton);
     }
 
     static Weapon WeaponAt(GameObject mount)
@@ -60,18 +55,6 @@ public class ArenaTests : GameTest
     {
         Assert.NotNull(bone.GetComponent<HurtBox>());
         return bone.GetComponent<Collider>();
-    }
-
-    static T Spawn<T>(Action<T> inspector) where T : Component
-    {
-        return EngineHost.Spawn<T>(typeof(T).Name, inspector);
-    }
-
-    static GameObject Hidden(string name)
-    {
-        GameObject screen = new GameObject(name);
-        screen.SetActive(false);
-        return screen;
     }
 
     static BasePartDataStruct NewWeapon(EWeapon weapon)
@@ -88,12 +71,7 @@ public class ArenaTests : GameTest
         CPlayerData.m_TutorialIndex = 0;
         int wins = CPlayerData.QuickFightWinAmount;
         int streak = CPlayerData.WinStreak;
-        QuickFightUI quickFight = Spawn<QuickFightUI>(ui =>
-        {
-            ui.m_LevelName = ELevelName.Robot;
-            ui.m_CurrentScreenIndex = 2;
-            ui.m_NoCrateSlotScreen = Hidden("NoCrateSlotScreen");
-        });
+        QuickFightUI quickFight = Find<QuickFightUI>();
 
         EnterArena(quickFight.OnPressQuickFightButton);
 
@@ -101,7 +79,7 @@ public class ArenaTests : GameTest
         Assert.Equal((float)CPlayerData.HP, player.m_HPMax);
         Assert.NotEqual(ECore.None, enemy.m_Machine.m_Core.m_CoreIndex);
         Assert.Equal((float)enemy.m_Machine.GetHPTotal(), enemy.m_HPMax);
-        ArenaScene.TapToFight();
+        TapToFight();
         Assert.False(ArenaScene.TapToFightGroup.activeSelf);
 
         // Melee: the katana touches the opponent's body.
@@ -121,7 +99,7 @@ public class ArenaTests : GameTest
         Assert.True(EngineHost.StepUntil(() => playerShot() != null, 2f));
         Assert.Same(shot, playerShot());
 
-        ArenaScene.KnockOut(enemy);
+        KnockOut(enemy);
         Assert.False(enemy.m_Mesh.GetComponent<CharacterController>().enabled);
         EngineHost.Run(4.5f);
 
@@ -130,6 +108,11 @@ public class ArenaTests : GameTest
         Assert.Equal(streak + 1, CPlayerData.WinStreak);
         Assert.True(ArenaScene.WinScreen.m_ScreenGroup.activeSelf);
         Assert.Equal("Robot", EngineHost.ActiveScene);
+        Assert.Equal(new[] { "Match Started", "Match Win" }, UnityEngine.Analytics.Analytics.Sent.Select(e => e.name).Where(n => n.StartsWith("Match")));
+
+        // The win screen's button goes back to the menu.
+        ArenaScene.MenuButton.OpenLevelName();
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start", 2f));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -144,14 +127,8 @@ public class ArenaTests : GameTest
             InventoryBase.Equip_Core(null, false);
         }
         CPlayerData.m_IsCrateSlotFull = crateSlotsFull;
-        GameObject noCoreNotice = Hidden("NoCoreNotice");
-        Spawn<NoCoreScreen>(screen => screen.m_ScreenGroup = noCoreNotice);
-        QuickFightUI quickFight = Spawn<QuickFightUI>(ui =>
-        {
-            ui.m_LevelName = ELevelName.Robot;
-            ui.m_CurrentScreenIndex = 2;
-            ui.m_NoCrateSlotScreen = Hidden("NoCrateSlotScreen");
-        });
+        GameObject noCoreNotice = Find<NoCoreScreen>().m_ScreenGroup;
+        QuickFightUI quickFight = Find<QuickFightUI>();
 
         quickFight.OnPressQuickFightButton();
         EngineHost.Run(2f);
@@ -167,14 +144,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         CPlayerData.TournamentWinAmount = 7;
-        Tournament_UI ladder = Spawn<Tournament_UI>(ui =>
-        {
-            ui.m_ScreenGroup = Hidden("TournamentScreen");
-            ui.m_SliderGrp = new GameObject("Slider");
-            ui.m_StarUIList = new List<StarUI>();
-            ui.m_LevelName = ELevelName.Robot;
-            ui.m_CurrentScreenIndex = 1;
-        });
+        Tournament_UI ladder = Find<Tournament_UI>();
 
         ladder.OpenScreen();
         Assert.Equal(-1400f, ladder.m_SliderGrp.transform.localPosition.x);
@@ -184,8 +154,8 @@ public class ArenaTests : GameTest
         Assert.Equal(opponent.m_Name, ArenaScene.Enemy.m_NameTextTop.text);
         Assert.Equal(opponent.core, ArenaScene.Enemy.m_Machine.m_Core.m_CoreIndex);
         Assert.Equal(opponent.LWeapon, ArenaScene.Enemy.m_Machine.m_LWeapon.m_WeaponIndex);
-        ArenaScene.TapToFight();
-        ArenaScene.KnockOut(ArenaScene.Enemy);
+        TapToFight();
+        KnockOut(ArenaScene.Enemy);
 
         // Back in the menu about four seconds later, the saved win count has grown by one.
         Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start", 5f));
@@ -205,21 +175,13 @@ public class ArenaTests : GameTest
     [InlineData(30, 3, true)]
     public void TournamentRewardIsClaimedOnceFromItsWinCount(int wins, int reward, bool claimable)
     {
+        StartGame();
         CPlayerData.TournamentWinAmount = wins;
         CPlayerData.TournamentRewardClaimed = new List<bool>(new bool[100]);
         List<CEventUI_OpenWeaponGainedUI> crates = new List<CEventUI_OpenWeaponGainedUI>();
         CEventManager.AddListener<CEventUI_OpenWeaponGainedUI>(evt => crates.Add(evt));
-        CrateBox crateBox = Spawn<CrateBox>(box =>
-        {
-            box.m_CrateList = new List<ECrateType> { ECrateType.None, ECrateType.None, ECrateType.None, ECrateType.None };
-            box.m_TimerTextList = new List<TextMeshProUGUI>();
-        });
-        List<Image> rewardImages = Enumerable.Range(0, 4).Select(i => new GameObject("Reward", typeof(Image)).GetComponent<Image>()).ToList();
-        Tournament_UI ladder = Spawn<Tournament_UI>(ui =>
-        {
-            ui.m_CrateManager = crateBox;
-            ui.m_RewardImageList = rewardImages;
-        });
+        Tournament_UI ladder = Find<Tournament_UI>();
+        List<Image> rewardImages = ladder.m_RewardImageList;
 
         ladder.ClaimReward(reward);
         ladder.ClaimReward(reward);
@@ -241,7 +203,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        ArenaScene.TapToFight();
+        TapToFight();
         RobotCharacter player = ArenaScene.Player;
         Transform body = player.m_Movement.transform;
 
@@ -280,7 +242,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        ArenaScene.TapToFight();
+        TapToFight();
         RobotCharacter player = ArenaScene.Player;
         float rate = player.m_BoosterRefillRate;
         Assert.Equal((float)CPlayerData.Energy / CPlayerData.EnergyMax + 0.2f, rate);
@@ -307,7 +269,7 @@ public class ArenaTests : GameTest
         CEventManager.AddListener<CEventPlayer_SawbladeActivated>(evt => activated = true);
         OpenMenuWithStarterRobot();
         EnterArena(2);
-        ArenaScene.TapToFight();
+        TapToFight();
         TimeUpSawBlade blade = ArenaScene.SawBladeLeft;
         RobotCharacter player = ArenaScene.Player, enemy = ArenaScene.Enemy;
         float startX = blade.transform.position.x;
@@ -337,19 +299,10 @@ public class ArenaTests : GameTest
     public void EquippedPartsAreShownOnTheMenuRobot()
     {
         OpenMenuWithStarterRobot();
-        GameObject display = new GameObject("DisplayRobot");
-        display.SetActive(false);
-        GameObject chest = ArenaScene.Make("Chest_Rig", display.transform, Vector3.zero);
-        ArenaScene.Make("ChestMesh", chest.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
-        RobotPartRig chestRig = chest.AddComponent<RobotPartRig>();
-        GameObject coreLight = ArenaScene.Make("CoreLight", display.transform, Vector3.zero);
-        RobotRigSetup rig = display.AddComponent<RobotRigSetup>();
-        rig.m_PelvisBoosterFX = ArenaScene.Make("PelvisBoosterFX", display.transform, Vector3.zero);
-        rig.m_ObjectsBindedWithCore = new List<GameObject> { coreLight };
-        BuildRobotDisplayMesh weapons = display.AddComponent<BuildRobotDisplayMesh>();
-        weapons.m_LWeapon = ArenaScene.Make("LWeaponMount", display.transform, Vector3.zero);
-        display.SetActive(true);
-        EngineHost.Step();
+        GameObject display = Scenes.MenuRobot;
+        RobotPartRig chestRig = display.GetComponentsInChildren<RobotPartRig>().Single(rig => rig.m_PartType == "Chest");
+        GameObject coreLight = display.GetComponent<RobotRigSetup>().m_ObjectsBindedWithCore.Single();
+        BuildRobotDisplayMesh weapons = display.GetComponent<BuildRobotDisplayMesh>();
 
         InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
         InventoryBase.Equip_LWeapon(NewWeapon(EWeapon.Axe), false);
@@ -383,7 +336,7 @@ public class ArenaTests : GameTest
         EnterArena(2);
         RobotCharacter player = ArenaScene.Player, enemy = ArenaScene.Enemy;
         player.m_Movement.m_MoveSpeed = 0f;
-        ArenaScene.TapToFight();
+        TapToFight();
         EngineHost.Step();
         Weapon weapon = WeaponAt(player.m_RWeapon);
         Assert.Equal(InventoryBase.m_Data[(int)weaponIndex].m_MinDamage, weapon.m_MinDamage);
@@ -447,9 +400,9 @@ public class ArenaTests : GameTest
         EnterArena(screenIndex);
         int menuLoads = 0;
         CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => menuLoads++);
-        ArenaScene.TapToFight();
+        TapToFight();
 
-        ArenaScene.KnockOut(playerWins ? ArenaScene.Enemy : ArenaScene.Player);
+        KnockOut(playerWins ? ArenaScene.Enemy : ArenaScene.Player);
         EngineHost.Run(5f);
 
         // A return to the menu reloads the save that the arena wrote.
@@ -480,15 +433,14 @@ public class ArenaTests : GameTest
         {
             // A streak of one or more always meets another player's robot when the round has one.
             CPlayerData.WinStreak = 1;
-            QuickFightUI quickFight = Spawn<QuickFightUI>(ui => { ui.m_LevelName = ELevelName.Robot; ui.m_CurrentScreenIndex = 2; });
-            EnterArena(quickFight.OnPressQuickFightButton);
+            EnterArena(2);
 
             RobotCharacter enemy = ArenaScene.Enemy;
             Assert.Equal("Crusher", enemy.m_NameText.text);
             Assert.Equal((float)rivalHP, enemy.m_HPMax);
             Assert.Equal(rivalAtk, WeaponAt(enemy.m_LWeapon).m_MinDamage);
-            ArenaScene.TapToFight();
-            ArenaScene.KnockOut(ArenaScene.Player);
+            TapToFight();
+            KnockOut(ArenaScene.Player);
             Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Start" && PlayFabLogin.m_FinishedAllDataLoading, 6f));
             EngineHost.Run(0.5f);
         }

@@ -12,10 +12,9 @@ using Xunit;
 /// </summary>
 public class ChampionshipTests : GameTest
 {
-    MenuScene m_Menu;
     int m_ArenaLoads;
 
-    ChampionshipScreen_UI Screen { get { return m_Menu.Screen<ChampionshipScreen_UI>(); } }
+    ChampionshipScreen_UI Screen { get { return Find<ChampionshipScreen_UI>(); } }
 
     /// <summary>
     /// The other players of the round: accounts holding round wins (the ChampionshipElo statistic).
@@ -50,36 +49,19 @@ public class ChampionshipTests : GameTest
     /// </summary>
     void StartMenu()
     {
-        EngineHost.RegisterScene("Start", 0, () =>
-        {
-            Scenes.BuildMenu();
-            m_Menu = new MenuScene();
-            m_Menu.Screen<ChampionshipScreen_UI>(screen =>
-            {
-                screen.m_LevelName = ELevelName.Robot;
-                screen.m_CurrentScreenIndex = 4;
-                screen.m_TierUpScreen = Hidden("TierUpScreen");
-                screen.m_ReincarnationScreen = Hidden("ReincarnationScreen");
-                screen.m_TierMapGrp = m_Menu.Screen<TierMapScreen_UI>(map => map.m_TierUnlockedPartScreen = Hidden("TierUnlockedPartScreen"));
-            });
-        });
+        StartGame();
+        // Past the tutorial, which strips a new player's robot for its first steps.
+        CPlayerData.m_TutorialIndex = 17;
+        // The arena as the start builds it, counted.
         EngineHost.RegisterScene("Robot", 1, () =>
         {
             ArenaScene.Build();
             m_ArenaLoads++;
         });
-        EngineHost.LoadScene("Start");
         WaitForMenu();
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
         // The menu takes scene changes after its first half second.
         EngineHost.Run(0.5f);
-    }
-
-    static GameObject Hidden(string name)
-    {
-        GameObject screen = new GameObject(name);
-        screen.SetActive(false);
-        return screen;
     }
 
     void WaitForMenu()
@@ -124,8 +106,8 @@ public class ChampionshipTests : GameTest
     /// </summary>
     static void Fight(bool won)
     {
-        ArenaScene.TapToFight();
-        ArenaScene.KnockOut(won ? ArenaScene.Enemy : ArenaScene.Player);
+        TapToFight();
+        KnockOut(won ? ArenaScene.Enemy : ArenaScene.Player);
     }
 
     /// <summary>
@@ -175,6 +157,7 @@ public class ChampionshipTests : GameTest
         // The first opponent plays on a device of their own, with a robot and three wins.
         UseDevice("rival");
         StartGame();
+        CPlayerData.m_TutorialIndex = 17;
         string rivalID = PlayFabLogin.m_PlayerPlayFabID;
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
         ECore rivalCore = CPlayerData.Core.m_CoreIndex;

@@ -53,18 +53,53 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// The game's start: the menu scene, stepped until the save is loaded or created and the
-    /// online loading is done. The scene may hold more screens (the ones under test).
+    /// The game's start: the start's scenes, the menu stepped until the save is loaded or created
+    /// and the online loading is done.
     /// </summary>
-    protected void StartGame(Action screens = null)
+    protected void StartGame()
     {
         bool gameDataLoaded = false;
         CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => gameDataLoaded = true);
         Scenes.Register();
-        if (screens != null) EngineHost.RegisterScene("Start", 0, () => { Scenes.BuildMenu(); screens(); });
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded && PlayFabLogin.m_FinishedAllDataLoading, 30f));
         Assert.Empty(EngineHost.Errors);
+    }
+
+    /// <summary>The loaded scene's one active object of this type.</summary>
+    protected static T Find<T>() where T : UnityEngine.Object
+    {
+        T found = UnityEngine.Object.FindObjectOfType<T>();
+        Assert.NotNull(found);
+        return found;
+    }
+
+    /// <summary>
+    /// The player taps the screen: the tap-to-start button starts the match, and the touch ends.
+    /// </summary>
+    protected static void TapToFight()
+    {
+        Input.MouseDown.Add(0);
+        EngineHost.Step();
+        ArenaScene.GameMode.TapScreenStartGame();
+        Input.MouseUp.Add(0);
+        EngineHost.Step();
+    }
+
+    /// <summary>
+    /// Runs the robot's HP out with the desktop keys that hit for 1000: F the opponent, G the player.
+    /// </summary>
+    protected static void KnockOut(RobotCharacter robot)
+    {
+        Assert.True(EngineHost.StepUntil(() =>
+        {
+            if (robot.m_IsDead)
+            {
+                return true;
+            }
+            Input.KeysDown.Add(robot.m_IsPlayer ? KeyCode.G : KeyCode.F);
+            return false;
+        }, 1f));
     }
 
     /// <summary>

@@ -35,10 +35,12 @@ public class InventoryTests : GameTest
         Scenes.Register();
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded, 10f));
+        // Past the tutorial, which strips a new player's robot and leads the screen.
+        CPlayerData.m_TutorialIndex = 17;
 
-        m_Screen = InventoryScreen.Build();
+        m_Screen = Find<InventoryMainUI>();
         m_Images = m_Screen.m_SidePartUI.m_ImageList;
-        m_SideCardArea = EngineHost.Spawn<UpgradeAreaUI>("SideCardArea", area => area.m_InventoryMainUI = m_Screen);
+        m_SideCardArea = InventoryScreen.Part<UpgradeAreaUI>(m_Screen, area => true);
         CPlayerData.m_HasFusedPart = false;
         EngineHost.Step();
     }
@@ -51,19 +53,17 @@ public class InventoryTests : GameTest
     /// <summary>
     /// Shows the weapon or chip of one slot, as the robot page does.
     /// </summary>
-    UIEquipPartListener SlotDisplay(EPartSlot partType, EPartSlot partSlot)
+    UIEquipPartListener SlotDisplay(EPartSlot partSlot)
     {
-        return EngineHost.Spawn<UIEquipPartListener>(partSlot + "Display", display =>
-        {
-            display.m_ImageList = m_Images;
-            display.m_PartType = partType;
-            display.m_WeaponSlot = partSlot;
-            display.m_ChipSlot = partSlot;
-            display.m_Image = Child("Image", display.transform).AddComponent<Image>();
-            display.m_TextTop = Child("Top", display.transform).AddComponent<TextMeshProUGUI>();
-            display.m_TextBtm = Child("Bottom", display.transform).AddComponent<TextMeshProUGUI>();
-            display.m_TextBtm.text = "Drag here";
-        });
+        return InventoryScreen.Part<UIEquipPartListener>(m_Screen, display => display.m_WeaponSlot == partSlot);
+    }
+
+    /// <summary>The sort menu opened, and its button of the key whose first press sorts this way.</summary>
+    SortUI SortButton(ESortMethod normal)
+    {
+        InventoryScreen.Part<SortUI_Group>(m_Screen, group => true).OpenScreen();
+        EngineHost.Step();
+        return InventoryScreen.Part<SortUI>(m_Screen, sort => sort.m_SortMethod == normal);
     }
 
     static BasePartDataStruct Part(EPartSlot type, int index, int level = 0, int grade = 0, int stars = 1)
@@ -143,13 +143,8 @@ public class InventoryTests : GameTest
         InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Light));
         InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Heavy));
         InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Bumblebee));
-        SortUI sort = EngineHost.Spawn<SortUI>("SortHP", s =>
-        {
-            s.m_InventoryUI = m_Screen;
-            s.m_SortMethod = ESortMethod.HP_Ascending;
-            s.m_SortMethod_Inverse = ESortMethod.HP_Descending;
-        });
         Open(EInventoryIndex.Head);
+        SortUI sort = SortButton(ESortMethod.HP_Ascending);
 
         sort.OnPressSort();
         Assert.Equal(new[] { "Light Head", "Medium Head", "Bumblebee Head", "Heavy Head" }, Cards.Select(c => c.m_NameText.text));
@@ -166,9 +161,8 @@ public class InventoryTests : GameTest
         SlotAreaUI coreSlot = Slot(EPartSlot.Core);
         SlotAreaUI leftSlot = Slot(EPartSlot.LWeapon);
         SlotAreaUI rightSlot = Slot(EPartSlot.RWeapon);
-        UIEquipPartListener leftDisplay = SlotDisplay(EPartSlot.Weapon, EPartSlot.LWeapon);
-        GameObject buildPrompt = new GameObject("TapToBuild");
-        EngineHost.Spawn<TapToBuildUI>("TapToBuildUI", ui => ui.m_TextImageDisplay = buildPrompt);
+        UIEquipPartListener leftDisplay = SlotDisplay(EPartSlot.LWeapon);
+        GameObject buildPrompt = Find<TapToBuildUI>().m_TextImageDisplay;
         Assert.True(buildPrompt.activeSelf);
 
         Open(EInventoryIndex.Core);
@@ -210,8 +204,7 @@ public class InventoryTests : GameTest
     public void DroppingACardOnTheSideCardFusesItForCoins()
     {
         OpenMenu();
-        NotEnoughMoneyScreen warning = EngineHost.Spawn<NotEnoughMoneyScreen>("NotEnoughMoney", s => s.m_ScreenGroup = new GameObject("Warning"));
-        warning.m_ScreenGroup.SetActive(false);
+        NotEnoughMoneyScreen warning = Find<NotEnoughMoneyScreen>();
         InventoryBase.AddPart(Part(EPartSlot.Head, (int)EHead.Light));
         BasePartDataStruct target = Owned.m_HeadPartList[0];
         Open(EInventoryIndex.Head);
@@ -266,10 +259,8 @@ public class InventoryTests : GameTest
     public void SwitchingMachinesStoresTheRobotAndRestoresItOnReturn()
     {
         OpenMenu();
-        MachineSwitchUI machines = EngineHost.Spawn<MachineSwitchUI>("MachineSwitch", ui =>
-            ui.m_ImageList = Enumerable.Range(0, 3).Select(i => Child("Machine" + i, ui.transform).AddComponent<Image>()).ToList());
-        TextMeshProUGUI leftName = Child("LeftWeaponName", null).AddComponent<TextMeshProUGUI>();
-        leftName.gameObject.AddComponent<TextUpdate>().m_TextDataType = ETextType.LHandWeapon;
+        MachineSwitchUI machines = Find<MachineSwitchUI>();
+        TextMeshProUGUI leftName = Scenes.Labels[ETextType.LHandWeapon];
         BasePartDataStruct core = Owned.m_CorePartList[0];
         BasePartDataStruct katana = Owned.m_WeaponPartList[0];
         InventoryBase.Equip_Core(core, false);
@@ -361,13 +352,9 @@ public class InventoryTests : GameTest
             "Stars" => p => p.GetRarity(),
             _ => p => (int)p.m_WeaponIndex + (int)p.m_ChipIndex,
         };
-        SortUI sort = EngineHost.Spawn<SortUI>("Sort", s =>
-        {
-            s.m_InventoryUI = m_Screen;
-            s.m_SortMethod = normal;
-            s.m_SortMethod_Inverse = inverse;
-        });
         Open(group);
+        SortUI sort = SortButton(normal);
+        Assert.Equal(inverse, sort.m_SortMethod_Inverse);
 
         sort.OnPressSort();
         int[] keys = Cards.Select(c => keyOf(c.m_PartData)).ToArray();
@@ -402,7 +389,7 @@ public class InventoryTests : GameTest
         Owned.m_ChipPartList.Clear();
         InventoryBase.AddPart(part);
         InventoryBase.Equip_Head(Part(EPartSlot.Head, (int)head), false);
-        UIEquipPartListener display = SlotDisplay(type, slot);
+        UIEquipPartListener display = SlotDisplay(slot);
         Open(isWeapon ? EInventoryIndex.Weapon : EInventoryIndex.Chip);
 
         DragCard(Cards[0], Slot(slot));

@@ -6,51 +6,26 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    MenuScene m_Scene;
-
     /// <summary>
-    /// The menu scene with the screens under test, started as the player starts the game: the
-    /// save is loaded or created, then the online loading runs (when the backend is there).
+    /// The menu scene, started as the player starts the game: the save is loaded or created, then
+    /// the online loading runs (when the backend is there).
     /// </summary>
-    void StartMenu(Action<MenuScene> screens)
+    void StartMenu()
     {
         bool gameDataLoaded = false;
         CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => gameDataLoaded = true);
-        EngineHost.RegisterScene("Start", 0, () =>
-        {
-            Scenes.BuildMenu();
-            m_Scene = new MenuScene();
-            screens(m_Scene);
-        });
+        Scenes.Register();
         EngineHost.LoadScene("Start");
         Assert.True(EngineHost.StepUntil(() => gameDataLoaded, 30f));
         EngineHost.StepUntil(() => PlayFabLogin.m_FinishedAllDataLoading, 5f);
     }
 
     /// <summary>The player quits (the game saves) and starts the game again: a fresh process loads the save.</summary>
-    void Restart(Action<MenuScene> screens)
+    void Restart()
     {
         QuitGame();
         CPlayerData.CreateDefaultData();
-        StartMenu(screens);
-    }
-
-    static void MenuScreens(MenuScene scene)
-    {
-        // Built first: the tutorial's inventory screen is the scene's one.
-        InventoryScreen.Build();
-        scene.Screen<TutorialManager>(tutorial =>
-        {
-            tutorial.m_CrateTutorialGroup = scene.Part<TutorialGroup>();
-            tutorial.m_TuningTutorialGroup = scene.Part<TutorialGroup>();
-        });
-        scene.Screen<StartPlayerNameScreen>(nameScreen =>
-        {
-            nameScreen.m_ScreenGroup = new GameObject("NameScreenGroup");
-            nameScreen.m_ScreenGroup.SetActive(false);
-        });
-        scene.Screen<PlayerRenameUI>();
-        scene.Screen<ItemGainedUIScreen>();
+        StartMenu();
     }
 
     /// <summary>The steps whose prompt the tutorial shows.</summary>
@@ -61,8 +36,8 @@ public class MenuTests : GameTest
 
     void NameThePlayer(string name)
     {
-        TypeOnKeyboard(m_Scene.Screen<PlayerRenameUI>().OnEditNameButtonPress, name);
-        m_Scene.Screen<StartPlayerNameScreen>().CloseScreen();
+        TypeOnKeyboard(Find<PlayerRenameUI>().OnEditNameButtonPress, name);
+        Find<StartPlayerNameScreen>().CloseScreen();
         EngineHost.Run(0.5f);
     }
 
@@ -79,10 +54,10 @@ public class MenuTests : GameTest
     [Fact]
     public void NewPlayerTypesANameAndClosingTheNameScreenStartsTheTutorial()
     {
-        StartMenu(MenuScreens);
-        StartPlayerNameScreen nameScreen = m_Scene.Screen<StartPlayerNameScreen>();
-        PlayerRenameUI rename = m_Scene.Screen<PlayerRenameUI>();
-        TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
+        StartMenu();
+        StartPlayerNameScreen nameScreen = Find<StartPlayerNameScreen>();
+        PlayerRenameUI rename = Find<PlayerRenameUI>();
+        TutorialManager tutorial = Find<TutorialManager>();
         Assert.True(nameScreen.m_ScreenGroup.activeSelf);
 
         TypeOnKeyboard(rename.OnEditNameButtonPress, "Alice");
@@ -99,9 +74,9 @@ public class MenuTests : GameTest
     [Fact]
     public void TutorialAdvancesOnItsButtonsAndEventsAcrossRestartsUntilFinished()
     {
-        StartMenu(MenuScreens);
+        StartMenu();
         NameThePlayer("Alice");
-        TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
+        TutorialManager tutorial = Find<TutorialManager>();
         Assert.Equal(new[] { 0 }, Shown(tutorial));
         Assert.False(tutorial.m_ShopButton.activeSelf);
 
@@ -110,7 +85,7 @@ public class MenuTests : GameTest
         Assert.True(tutorial.m_CoreButton.enabled);
         Assert.False(tutorial.m_HeadButton.enabled);
         // The core button opens the core page.
-        InventoryMainUI inventory = m_Scene.Screen<InventoryMainUI>();
+        InventoryMainUI inventory = Find<InventoryMainUI>();
         tutorial.GoToCoreScreen();
         inventory.GoToInventoryGroup((int)EInventoryIndex.Core);
         Assert.Equal(new[] { 2 }, Shown(tutorial));
@@ -137,17 +112,17 @@ public class MenuTests : GameTest
 
         // Three quick-fight wins in the arena, then back to the menu: the crate they earn is step 8.
         CPlayerData.SetQuickFightWinAmount(3);
-        Restart(MenuScreens);
-        tutorial = m_Scene.Screen<TutorialManager>();
+        Restart();
+        tutorial = Find<TutorialManager>();
         EngineHost.Run(0.2f);
         Assert.Equal(new[] { 8 }, Shown(tutorial));
 
-        CrateBox crates = m_Scene.Screen<CrateBox>();
+        CrateBox crates = Find<CrateBox>();
         crates.OnPressCrateBox(0);
-        m_Scene.Screen<CrateBoxUnlockScreen>().PayGem();
+        Find<CrateBoxUnlockScreen>().PayGem();
         EngineHost.Run(0.1f);
         Assert.Empty(Shown(tutorial));
-        ItemGainedUIScreen gained = m_Scene.Screen<ItemGainedUIScreen>();
+        ItemGainedUIScreen gained = Find<ItemGainedUIScreen>();
         gained.OnOpenCrateButtonPress();
         for (int i = 0; i < 20 && Shown(tutorial).Length == 0; i++)
         {
@@ -163,7 +138,7 @@ public class MenuTests : GameTest
         tutorial.GoToInventoryScreen();
         Assert.Equal(new[] { 12 }, Shown(tutorial));
         // Tuning: a part page shows its prompt, the robot page the first one again.
-        inventory = m_Scene.Screen<InventoryMainUI>();
+        inventory = Find<InventoryMainUI>();
         Func<int> tuningShown = () => tutorial.m_TuningTutorialGroup.m_GroupList.FindIndex(prompt => prompt.activeSelf);
         inventory.GoToInventoryGroup((int)EInventoryIndex.Head);
         EngineHost.Step();
@@ -171,16 +146,16 @@ public class MenuTests : GameTest
         inventory.GoToInventoryGroup((int)EInventoryIndex.Main);
         EngineHost.Step();
         Assert.Equal(0, tuningShown());
-        m_Scene.Screen<ChampionshipScreen_UI>().OpenScreen();
+        Find<ChampionshipScreen_UI>().OpenScreen();
         EngineHost.Run(0.1f);
         Assert.Equal(new[] { 13 }, Shown(tutorial));
 
         // A championship round played in the arena (CGameMode counts it), then back to the menu.
         GameInstance.m_ChampionshipRoundsPlayed++;
-        Restart(MenuScreens);
-        tutorial = m_Scene.Screen<TutorialManager>();
+        Restart();
+        tutorial = Find<TutorialManager>();
         Assert.Equal(new[] { 14 }, Shown(tutorial));
-        m_Scene.Screen<ChampionshipScreen_UI>().OpenTierMapButton();
+        Find<ChampionshipScreen_UI>().OpenTierMapButton();
         EngineHost.Run(0.1f);
         Assert.Equal(new[] { 15 }, Shown(tutorial));
         tutorial.FinishedTierMapScreenTutorial();
@@ -203,10 +178,10 @@ public class MenuTests : GameTest
     [InlineData("ABCDEFGHIJKLMNOPQRSTUVWXYZ", "ABCDEFGHIJKLMNOPQRST", false)]
     public void NameShorterThanThreeCharactersIsRefusedAndTheKeyboardKeepsTwenty(string typed, string name, bool screenStaysOpen)
     {
-        StartMenu(MenuScreens);
-        StartPlayerNameScreen nameScreen = m_Scene.Screen<StartPlayerNameScreen>();
+        StartMenu();
+        StartPlayerNameScreen nameScreen = Find<StartPlayerNameScreen>();
 
-        TypeOnKeyboard(m_Scene.Screen<PlayerRenameUI>().OnEditNameButtonPress, typed);
+        TypeOnKeyboard(Find<PlayerRenameUI>().OnEditNameButtonPress, typed);
         nameScreen.CloseScreen();
 
         Assert.Equal(name, CPlayerData.PlayerName);
@@ -216,26 +191,25 @@ public class MenuTests : GameTest
     [Fact]
     public void RenamedRobotAndItsMachineKeepTheNameAfterARestart()
     {
-        Action<MenuScene> screens = scene => scene.Screen<RobotRenameUI>();
-        StartMenu(screens);
-        RobotRenameUI rename = m_Scene.Screen<RobotRenameUI>();
+        StartMenu();
+        RobotRenameUI rename = Find<RobotRenameUI>();
         Assert.Equal("Robo", rename.m_NameText.text);
 
         TypeOnKeyboard(rename.OnEditNameButtonPress, "Titan");
         Assert.Equal("Titan", CPlayerData.RobotName);
         Assert.Equal("Titan", CPlayerData.m_Machine1.m_Name);
-        Restart(screens);
+        Restart();
 
-        Assert.Equal("Titan", m_Scene.Screen<RobotRenameUI>().m_NameText.text);
+        Assert.Equal("Titan", Find<RobotRenameUI>().m_NameText.text);
         Assert.Equal("Titan", CPlayerData.m_Machine1.m_Name);
     }
 
     [Fact]
     public void SettingsShowThePlayerNameSwitchTheLightsAndOpenTheCommunity()
     {
-        StartMenu(scene => { MenuScreens(scene); scene.Screen<Setting_UI>(); });
+        StartMenu();
         NameThePlayer("Alice");
-        Setting_UI settings = m_Scene.Screen<Setting_UI>();
+        Setting_UI settings = Find<Setting_UI>();
 
         settings.OpenScreen();
         settings.OnSelectLigh2();
@@ -252,14 +226,13 @@ public class MenuTests : GameTest
     [InlineData(1)]
     public void ChosenLightSetupIsAppliedAgainOnTheNextStart(int light)
     {
-        Action<MenuScene> screens = scene => scene.Screen<Setting_UI>();
-        StartMenu(screens);
-        Setting_UI settings = m_Scene.Screen<Setting_UI>();
+        StartMenu();
+        Setting_UI settings = Find<Setting_UI>();
         if (light == 0) settings.OnSelectLigh1();
         else settings.OnSelectLigh2();
-        Restart(screens);
+        Restart();
 
-        settings = m_Scene.Screen<Setting_UI>();
+        settings = Find<Setting_UI>();
         Assert.Equal(light, CPlayerData.m_SelectedLightIndex);
         Assert.Equal(light == 1, settings.m_LightGroup2.activeSelf);
         Assert.Equal(light == 0, settings.m_LightGroup1_Light.activeSelf);
@@ -273,14 +246,14 @@ public class MenuTests : GameTest
     {
         bool finishedEvent = false;
         CEventManager.AddListener<CEventPlayer_TutorialFinished>(evt => finishedEvent = true);
-        StartMenu(MenuScreens);
+        StartMenu();
         CPlayerData.PlayerName = "Alice";
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList.Find(p => p.m_CoreIndex == ECore.Medium), false);
         CPlayerData.m_TutorialIndex = savedStep;
-        Restart(MenuScreens);
+        Restart();
         EngineHost.Run(0.5f);
 
-        TutorialManager tutorial = m_Scene.Screen<TutorialManager>();
+        TutorialManager tutorial = Find<StartPlayerNameScreen>().m_Tutorial;
         Assert.Equal(shown, Shown(tutorial));
         Assert.Equal(core, CPlayerData.Core.m_CoreIndex);
         Assert.Equal(finished, finishedEvent && CPlayerData.m_HasFinishedTutorial && !tutorial.gameObject.activeSelf);
@@ -289,8 +262,8 @@ public class MenuTests : GameTest
     [Fact]
     public void VoiceIsRecordedAfterTheCountdownPlaysBackAndPlaysWhenAMatchStarts()
     {
-        StartMenu(scene => scene.Screen<RecordAudioScreen>());
-        RecordAudioScreen screen = m_Scene.Screen<RecordAudioScreen>();
+        StartMenu();
+        RecordAudioScreen screen = Find<RecordAudioScreen>();
         AudioSource[] sources = UnityEngine.Object.FindObjectOfType<SoundManager>().GetComponentsInChildren<AudioSource>();
 
         screen.OpenScreen();
@@ -314,7 +287,6 @@ public class MenuTests : GameTest
 
         EngineHost.Run(6f);
         Assert.False(voice.isPlaying);
-        EngineHost.RegisterScene("Robot", 1, () => new MenuScene().Screen<CGameMode>());
         EngineHost.LoadScene("Robot");
         CSingleton<CGameMode>.Instance.TapScreenStartGame();
         Assert.True(voice.isPlaying);
@@ -328,9 +300,9 @@ public class MenuTests : GameTest
     public void LinkButtonsOpenTheirAddressesAndEscapeQuits(RuntimePlatform platform, string game1, string game2)
     {
         Application.platform = platform;
-        DevScreen dev = new MenuScene().Screen<DevScreen>();
-        GoToWebsite website = EngineHost.Spawn<GoToWebsite>("Website", link => link.m_WebLink = "https://example.com/game");
-        EngineHost.Spawn<CloseApp>("CloseApp");
+        StartMenu();
+        DevScreen dev = Find<DevScreen>();
+        GoToWebsite website = Find<GoToWebsite>();
 
         dev.OpenScreen();
         dev.PressDiscordButton();
@@ -350,11 +322,9 @@ public class MenuTests : GameTest
     [Fact]
     public void DraggingOverTheFoodEatsItStageByStageUntilTheLoveModelShows()
     {
-        Camera camera = EngineHost.Spawn<Camera>("Main Camera", cam => cam.tag = "MainCamera");
-        camera.transform.position = new Vector3(0f, 0f, -10f);
-        EngineHost.Spawn<Collider>("Mouth", mouth => mouth.tag = "Trigger");
-        TouchRaycastFeedFood feed = new MenuScene().Screen<TouchRaycastFeedFood>();
-        TouchRaycastBackup backup = new MenuScene().Screen<TouchRaycastBackup>();
+        StartMenu();
+        TouchRaycastFeedFood feed = Find<TouchRaycastFeedFood>();
+        TouchRaycastBackup backup = Find<TouchRaycastBackup>();
         GameObject[] models = { feed.m_Model1, feed.m_Model2, feed.m_Model3, feed.m_LoveModel };
         Func<bool[]> shown = () => models.Select(m => m.activeSelf).ToArray();
 
@@ -381,7 +351,7 @@ public class MenuTests : GameTest
     [Fact]
     public void EachGameEventSendsItsAnalyticsEventAndCrateAndTutorialAlsoLogToFacebook()
     {
-        StartMenu(scene => { });
+        StartMenu();
         List<BasePartDataStruct> weapons = InventoryBase.m_InventoryPartDataList.m_WeaponPartList;
         InventoryBase.Equip_LShoulderWeapon(weapons[0], false);
         InventoryBase.Equip_RShoulderWeapon(weapons.First(w => w.m_WeaponIndex != weapons[0].m_WeaponIndex), false);

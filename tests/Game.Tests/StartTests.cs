@@ -32,6 +32,8 @@ public class StartTests : GameTest
     public void SecondStartLoadsWhatWasSaved()
     {
         StartGame();
+        // Past the tutorial, which strips a new player's robot for its first steps.
+        CPlayerData.m_TutorialIndex = 17;
         BasePartDataStruct core = InventoryBase.m_InventoryPartDataList.m_CorePartList[0];
         InventoryBase.Equip_Core(core, false);
         CPlayerData.RobotName = "Ironclad";
@@ -59,7 +61,7 @@ public class StartTests : GameTest
         EngineHost.Run(1f);
         EngineHost.Log.Clear();
 
-        new GameObject("ResetButton").AddComponent<ResetGame>().ResetGameData();
+        Find<ResetGame>().ResetGameData();
         EngineHost.StepUntil(() => EngineHost.Log.Contains("Create new save data"), 5f);
         EngineHost.Run(0.5f);
 
@@ -72,8 +74,7 @@ public class StartTests : GameTest
     public void MoneyEventsUpdateTheAmountsAndTheirLabels()
     {
         StartGame();
-        TextMeshProUGUI coinLabel = EngineHost.Spawn<TextMeshProUGUI>("CoinText");
-        coinLabel.gameObject.AddComponent<TextUpdate>().m_TextDataType = ETextType.Coin;
+        TextMeshProUGUI coinLabel = Scenes.Labels[ETextType.Coin];
 
         CEventManager.QueueEvent(new CEventPlayer_AddCoin(250));
         CEventManager.QueueEvent(new CEventPlayer_AddGem(30));

@@ -13,50 +13,9 @@ using Xunit;
 /// </summary>
 public class TagTeamTests : GameTest
 {
-    MenuScene m_Scene;
     readonly Dictionary<string, string> m_IDs = new Dictionary<string, string>();
 
-    TagTeamScreen_UI Screen { get { return m_Scene.Screen<TagTeamScreen_UI>(); } }
-
-    /// <summary>The tag-team screens as the menu scene holds them: five rows a page, ten ranks.</summary>
-    void TagTeamScreens()
-    {
-        m_Scene = new MenuScene();
-        GameObject nameScreen = Inactive("CreateTeamNameScreen");
-        GameObject slider = Inactive("RankingSlider");
-        m_Scene.Screen<TagTeamCreateNameScreen>(screen => screen.m_ScreenGroup = nameScreen);
-        m_Scene.Screen<MachineSwitchUI>();
-        m_Scene.Screen<TagTeamScreen_UI>(screen =>
-        {
-            screen.m_CrateManager = UnityEngine.Object.FindObjectOfType<CrateBox>();
-            screen.m_CreateTeamNameScreen = nameScreen;
-            screen.m_SliderGrp = slider;
-            screen.m_TagTeamDataList = new List<TagTeamData>();
-            screen.m_FindTagTeamInfoList = Rows<FindTagTeamInfo_UI>(5);
-            screen.m_CreatorJoinerInfoUIList = Rows<CreatorJoinerInfo_UI>(5);
-            screen.m_RankUIList = Rows<TagTeamRanking_UI>(10);
-            // The partner's display rig, not a fighting robot's.
-            screen.m_RobotRigSetupTag = EngineHost.Spawn<RobotRigSetup>("PartnerRig", rig =>
-            {
-                rig.m_PelvisBoosterFX = new GameObject("PelvisBooster");
-                rig.m_ObjectsBindedWithCore = new List<GameObject>();
-            });
-            screen.m_LevelName = ELevelName.Robot;
-            screen.m_CurrentScreenIndex = 3;
-        });
-    }
-
-    static GameObject Inactive(string name)
-    {
-        GameObject group = new GameObject(name);
-        group.SetActive(false);
-        return group;
-    }
-
-    List<T> Rows<T>(int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => m_Scene.Part<T>()).ToList();
-    }
+    TagTeamScreen_UI Screen { get { return Find<TagTeamScreen_UI>(); } }
 
     /// <summary>
     /// The player of that device starts the game after the one before quits: a fresh process, whose
@@ -71,8 +30,9 @@ public class TagTeamTests : GameTest
         CPlayerData.m_TagTeamData = new TagTeamData();
         PlayFabLogin.m_TagPartnerMachineIndex = 0;
         UseDevice(device);
-        ArenaScene.Register();
-        StartGame(TagTeamScreens);
+        StartGame();
+        // Past the tutorial, which strips a new player's robot for its first steps.
+        CPlayerData.m_TutorialIndex = 17;
         m_IDs[device] = PlayFabLogin.m_PlayerPlayFabID;
     }
 
@@ -106,9 +66,9 @@ public class TagTeamTests : GameTest
     void CreateTeam(string typedName)
     {
         Screen.OnPressCreateTeamButton();
-        Type(m_Scene.Screen<TagTeamCreateNameScreen>().OnEditNameButtonPress, typedName);
+        Type(Find<TagTeamCreateNameScreen>().OnEditNameButtonPress, typedName);
         Screen.OnPressConfirmCreateTeamButton();
-        m_Scene.Screen<TagTeamCreateNameScreen>().CloseScreen();
+        Find<TagTeamCreateNameScreen>().CloseScreen();
         EngineHost.Run(0.2f);
     }
 
@@ -290,7 +250,7 @@ public class TagTeamTests : GameTest
     {
         FormTeam();
         Type(Screen.OnEditNameButtonPress, "Hawks");
-        MachineSwitchUI machines = m_Scene.Screen<MachineSwitchUI>();
+        MachineSwitchUI machines = Find<MachineSwitchUI>();
         machines.OnPressSwitchMachine(1);
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], true);
         machines.OnPressSwitchMachine(0);
@@ -378,7 +338,7 @@ public class TagTeamTests : GameTest
         Assert.True(partner.m_Machine.m_IsRealPlayerData);
         Assert.All(new[] { ArenaScene.Enemy, ArenaScene.EnemyTag }, foe => Assert.NotEqual(ECore.None, foe.m_Machine.m_Core.m_CoreIndex));
 
-        ArenaScene.TapToFight();
+        TapToFight();
         // Each foe in turn falls to a blow beyond its HP, as a hurt box hands it on.
         foreach (RobotCharacter foe in new[] { ArenaScene.Enemy, ArenaScene.EnemyTag })
         {

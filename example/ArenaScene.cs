@@ -17,22 +17,16 @@ public static class ArenaScene
     public static CGameMode GameMode;
     public static TimeUpSawBlade SawBladeLeft, SawBladeRight;
     public static WinScreenUI WinScreen;
+    public static OpenLevel MenuButton;
     public static ChampionshipWinStreakScreenUI WinStreakScreen;
     public static GameObject TapToFightGroup;
     public static Image BoostButton;
     public static PoolingManager Pool;
 
-    /// <summary>
-    /// The arena ("Robot", 1), beside the menu that GameTest.StartGame registers.
-    /// </summary>
-    public static void Register()
-    {
-        EngineHost.RegisterScene("Robot", 1, Build);
-    }
-
     public static void Build()
     {
         new GameObject("GameManager", typeof(CGameManager), typeof(CPlayerData), typeof(CPartsManager));
+        new GameObject("Analytics", typeof(UnityAnalytic));
 
         // The ground that CharacterMovement checks for (layer 9), its top at y = 0.
         GameObject floor = Make("Floor", null, new Vector3(0f, -0.5f, 0f), typeof(Collider));
@@ -68,6 +62,9 @@ public static class ArenaScene
             win.m_WinCounterImage01 = Make("WinCounter01", win.transform, Vector3.zero, typeof(Image)).GetComponent<Image>();
             win.m_WinCounterImage02 = Make("WinCounter02", win.transform, Vector3.zero, typeof(Image)).GetComponent<Image>();
             win.m_WinCounterImage03 = Make("WinCounter03", win.transform, Vector3.zero, typeof(Image)).GetComponent<Image>();
+            // The quick fight leaves the way back to the menu to this button.
+            MenuButton = Make("MenuButton", win.m_ScreenGroup.transform, Vector3.zero, typeof(Button), typeof(OpenLevel)).GetComponent<OpenLevel>();
+            MenuButton.m_LevelName = ELevelName.Start;
         });
 
         TapToFightGroup = new GameObject("TapToFightGroup");
@@ -80,7 +77,13 @@ public static class ArenaScene
             cam.m_Enemy = Enemy.m_Movement.transform;
             cam.m_PlayerTag = PlayerTag.m_Movement.transform;
             cam.m_EnemyTag = EnemyTag.m_Movement.transform;
+            Make("Camera", cam.transform, Vector3.zero, typeof(Camera), typeof(CameraShake)).tag = "MainCamera";
         });
+        // The light over the arena turns to the player; the tap controls of the first prototype.
+        Make("Spotlight", null, new Vector3(0f, 6f, -3f), typeof(LookAt)).GetComponent<LookAt>().target = Player.m_Mesh.transform;
+        PlayerInput input = Make("PlayerInput", null, Vector3.zero).AddComponent<PlayerInput>();
+        input.m_AnimControl = Player.m_Mesh;
+        input.m_TargetEnemy = Enemy.m_Mesh;
 
         WinStreakScreen = EngineHost.Spawn<ChampionshipWinStreakScreenUI>("WinStreakScreen", screen =>
         {
@@ -112,34 +115,6 @@ public static class ArenaScene
     }
 
     /// <summary>
-    /// The player taps the screen: the tap-to-start button starts the match, and the touch ends.
-    /// </summary>
-    public static void TapToFight()
-    {
-        Input.MouseDown.Add(0);
-        EngineHost.Step();
-        GameMode.TapScreenStartGame();
-        Input.MouseUp.Add(0);
-        EngineHost.Step();
-    }
-
-    /// <summary>
-    /// Runs the robot's HP out with the desktop keys that hit for 1000: F the opponent, G the player.
-    /// </summary>
-    public static void KnockOut(RobotCharacter robot)
-    {
-        Xunit.Assert.True(EngineHost.StepUntil(() =>
-        {
-            if (robot.m_IsDead)
-            {
-                return true;
-            }
-            Input.KeysDown.Add(robot.m_IsPlayer ? KeyCode.G : KeyCode.F);
-            return false;
-        }, 1f));
-    }
-
-    /// <summary>
     /// A robot: its movement object (controller, animator, ground checker, boost effect) holds the
     /// ragdoll, whose bones are hurt boxes on layer 10 with the weapon mounts on the arms.
     /// </summary>
@@ -165,6 +140,8 @@ public static class ArenaScene
         robot.m_CoreMesh = Make("CoreMesh", mesh.transform, Vector3.zero);
         robot.m_Animator = mesh.GetComponent<Animator>();
         robot.m_NameText = Make("NameText", root.transform, Vector3.zero, typeof(TextMeshPro)).GetComponent<TextMeshPro>();
+        // The name over the robot trails its body.
+        robot.m_NameText.gameObject.AddComponent<FollowDamping>().m_FollowTarget = mesh;
         robot.m_NameTextTop = Make("NameTextTop", root.transform, Vector3.zero, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         robot.m_HPBar = Bar("HPBar", root.transform);
         robot.m_BoosterBar = Bar("BoosterBar", root.transform);
@@ -231,6 +208,7 @@ public static class ArenaScene
             blade.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
             blade.m_HitFX = new GameObject(name + "HitFX");
             blade.m_Wall = new GameObject(name + "Wall");
+            Make("Blade", blade.transform, Vector3.zero, typeof(RotateArm));
             blade.m_PlayerRobot = Player;
             blade.m_EnemyRobot = Enemy;
             blade.m_PlayerRobotTag = PlayerTag;
