@@ -107,12 +107,12 @@ public class MainMenuMasterUI : MonoBehaviour
                 UpdateRankTierDisplay();
 
                 // Set carry over
-                if (carryOverExpAmount > 0)
+                if (carryOverExpAmount >= 0)
                 {
-                    // Exp is set to the gain, not to the carry-over amount computed above.
-                    CPlayerData.ExpAmount = totalExpGained;
-                    print(totalExpGained + "pass to next");
+                    CPlayerData.ExpAmount = carryOverExpAmount;
+                    print(carryOverExpAmount + "pass to next");
                 }
+                UpdateExpBarDisplay(true);
             }
         }
     }
