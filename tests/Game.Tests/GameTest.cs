@@ -25,6 +25,8 @@ public abstract class GameTest : IDisposable
         GameInstance.m_ChampionshipMatchCount = GameInstance.m_ChampionshipWinCount = GameInstance.m_ChampionshipRoundsPlayed = 0;
         // Nor met another player's robot.
         PlayFabLogin.m_QuickFightMachineData = PlayFabLogin.m_ChampionshipMachineData = new CustomMachineData();
+        // Nor gained exp.
+        CPlayerData.ExpAmount = CPlayerData.m_OldExpAmount = 0;
     }
 
     public void Dispose()

@@ -118,6 +118,21 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void ExpBarLevelsUpOnceAndKeepsTheCarryOver()
+    {
+        StartGame();
+        MainMenuMasterUI menu = Object.FindObjectOfType<MainMenuMasterUI>();
+        CPlayerData.AddExp(130);
+        EngineHost.Run(6f);
+        Assert.Equal("30 / 100", menu.m_ExpAmountText.text);
+
+        CPlayerData.AddExp(70);
+        EngineHost.Run(6f);
+        Assert.Equal("0 / 100", menu.m_ExpAmountText.text);
+        Assert.Equal(2, EngineHost.Log.FindAll(line => line == "Level up").Count);
+    }
+
+    [Fact]
     public void EventsAreDeliveredOnTheNextFrameAndAHandlerMayRemoveItself()
     {
         List<int> delivered = new List<int>();
