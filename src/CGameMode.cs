@@ -331,8 +331,8 @@ public class CGameMode : CSingleton<CGameMode>
     }
 
     /// <summary>
-    /// Order matters: publish the win display, then reset the match count and opponent, then load
-    /// scene 0.
+    /// Order matters: publish the win display, then reset the match count and opponent, then save
+    /// with screen 0 and load scene 0.
     /// </summary>
     public void OnPressChampionshipEndWinStreakScreenCloseButton()
     {
@@ -341,6 +341,8 @@ public class CGameMode : CSingleton<CGameMode>
 
         GameInstance.ResetChampionshipMatchCount();
         PlayFabLogin.SetChampionshipFightOpponent(0);
+        CPlayerData.CurrentScreenIndex = 0;
+        CGameData.instance.SaveGameData();
         SceneManager.LoadScene(0);
     }
 
