@@ -68,10 +68,11 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
     private void Awake()
     {
         // One PlayFabLogin is kept through scene loads, as GameInstance is. The copy a later menu
-        // scene brings has the kept one load the online data again, at once: the save is in.
+        // scene brings has the kept one load the online data again, once that scene's save is in.
         if (m_KeptLogin != null && m_KeptLogin != this)
         {
             m_KeptLogin.StopAllCoroutines();
+            m_KeptLogin.m_HasGameDataLoaded = false;
             m_KeptLogin.StartCoroutine(m_KeptLogin.LoadOnlineData());
             Destroy(gameObject);
             return;
