@@ -414,6 +414,29 @@ public class ChampionshipTests : GameTest
     }
 
     [Fact]
+    public void WinsBroughtBackThroughTheStreakScreenStayAddUpAndArePaidAtTheRoundsEnd()
+    {
+        Rivals(5);
+        StartMenu();
+        for (int visit = 1; visit <= 2; visit++)
+        {
+            Screen.OpenScreen();
+            Screen.OpenLevelName();
+            WaitForArena(visit);
+            Fight(true);
+            CloseWinStreakScreen();
+            Restart();
+            Assert.Equal(visit, PlayFabLogin.m_ChampionshipPlayerDataList.Single(player => player.isPlayer).winCount);
+        }
+
+        RoundStartedYesterday();
+        Restart();
+        Screen.OpenScreen();
+        CEventUI_OpenWeaponGainedUI prize = EndRound();
+        Assert.Equal(new object[] { ECrateType.Super, 7500, 15 }, new object[] { prize.m_CrateType, prize.m_CoinAmountGained, prize.m_GemAmountGained });
+    }
+
+    [Fact]
     public void BeatingEveryOpponentEndsTheRoundAsWonBackInTheMenu()
     {
         Rivals(5);
