@@ -1,9 +1,13 @@
-// Stand-in for the PlayFab backend: one in-memory store per process (accounts, statistics and
-// leaderboards, user data, player tags, friends, shared groups) behind PlayFabClientAPI, with the
-// session of the last login, and the delivery of results later, on the main loop, as the SDK does.
+// Stand-in for the PlayFab backend: one store (accounts, statistics and leaderboards, user data,
+// player tags, friends, shared groups), kept in a file between starts as a server keeps its
+// accounts, behind PlayFabClientAPI, with the session of the last login, and the delivery of
+// results later, on the main loop, as the SDK does.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using PlayFab.ClientModels;
 using UnityEngine;
 
@@ -11,7 +15,10 @@ namespace PlayFab
 {
     /// <summary>
     /// The backend's store. Requests are carried out in the order they are made; their callbacks
-    /// come on a later frame. Reset empties the store (a new backend for the next test).
+    /// come on a later frame. The store is read from its file at its first use and written to it
+    /// when a request changes it; the file is the PLAYFAB_STORE_PATH environment variable, else
+    /// PlayFabStore.json in the game's data folder. Reset drops what is in memory (a new process:
+    /// the next use reads the file again).
     /// </summary>
     public static class PlayFabBackend
     {
@@ -58,10 +65,21 @@ namespace PlayFab
             }
         }
 
+        /// <summary>What the file holds.</summary>
+        class Store
+        {
+            public List<Account> Accounts;
+            public Dictionary<string, SharedGroup> Groups;
+        }
+
         static readonly List<Account> s_Accounts = new List<Account>();
         static readonly Dictionary<string, SharedGroup> s_Groups = new Dictionary<string, SharedGroup>();
         static readonly Queue<Action> s_Pending = new Queue<Action>();
+        static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions { IncludeFields = true, PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate };
         static Pump s_Pump;
+        /// <summary>The store's file, once read; and its text as last read or written.</summary>
+        static string s_StorePath;
+        static string s_StoreText;
 
         /// <summary>The player of the last login in this process.</summary>
         internal static Account Current { get; private set; }
@@ -72,6 +90,32 @@ namespace PlayFab
             s_Groups.Clear();
             s_Pending.Clear();
             Current = null;
+            s_StorePath = null;
+            s_StoreText = null;
+        }
+
+        static void ReadStore()
+        {
+            s_StorePath = Environment.GetEnvironmentVariable("PLAYFAB_STORE_PATH");
+            if (string.IsNullOrEmpty(s_StorePath))
+                s_StorePath = Path.Combine(Application.persistentDataPath, "PlayFabStore.json");
+            if (!File.Exists(s_StorePath))
+                return;
+            s_StoreText = File.ReadAllText(s_StorePath);
+            Store store = JsonSerializer.Deserialize<Store>(s_StoreText, s_Json);
+            s_Accounts.AddRange(store.Accounts);
+            foreach (KeyValuePair<string, SharedGroup> group in store.Groups)
+                s_Groups[group.Key] = group.Value;
+        }
+
+        static void WriteStore()
+        {
+            string text = JsonSerializer.Serialize(new Store { Accounts = s_Accounts, Groups = s_Groups }, s_Json);
+            if (text == s_StoreText)
+                return;
+            s_StoreText = text;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(s_StorePath)));
+            File.WriteAllText(s_StorePath, text);
         }
 
         /// <summary>
@@ -93,6 +137,9 @@ namespace PlayFab
                 s_Pump = pumpObject.AddComponent<Pump>();
             }
 
+            if (s_StorePath == null)
+                ReadStore();
+
             TResult result = default(TResult);
             PlayFabError error = null;
             try
@@ -105,6 +152,7 @@ namespace PlayFab
             {
                 error = new PlayFabError { ErrorMessage = refusal.Message };
             }
+            WriteStore();
 
             s_Pending.Enqueue(() =>
             {
