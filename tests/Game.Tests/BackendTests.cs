@@ -65,6 +65,21 @@ public class BackendTests : GameTest
     }
 
     [Fact]
+    public void TheStartRunAgainOnItsDataFolderMeetsTheTierTheLastRunReached()
+    {
+        // As the start runs: the backend's store beside the save.
+        Environment.SetEnvironmentVariable("PLAYFAB_STORE_PATH", null);
+        StartGame();
+        CPlayerData.AddPlayerRank();
+        CPlayerData.AddPlayerRank();
+        QuitGame();
+
+        Assert.Equal(0, Program.Main());
+
+        Assert.Equal(new[] { 3, 3 }, new[] { PlayFabLogin.m_ChampionshipTier, CPlayerData.PlayerRank });
+    }
+
+    [Fact]
     public void SecondStartAdvancesTheTimersByTheTimeAway()
     {
         StartGame();

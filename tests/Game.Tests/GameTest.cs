@@ -18,6 +18,8 @@ public abstract class GameTest : IDisposable
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+        // The backend's store, which the test's devices share.
+        Environment.SetEnvironmentVariable("PLAYFAB_STORE_PATH", Path.Combine(DataPath, "PlayFabStore.json"));
         EngineHost.Reset();
         ClearQueuedEvents();
         PlayFab.PlayFabBackend.Reset();
@@ -90,13 +92,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Quits as the player would, after the half second the game waits before it saves.
+    /// Quits as the player would, after the half second the game waits before it saves. The next
+    /// start is a new process: the backend's store is read from its file again.
     /// </summary>
     protected void QuitGame()
     {
         EngineHost.Run(1f);
         EngineHost.Quit();
         EngineHost.Reset();
+        PlayFab.PlayFabBackend.Reset();
         ClearQueuedEvents(false);
     }
 }
