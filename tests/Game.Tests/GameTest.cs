@@ -18,6 +18,8 @@ public abstract class GameTest : IDisposable
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+        // The backend's store, which the test's devices share.
+        Environment.SetEnvironmentVariable("PLAYFAB_STORE_PATH", Path.Combine(DataPath, "PlayFabStore.json"));
         EngineHost.Reset();
         ClearQueuedEvents();
         PlayFab.PlayFabBackend.Reset();
@@ -25,6 +27,8 @@ public abstract class GameTest : IDisposable
         GameInstance.m_ChampionshipMatchCount = GameInstance.m_ChampionshipWinCount = GameInstance.m_ChampionshipRoundsPlayed = 0;
         // Nor met another player's robot.
         PlayFabLogin.m_QuickFightMachineData = PlayFabLogin.m_ChampionshipMachineData = new CustomMachineData();
+        // Nor gained exp.
+        CPlayerData.ExpAmount = CPlayerData.m_OldExpAmount = 0;
     }
 
     public void Dispose()
@@ -123,13 +127,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Quits as the player would, after the half second the game waits before it saves.
+    /// Quits as the player would, after the half second the game waits before it saves. The next
+    /// start is a new process: the backend's store is read from its file again.
     /// </summary>
     protected void QuitGame()
     {
         EngineHost.Run(1f);
         EngineHost.Quit();
         EngineHost.Reset();
+        PlayFab.PlayFabBackend.Reset();
         ClearQueuedEvents(false);
     }
 }
