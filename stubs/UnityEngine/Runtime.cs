@@ -119,7 +119,8 @@ namespace UnityEngine
     }
 
     /// <summary>Loads what ships in Resources/: a text file per asset path that names the prefab's
-    /// component types, one a line, or the ScriptableObject type.</summary>
+    /// component types, one a line, or the ScriptableObject type. A line "- Name" starts a child
+    /// object of the prefab, and the types after it are that child's.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
@@ -129,7 +130,8 @@ namespace UnityEngine
             if (s_Loaded.TryGetValue(path, out Object cached)) return cached;
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             if (!File.Exists(file)) return null;
-            Type[] types = File.ReadAllLines(file).Where(l => l.Trim() != "").Select(l => FindType(l.Trim())).ToArray();
+            string[] lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "").ToArray();
+            Type[] types = lines.TakeWhile(l => !l.StartsWith("- ")).Select(FindType).ToArray();
             Object asset;
             if (types.Length == 1 && typeof(ScriptableObject).IsAssignableFrom(types[0]))
             {
@@ -146,8 +148,13 @@ namespace UnityEngine
             }
             else
             {
-                GameObject prefab = new GameObject(Path.GetFileName(path), false);
-                foreach (Type t in types) prefab.AttachComponent(t);
+                GameObject prefab = new GameObject(Path.GetFileName(path), false), target = prefab;
+                foreach (string line in lines)
+                {
+                    if (!line.StartsWith("- ")) { target.AttachComponent(FindType(line)); continue; }
+                    target = new GameObject(line.Substring(2), false);
+                    target.transform.parent = prefab.transform;
+                }
                 asset = prefab;
             }
             asset.name = Path.GetFileName(path);
