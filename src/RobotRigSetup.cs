@@ -199,6 +199,8 @@ public class RobotRigSetup : MonoBehaviour
 
 	void CPlayer_OnStartGame(CEventPlayer_GameDataFinishLoaded evt)
 	{
+		if (!m_RobotCharacter)
+			BeginSetup ();
 	}
 
 
