@@ -153,7 +153,7 @@ public class PartUI : MonoBehaviour
 
                 // Weapons, arms, legs and chips show energy with a minus sign, because they use
                 // energy.
-                m_EnergyText.text = "-" + m_PartData.GetEnergyTotal();
+                m_EnergyText.text = "-" + m_PartData.GetEnergyTotal(true);
 
                 if (m_PartData.GetWeaponType() != EWeaponType.ENShield && m_PartData.GetWeaponType() != EWeaponType.Shield)
                 {
@@ -239,7 +239,7 @@ public class PartUI : MonoBehaviour
             float weight = m_PartData.GetWeightTotal();
 
             // This text is set even for grid cards, where it stays hidden.
-            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal();
+            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal(true);
 
             if (m_IsSideUI)
             {
@@ -259,7 +259,7 @@ public class PartUI : MonoBehaviour
             
             float hp = m_PartData.GetHPTotal();
             float weight = m_PartData.GetWeightTotal();
-            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal();
+            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal(true);
 
             if (m_IsSideUI)
             {
@@ -278,7 +278,7 @@ public class PartUI : MonoBehaviour
             int index = (int)m_ChipIndex;
             
             float hp = m_PartData.GetHPTotal();
-            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal();
+            m_EnergyText.text = "-" + m_PartData.GetEnergyTotal(true);
 
             if (m_IsSideUI)
             {
