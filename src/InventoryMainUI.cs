@@ -315,12 +315,35 @@ public class InventoryMainUI : MonoBehaviour
     #region Fuse
     /// <summary>
     /// A card from the list other than the selected part can be fed to it, unless the robot wears
-    /// it.
+    /// it or another stored machine holds it.
     /// </summary>
     private bool CanFuseDraggedPart()
     {
         return m_DraggedPart != null && m_DraggedFromSlot == EPartSlot.None && m_SelectedPart != null
-            && m_SelectedPart != m_DraggedPart && FindEquippedSlot(m_DraggedPart) == EPartSlot.None;
+            && m_SelectedPart != m_DraggedPart && FindEquippedSlot(m_DraggedPart) == EPartSlot.None
+            && !IsHeldByAnotherMachine(m_DraggedPart);
+    }
+
+    /// <summary>
+    /// The selected machine's record is left out: what it holds is what the robot wears now.
+    /// </summary>
+    private static bool IsHeldByAnotherMachine(BasePartDataStruct part)
+    {
+        MachineStruct[] machines = { CPlayerData.m_Machine1, CPlayerData.m_Machine2, CPlayerData.m_Machine3 };
+
+        for (int i = 0; i < machines.Length; i++)
+        {
+            MachineStruct machine = machines[i];
+            BasePartDataStruct[] held = { machine.m_Core, machine.m_Head, machine.m_Arm, machine.m_Leg, machine.m_LWeapon,
+                machine.m_RWeapon, machine.m_LShoulderWeapon, machine.m_RShoulderWeapon, machine.m_Chip, machine.m_Chip2, machine.m_Chip3 };
+
+            if (i != CPlayerData.m_CurrentSelectedMachineIndex && System.Array.IndexOf(held, part) >= 0)
+            {
+                return true;
+            }
+        }
+
+        return false;
     }
 
     /// <summary>
