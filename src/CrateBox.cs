@@ -189,11 +189,11 @@ public class CrateBox : MonoBehaviour
 		{
 			this.m_CrateWaitTime = 0.0;
 			CPlayerData.m_CrateWatchAdAmount = 0;
-			this.OpenCrate(crateIndex, true);
+			this.OpenCrate(crateIndex, true, true);
 		}
 		else
 		{
-			this.OpenCrate(crateIndex, false);
+			this.OpenCrate(crateIndex, false, true);
 		}
 	}
 
@@ -377,12 +377,12 @@ public class CrateBox : MonoBehaviour
 	/// Contents are rolled before the slot is cleared, because GetCrateContent reads the crate type
 	/// from the slot.
 	/// </summary>
-	public void OpenCrate(int crateIndex, bool isSameIndex)
+	public void OpenCrate(int crateIndex, bool isSameIndex, bool unlockWithGem = false)
 	{
 		print("Open crate: " + this.m_CrateList[crateIndex]);
 		this.GetCrateContent(this.m_CrateList[crateIndex], 0, 0, 1);
 		this.ResetCrateTimer(crateIndex, isSameIndex);
-		CEventManager.QueueEvent(new CEventPlayer_OpenCrateBox(false, crateIndex));
+		CEventManager.QueueEvent(new CEventPlayer_OpenCrateBox(unlockWithGem, crateIndex));
 		CPlayerData.m_IsCrateSlotFull = false;
 	}
 
