@@ -333,22 +333,31 @@ public class ArenaTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    [Fact]
-    public void EquippedPartsAreShownOnTheMenuRobot()
+    /// <summary>
+    /// The menu's display robot: a chest rig, a light bound to the core, a left weapon mount.
+    /// </summary>
+    static RobotPartRig DisplayRobot(out GameObject coreLight, out BuildRobotDisplayMesh weapons)
     {
-        OpenMenuWithStarterRobot();
         GameObject display = new GameObject("DisplayRobot");
         display.SetActive(false);
         GameObject chest = ArenaScene.Make("Chest_Rig", display.transform, Vector3.zero);
         ArenaScene.Make("ChestMesh", chest.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
         RobotPartRig chestRig = chest.AddComponent<RobotPartRig>();
-        GameObject coreLight = ArenaScene.Make("CoreLight", display.transform, Vector3.zero);
+        coreLight = ArenaScene.Make("CoreLight", display.transform, Vector3.zero);
         RobotRigSetup rig = display.AddComponent<RobotRigSetup>();
         rig.m_PelvisBoosterFX = ArenaScene.Make("PelvisBoosterFX", display.transform, Vector3.zero);
         rig.m_ObjectsBindedWithCore = new List<GameObject> { coreLight };
-        BuildRobotDisplayMesh weapons = display.AddComponent<BuildRobotDisplayMesh>();
+        weapons = display.AddComponent<BuildRobotDisplayMesh>();
         weapons.m_LWeapon = ArenaScene.Make("LWeaponMount", display.transform, Vector3.zero);
         display.SetActive(true);
+        return chestRig;
+    }
+
+    [Fact]
+    public void EquippedPartsAreShownOnTheMenuRobot()
+    {
+        OpenMenuWithStarterRobot();
+        RobotPartRig chestRig = DisplayRobot(out GameObject coreLight, out BuildRobotDisplayMesh weapons);
         EngineHost.Step();
 
         InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
@@ -368,6 +377,47 @@ public class ArenaTests : GameTest
         Assert.Null(chestRig.m_MeshFilter.mesh);
         Assert.False(coreLight.activeSelf);
         Assert.Empty(weapons.m_LWeapon.GetComponentsInChildren<MeshFilter>());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TheMenuRobotShowsTheSavedCoreAfterARestart()
+    {
+        StartGame();
+        InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
+        QuitGame();
+        RobotPartRig chestRig = null;
+
+        StartGame(() => chestRig = DisplayRobot(out _, out _));
+        EngineHost.Run(0.2f);
+
+        Assert.Same((Resources.Load("Heavy_SO") as PartModel_ScriptableObject).Chest, chestRig.m_MeshFilter.mesh);
+    }
+
+    [Fact]
+    public void TheENShieldStopsAnOpponentsMissileAndHidesWhenSpent()
+    {
+        OpenMenuWithStarterRobot();
+        InventoryBase.Equip_LWeapon(NewWeapon(EWeapon.ENShield), false);
+        // The sixth tournament opponent carries a mini missile launcher.
+        CPlayerData.TournamentWinAmount = 5;
+        EnterArena(1);
+        ArenaScene.TapToFight();
+        RobotCharacter player = ArenaScene.Player;
+        Func<Projectile> missile = () => ArenaScene.Pool.GetComponentsInChildren<Projectile>().FirstOrDefault(p => p.m_Owner == ArenaScene.Enemy);
+        Assert.True(EngineHost.StepUntil(() => missile() != null, 2f));
+        Projectile shot = missile();
+        Weapon shield = WeaponAt(player.m_LWeapon);
+        float durability = shield.m_MinDamage, hp = player.m_HP;
+        EngineHost.Step();
+
+        shield.Send("OnTriggerEnter", shot.m_ChildMesh.GetComponentsInChildren<Collider>()[0]);
+
+        Assert.False(shot.gameObject.activeSelf);
+        Assert.Equal(durability - shot.GetDamage(), shield.m_MinDamage);
+        Assert.Equal(hp, player.m_HP);
+        // One missile spends the shield: its energy field hides.
+        Assert.False(shield.transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -107,6 +107,24 @@ public class CrateTests : GameTest
     }
 
     [Fact]
+    public void OpeningACrateIsSentToAnalyticsWithHowItWasPaid()
+    {
+        StartAfterTutorial();
+        UnityEngine.Analytics.Analytics.Sent.Clear();
+        Queue(new CEventPlayer_SetGem(200));
+        StartUnlocking(ECrateType.Normal);
+        UnlockScreen.PayGem();
+        EngineHost.Step();
+        StartUnlocking(ECrateType.Normal);
+        Queue(new CFabEvent_EvaluateTimePassed(7200));
+        Crates.OnPressCrateBox(0);
+        EngineHost.Step();
+
+        Assert.Equal(new[] { "Open CrateBox With Gem", "Open CrateBox" },
+            UnityEngine.Analytics.Analytics.Sent.Select(e => e.name).Where(name => name.StartsWith("Open CrateBox")));
+    }
+
+    [Fact]
     public void AFinishedAdMovesTheCrateTimerOnByHalfAnHour()
     {
         StartAfterTutorial();

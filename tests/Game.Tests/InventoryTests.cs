@@ -100,6 +100,12 @@ public class InventoryTests : GameTest
         EngineHost.Step();
     }
 
+    MachineSwitchUI MachineSwitch()
+    {
+        return EngineHost.Spawn<MachineSwitchUI>("MachineSwitch", ui =>
+            ui.m_ImageList = Enumerable.Range(0, 3).Select(i => Child("Machine" + i, ui.transform).AddComponent<Image>()).ToList());
+    }
+
     [Fact]
     public void OpeningAGroupShowsACardPerPartAndATapFillsTheSideCard()
     {
@@ -263,11 +269,38 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
+    public void TheSideCardShowsAPartsEnergyCostWithOneMinus()
+    {
+        OpenMenu();
+        Open(EInventoryIndex.Chip);
+
+        // The starter chip, Left Punch, costs 5.
+        Tap(Cards[0]);
+
+        Assert.Equal("-5", m_Screen.m_SidePartUI.m_EnergyText.text);
+    }
+
+    [Fact]
+    public void APartAnotherMachineHoldsIsNotFed()
+    {
+        OpenMenu();
+        // Machine 0 keeps the katana while machine 1 is selected; the ball is fed the katana.
+        InventoryBase.Equip_LWeapon(Owned.m_WeaponPartList[0], false);
+        MachineSwitch().OnPressSwitchMachine(1);
+        Open(EInventoryIndex.Weapon);
+        Tap(Cards[1]);
+
+        DragCard(Cards[0], m_SideCardArea);
+
+        Assert.Equal(1000, CPlayerData.CoinAmount);
+        Assert.Equal(2, Owned.m_WeaponPartList.Count);
+    }
+
+    [Fact]
     public void SwitchingMachinesStoresTheRobotAndRestoresItOnReturn()
     {
         OpenMenu();
-        MachineSwitchUI machines = EngineHost.Spawn<MachineSwitchUI>("MachineSwitch", ui =>
-            ui.m_ImageList = Enumerable.Range(0, 3).Select(i => Child("Machine" + i, ui.transform).AddComponent<Image>()).ToList());
+        MachineSwitchUI machines = MachineSwitch();
         TextMeshProUGUI leftName = Child("LeftWeaponName", null).AddComponent<TextMeshProUGUI>();
         leftName.gameObject.AddComponent<TextUpdate>().m_TextDataType = ETextType.LHandWeapon;
         BasePartDataStruct core = Owned.m_CorePartList[0];
