@@ -295,14 +295,21 @@ public class ArenaTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
+    /// <summary>
+    /// The menu's robot: its chest rig, the light bound to its core, its weapons.
+    /// </summary>
+    static RobotPartRig MenuRobot(out GameObject coreLight, out BuildRobotDisplayMesh weapons)
+    {
+        coreLight = Scenes.MenuRobot.GetComponent<RobotRigSetup>().m_ObjectsBindedWithCore.Single();
+        weapons = Scenes.MenuRobot.GetComponent<BuildRobotDisplayMesh>();
+        return Scenes.MenuRobot.GetComponentsInChildren<RobotPartRig>().Single(rig => rig.m_PartType == "Chest");
+    }
+
     [Fact]
     public void EquippedPartsAreShownOnTheMenuRobot()
     {
         OpenMenuWithStarterRobot();
-        GameObject display = Scenes.MenuRobot;
-        RobotPartRig chestRig = display.GetComponentsInChildren<RobotPartRig>().Single(rig => rig.m_PartType == "Chest");
-        GameObject coreLight = display.GetComponent<RobotRigSetup>().m_ObjectsBindedWithCore.Single();
-        BuildRobotDisplayMesh weapons = display.GetComponent<BuildRobotDisplayMesh>();
+        RobotPartRig chestRig = MenuRobot(out GameObject coreLight, out BuildRobotDisplayMesh weapons);
 
         InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
         InventoryBase.Equip_LWeapon(NewWeapon(EWeapon.Axe), false);
@@ -321,6 +328,49 @@ public class ArenaTests : GameTest
         Assert.Null(chestRig.m_MeshFilter.mesh);
         Assert.False(coreLight.activeSelf);
         Assert.Empty(weapons.m_LWeapon.GetComponentsInChildren<MeshFilter>());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TheMenuRobotShowsTheSavedCoreAfterARestart()
+    {
+        StartGame();
+        InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
+        // Past the tutorial, which strips a new player's robot for its first steps.
+        CPlayerData.m_TutorialIndex = 17;
+        QuitGame();
+
+        StartGame();
+        EngineHost.Run(0.2f);
+        RobotPartRig chestRig = MenuRobot(out _, out _);
+
+        Assert.Same((Resources.Load("Heavy_SO") as PartModel_ScriptableObject).Chest, chestRig.m_MeshFilter.mesh);
+    }
+
+    [Fact]
+    public void TheENShieldStopsAnOpponentsMissileAndHidesWhenSpent()
+    {
+        OpenMenuWithStarterRobot();
+        InventoryBase.Equip_LWeapon(NewWeapon(EWeapon.ENShield), false);
+        // The sixth tournament opponent carries a mini missile launcher.
+        CPlayerData.TournamentWinAmount = 5;
+        EnterArena(1);
+        TapToFight();
+        RobotCharacter player = ArenaScene.Player;
+        Func<Projectile> missile = () => ArenaScene.Pool.GetComponentsInChildren<Projectile>().FirstOrDefault(p => p.m_Owner == ArenaScene.Enemy);
+        Assert.True(EngineHost.StepUntil(() => missile() != null, 2f));
+        Projectile shot = missile();
+        Weapon shield = WeaponAt(player.m_LWeapon);
+        float durability = shield.m_MinDamage, hp = player.m_HP;
+        EngineHost.Step();
+
+        shield.Send("OnTriggerEnter", shot.m_ChildMesh.GetComponentsInChildren<Collider>()[0]);
+
+        Assert.False(shot.gameObject.activeSelf);
+        Assert.Equal(durability - shot.GetDamage(), shield.m_MinDamage);
+        Assert.Equal(hp, player.m_HP);
+        // One missile spends the shield: its energy field hides.
+        Assert.False(shield.transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -22,21 +22,19 @@ public class InventoryTests : GameTest
     PartUI[] Cards { get { return InventoryScreen.Cards(m_Screen); } }
 
     /// <summary>
-    /// The menu scene up to its save created, then the inventory screen as the scene holds it.
-    /// The online loading is not waited for: the screen does not use it.
+    /// The game started by a player past the tutorial (which strips a new player's robot and leads
+    /// the screen, until the online data is in and it reads the saved step), then the menu's
+    /// inventory screen.
     /// </summary>
     void OpenMenu()
     {
-        bool gameDataLoaded = false;
-        CEventManager.AddListener<CEventPlayer_GameDataFinishLoaded>(evt => gameDataLoaded = true);
         CEventManager.AddListener<CEventPlayer_OnEquipPart>(m_Events.Add);
         CEventManager.AddListener<CEventPlayer_OnFuseParts>(m_Events.Add);
         CEventManager.AddListener<CEventPlayer_OpenedScreen>(m_Events.Add);
-        Scenes.Register();
-        EngineHost.LoadScene("Start");
-        Assert.True(EngineHost.StepUntil(() => gameDataLoaded, 10f));
-        // Past the tutorial, which strips a new player's robot and leads the screen.
+        StartGame();
         CPlayerData.m_TutorialIndex = 17;
+        TutorialManager tutorial = Find<StartPlayerNameScreen>().m_Tutorial;
+        Assert.True(EngineHost.StepUntil(() => !tutorial.gameObject.activeSelf, 5f));
 
         m_Screen = Find<InventoryMainUI>();
         m_Images = m_Screen.m_SidePartUI.m_ImageList;
@@ -253,6 +251,34 @@ public class InventoryTests : GameTest
         Assert.Equal(0, Owned.m_HeadPartList[0].m_CurrentExp);
         Assert.Contains(worn, Owned.m_HeadPartList);
         Assert.Same(worn, CPlayerData.Head);
+    }
+
+    [Fact]
+    public void TheSideCardShowsAPartsEnergyCostWithOneMinus()
+    {
+        OpenMenu();
+        Open(EInventoryIndex.Chip);
+
+        // The starter chip, Left Punch, costs 5.
+        Tap(Cards[0]);
+
+        Assert.Equal("-5", m_Screen.m_SidePartUI.m_EnergyText.text);
+    }
+
+    [Fact]
+    public void APartAnotherMachineHoldsIsNotFed()
+    {
+        OpenMenu();
+        // Machine 0 keeps the katana while machine 1 is selected; the ball is fed the katana.
+        InventoryBase.Equip_LWeapon(Owned.m_WeaponPartList[0], false);
+        Find<MachineSwitchUI>().OnPressSwitchMachine(1);
+        Open(EInventoryIndex.Weapon);
+        Tap(Cards[1]);
+
+        DragCard(Cards[0], m_SideCardArea);
+
+        Assert.Equal(1000, CPlayerData.CoinAmount);
+        Assert.Equal(2, Owned.m_WeaponPartList.Count);
     }
 
     [Fact]
