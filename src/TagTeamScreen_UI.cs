@@ -196,10 +196,24 @@ public class TagTeamScreen_UI: MonoBehaviour {
 
     private void CPlayer_OnGetSharedGroupDataSuccess(CFabEvent_GetSharedGroupDataSuccess evt)
     {
+        // A reply counts only for the group it concerns: the player's own group, or while he waits
+        // to be accepted, one of the teams he asked to join.
+        ETagTeamMembership membership = PlayFabLogin.m_TagTeamMembership;
+        if (membership == ETagTeamMembership.None
+            || (membership == ETagTeamMembership.PendingCreator && evt.m_GroupDataID != "TagTeamID_" + PlayFabLogin.m_PlayerPlayFabID)
+            || (membership == ETagTeamMembership.PendingJoiner && !CPlayerData.m_JoinedTeamIdList.Contains(evt.m_GroupDataID))
+            || ((membership == ETagTeamMembership.Creator || membership == ETagTeamMembership.Joiner) && evt.m_GroupDataID != CPlayerData.m_TagGroupID))
+        {
+            return;
+        }
+
         m_PartnerID = evt.m_Result.Data.ContainsKey("PartnerID") ? evt.m_Result.Data["PartnerID"].Value : "";
         m_CreatorID = evt.m_Result.Data.ContainsKey("CreatorID") ? evt.m_Result.Data["CreatorID"].Value : "";
 
-        if (evt.m_Result.Data.ContainsKey("TagTeamName"))
+        // A pending joiner's team is only the group that accepted him (his ID as its PartnerID), so
+        // only its name becomes his team name.
+        bool isPlayersTeam = membership != ETagTeamMembership.PendingJoiner || m_PartnerID == PlayFabLogin.m_PlayerPlayFabID;
+        if (isPlayersTeam && evt.m_Result.Data.ContainsKey("TagTeamName"))
         {
             CPlayerData.TagTeamName = evt.m_Result.Data["TagTeamName"].Value;
             CPlayerData.m_TagTeamData.name = evt.m_Result.Data["TagTeamName"].Value;
