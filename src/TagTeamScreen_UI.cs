@@ -223,8 +223,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             CPlayerData.m_TagTeamData.name = "";
         }
 
-        // means team not full yet
-        if (m_CreatorID == null || m_PartnerID == null || m_CreatorID == "" || m_PartnerID == "")
+        // means team not full yet, or, to a pending joiner, a team formed with another applicant
+        if (m_CreatorID == null || m_PartnerID == null || m_CreatorID == "" || m_PartnerID == "" || !isPlayersTeam)
         {
             print(evt.m_GroupDataID);
             if (PlayFabLogin.m_TagTeamMembership == ETagTeamMembership.PendingCreator)
@@ -236,8 +236,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
                 print("Team not fully formed yet, need wait to be accepted");
 
                 // A pending joiner who is no longer in the group's member list has been removed by
-                // the creator. Only that team is dropped from the request list.
-                if (evt.m_Result.Members.Contains(PlayFabLogin.m_PlayerPlayFabID))
+                // the creator, and one whose team was formed with another was not accepted. Only
+                // that team is dropped from the request list.
+                if (m_PartnerID == "" && evt.m_Result.Members.Contains(PlayFabLogin.m_PlayerPlayFabID))
                 {
                     print("Still in the pending list");
                 }
@@ -274,8 +275,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             }
         }else if (m_CreatorID != null && m_PartnerID != null && m_CreatorID != "" && m_PartnerID != "")
         {
-            // A pending joiner found in a full group has been accepted. The other requests are
-            // withdrawn, and this group becomes the player's team.
+            // A pending joiner found as a full group's partner has been accepted. The other requests
+            // are withdrawn, and this group becomes the player's team.
             if(PlayFabLogin.m_TagTeamMembership == ETagTeamMembership.PendingJoiner)
             {
                 SetTagTeamMembership(ETagTeamMembership.Joiner);
