@@ -504,7 +504,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
     {
         print("CPlayer_OnCreateSharedGroupSuccess, update tag team name on server");
         // The name is written to the group only after creation succeeds, because the group must
-        // exist before data can be written to it.
+        // exist before data can be written to it. A pending creator's rename goes to it too.
+        CPlayerData.m_TagGroupID = evt.m_GroupDataID;
         PlayFabFriendGroup.UpdateSharedGroupData(evt.m_GroupDataID, "TagTeamName", CPlayerData.TagTeamName);
     }
 
