@@ -580,7 +580,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             // update robot machine data here
             PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "CreatorMachineIndex", CPlayerData.m_CurrentSelectedMachineIndex.ToString());
 
-            PlayFabLogin.UpdateTagTeamPartnerRobotData(evt.m_JoinerID);
+            // The group's reply gives the joiner's machine index, then loads the partner's robot.
+            PlayFabFriendGroup.GetSharedGroupData(CPlayerData.m_TagGroupID);
             PlayFabLogin.PF_AddUserTeamCreatorStatistics(false);
         }
     }
@@ -647,9 +648,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
 
         EvaluateMainScreenOpen();
 
-        // The joiner's machine index is stored in the shared group so the creator can show this
-        // robot.
-        PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex", CPlayerData.m_CurrentSelectedMachineIndex.ToString());
+        // The applicant's machine index is stored in the shared group under his own key; the
+        // accept makes the accepted one's the team's JoinerMachineIndex, so the creator shows it.
+        PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex_" + PlayFabLogin.m_PlayerPlayFabID, CPlayerData.m_CurrentSelectedMachineIndex.ToString());
     }
 
     public void OnPressCancelTeam(string groupId)

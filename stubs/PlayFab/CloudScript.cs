@@ -148,7 +148,8 @@ namespace PlayFab
         /// <summary>
         /// The creator (caller) accepts an applicant: refused (false) when the joiner already has a
         /// team (holds one of tagNames) or is no longer in the group. Otherwise both players get
-        /// tagNames and the group records CreatorID, PartnerID and the team name (tagName).
+        /// tagNames and the group records CreatorID, PartnerID, the team name (tagName) and, as
+        /// JoinerMachineIndex, the machine the joiner applied with (JoinerMachineIndex_&lt;joinerID&gt;).
         /// </summary>
         static object TagTeamCreatorAcceptJoiner(Call call)
         {
@@ -164,11 +165,14 @@ namespace PlayFab
 
             AddTags(joiner, tagNames);
             AddTags(call.Caller, tagNames);
+            SharedGroupDataRecord machine;
+            group.Data.TryGetValue("JoinerMachineIndex_" + joiner.PlayFabId, out machine);
             PlayFabBackend.SetGroupData(group, call.Caller, new Dictionary<string, string>
             {
                 { "CreatorID", call.Caller.PlayFabId },
                 { "PartnerID", joiner.PlayFabId },
-                { "TagTeamName", call.Text("tagName") }
+                { "TagTeamName", call.Text("tagName") },
+                { "JoinerMachineIndex", machine?.Value }
             }, UserDataPermission.Public);
             return true;
         }

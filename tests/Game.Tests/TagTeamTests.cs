@@ -233,7 +233,7 @@ public class TagTeamTests : GameTest
 
         GetSharedGroupDataResult group = Group(alice);
         Assert.Equal(accept ? new[] { alice, bob } : new[] { alice }, group.Members);
-        Assert.Equal(accept ? new[] { alice, bob, "0", "0" } : new string[] { null, null, null, "0" },
+        Assert.Equal(accept ? new[] { alice, bob, "0", "0" } : new string[] { null, null, null, null },
             new[] { "CreatorID", "PartnerID", "CreatorMachineIndex", "JoinerMachineIndex" }.Select(key => Value(group, key)));
         Assert.Equal(accept ? ETagTeamMembership.Creator : ETagTeamMembership.PendingCreator, PlayFabLogin.m_TagTeamMembership);
         Assert.Equal(!accept, Screen.m_CreatorStatusScreenGroup.activeSelf && !applicant.m_Group.activeSelf);
