@@ -448,4 +448,83 @@ public class TagTeamTests : GameTest
         Assert.Equal("1 / " + pages, Screen.m_FindTeamPageText.text);
         Assert.Equal(openTeams, listed.Distinct().Count());
     }
+
+    /// <summary>Three apply (devices B, C, D); Alice declines D and accepts B; C is never answered.</summary>
+    [Fact]
+    public void OnlyTheAcceptedApplicantJoinsTheOthersAreDroppedAtTheirNextPoll()
+    {
+        string alice = NewPlayer("A", "Alice");
+        CreateTeam("Wolves");
+        foreach (string device in new[] { "B", "C", "D" })
+        {
+            NewPlayer(device, device);
+            FindTeams()[0].OnPressJoinTeam();
+        }
+        Play("A");
+        Screen.OnOpenPendingTeamStatusButton();
+        Screen.m_CreatorJoinerInfoUIList[2].OnPressDecline();
+        Screen.m_CreatorJoinerInfoUIList[0].OnPressAccept();
+        EngineHost.Run(0.5f);
+
+        foreach (string device in new[] { "D", "C", "B" })
+        {
+            Play(device);
+            Assert.Equal(device == "B" ? (ETagTeamMembership.Joiner, "Wolves") : (ETagTeamMembership.None, ""), (PlayFabLogin.m_TagTeamMembership, CPlayerData.TagTeamName));
+        }
+        Assert.Equal(m_IDs["B"], Value(Group(alice), "PartnerID"));
+    }
+
+    [Fact]
+    public void AnApplicantToTwoTeamsAcceptedByTheFirstStaysItsJoinerWithItsName()
+    {
+        NewPlayer("A", "Alice");
+        CreateTeam("Wolves");
+        NewPlayer("C", "Carol");
+        CreateTeam("Hawks");
+        NewPlayer("B", "Bob");
+        FindTeams().ForEach(row => row.OnPressJoinTeam());
+        Play("A");
+        Screen.OnOpenPendingTeamStatusButton();
+        Screen.m_CreatorJoinerInfoUIList[0].OnPressAccept();
+        EngineHost.Run(0.5f);
+
+        Play("B");
+        Assert.Equal((ETagTeamMembership.Joiner, "Wolves"), (PlayFabLogin.m_TagTeamMembership, CPlayerData.TagTeamName));
+    }
+
+    [Fact]
+    public void APendingCreatorsRenameReachesTheGroupAndTheNextStart()
+    {
+        string alice = NewPlayer("A", "Alice");
+        CreateTeam("Wolves");
+        Type(Screen.OnEditNameButtonPress, "Hawks");
+
+        Assert.Equal("Hawks", Value(Group(alice), "TagTeamName"));
+        Play("A");
+        Assert.Equal("Hawks", Screen.m_TeamNameGroupText.text);
+    }
+
+    /// <summary>Bob applies with his machine 1, Kite, then Carol with her machine 0; Alice accepts Bob.</summary>
+    [Fact]
+    public void TheAcceptedJoinersChosenMachineIsTheCreatorsPartnerOnScreenAndInTheFight()
+    {
+        NewPlayer("A", "Alice");
+        CreateTeam("Wolves");
+        NewPlayer("B", "Bob");
+        m_Scene.Screen<MachineSwitchUI>().OnPressSwitchMachine(1);
+        InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], true);
+        CPlayerData.RobotName = "Kite";
+        FindTeams()[0].OnPressJoinTeam();
+        NewPlayer("C", "Carol");
+        FindTeams()[0].OnPressJoinTeam();
+        Play("A");
+        Screen.OnOpenPendingTeamStatusButton();
+        Screen.m_CreatorJoinerInfoUIList[0].OnPressAccept();
+        EngineHost.Run(0.5f);
+
+        Assert.Equal("Kite", Screen.m_TagPartnerNameText.text);
+        Screen.OpenLevelName();
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveScene == "Robot" && CGameMode.m_ActiveRobots.Count == 4, 5f));
+        Assert.Equal("Kite", ArenaScene.PlayerTag.m_NameText.text);
+    }
 }
