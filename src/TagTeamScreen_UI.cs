@@ -196,10 +196,24 @@ public class TagTeamScreen_UI: MonoBehaviour {
 
     private void CPlayer_OnGetSharedGroupDataSuccess(CFabEvent_GetSharedGroupDataSuccess evt)
     {
+        // A reply counts only for the group it concerns: the player's own group, or while he waits
+        // to be accepted, one of the teams he asked to join.
+        ETagTeamMembership membership = PlayFabLogin.m_TagTeamMembership;
+        if (membership == ETagTeamMembership.None
+            || (membership == ETagTeamMembership.PendingCreator && evt.m_GroupDataID != "TagTeamID_" + PlayFabLogin.m_PlayerPlayFabID)
+            || (membership == ETagTeamMembership.PendingJoiner && !CPlayerData.m_JoinedTeamIdList.Contains(evt.m_GroupDataID))
+            || ((membership == ETagTeamMembership.Creator || membership == ETagTeamMembership.Joiner) && evt.m_GroupDataID != CPlayerData.m_TagGroupID))
+        {
+            return;
+        }
+
         m_PartnerID = evt.m_Result.Data.ContainsKey("PartnerID") ? evt.m_Result.Data["PartnerID"].Value : "";
         m_CreatorID = evt.m_Result.Data.ContainsKey("CreatorID") ? evt.m_Result.Data["CreatorID"].Value : "";
 
-        if (evt.m_Result.Data.ContainsKey("TagTeamName"))
+        // A pending joiner's team is only the group that accepted him (his ID as its PartnerID), so
+        // only its name becomes his team name.
+        bool isPlayersTeam = membership != ETagTeamMembership.PendingJoiner || m_PartnerID == PlayFabLogin.m_PlayerPlayFabID;
+        if (isPlayersTeam && evt.m_Result.Data.ContainsKey("TagTeamName"))
         {
             CPlayerData.TagTeamName = evt.m_Result.Data["TagTeamName"].Value;
             CPlayerData.m_TagTeamData.name = evt.m_Result.Data["TagTeamName"].Value;
@@ -209,8 +223,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             CPlayerData.m_TagTeamData.name = "";
         }
 
-        // means team not full yet
-        if (m_CreatorID == null || m_PartnerID == null || m_CreatorID == "" || m_PartnerID == "")
+        // means team not full yet, or, to a pending joiner, a team formed with another applicant
+        if (m_CreatorID == null || m_PartnerID == null || m_CreatorID == "" || m_PartnerID == "" || !isPlayersTeam)
         {
             print(evt.m_GroupDataID);
             if (PlayFabLogin.m_TagTeamMembership == ETagTeamMembership.PendingCreator)
@@ -222,8 +236,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
                 print("Team not fully formed yet, need wait to be accepted");
 
                 // A pending joiner who is no longer in the group's member list has been removed by
-                // the creator. Only that team is dropped from the request list.
-                if (evt.m_Result.Members.Contains(PlayFabLogin.m_PlayerPlayFabID))
+                // the creator, and one whose team was formed with another was not accepted. Only
+                // that team is dropped from the request list.
+                if (m_PartnerID == "" && evt.m_Result.Members.Contains(PlayFabLogin.m_PlayerPlayFabID))
                 {
                     print("Still in the pending list");
                 }
@@ -260,8 +275,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             }
         }else if (m_CreatorID != null && m_PartnerID != null && m_CreatorID != "" && m_PartnerID != "")
         {
-            // A pending joiner found in a full group has been accepted. The other requests are
-            // withdrawn, and this group becomes the player's team.
+            // A pending joiner found as a full group's partner has been accepted. The other requests
+            // are withdrawn, and this group becomes the player's team.
             if(PlayFabLogin.m_TagTeamMembership == ETagTeamMembership.PendingJoiner)
             {
                 SetTagTeamMembership(ETagTeamMembership.Joiner);
@@ -489,7 +504,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
     {
         print("CPlayer_OnCreateSharedGroupSuccess, update tag team name on server");
         // The name is written to the group only after creation succeeds, because the group must
-        // exist before data can be written to it.
+        // exist before data can be written to it. A pending creator's rename goes to it too.
+        CPlayerData.m_TagGroupID = evt.m_GroupDataID;
         PlayFabFriendGroup.UpdateSharedGroupData(evt.m_GroupDataID, "TagTeamName", CPlayerData.TagTeamName);
     }
 
@@ -564,7 +580,8 @@ public class TagTeamScreen_UI: MonoBehaviour {
             // update robot machine data here
             PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "CreatorMachineIndex", CPlayerData.m_CurrentSelectedMachineIndex.ToString());
 
-            PlayFabLogin.UpdateTagTeamPartnerRobotData(evt.m_JoinerID);
+            // The group's reply gives the joiner's machine index, then loads the partner's robot.
+            PlayFabFriendGroup.GetSharedGroupData(CPlayerData.m_TagGroupID);
             PlayFabLogin.PF_AddUserTeamCreatorStatistics(false);
         }
     }
@@ -631,9 +648,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
 
         EvaluateMainScreenOpen();
 
-        // The joiner's machine index is stored in the shared group so the creator can show this
-        // robot.
-        PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex", CPlayerData.m_CurrentSelectedMachineIndex.ToString());
+        // The applicant's machine index is stored in the shared group under his own key; the
+        // accept makes the accepted one's the team's JoinerMachineIndex, so the creator shows it.
+        PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex_" + PlayFabLogin.m_PlayerPlayFabID, CPlayerData.m_CurrentSelectedMachineIndex.ToString());
     }
 
     public void OnPressCancelTeam(string groupId)
