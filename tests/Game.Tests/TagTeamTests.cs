@@ -471,7 +471,7 @@ public class TagTeamTests : GameTest
         NewPlayer("A", "Alice");
         CreateTeam("Wolves");
         NewPlayer("B", "Bob");
-        m_Scene.Screen<MachineSwitchUI>().OnPressSwitchMachine(1);
+        Find<MachineSwitchUI>().OnPressSwitchMachine(1);
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], true);
         CPlayerData.RobotName = "Kite";
         FindTeams()[0].OnPressJoinTeam();
