@@ -336,8 +336,7 @@ public class ArenaTests : GameTest
     {
         StartGame();
         InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
-        // Past the tutorial, which strips a new player's robot for its first steps.
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         QuitGame();
 
         StartGame();

@@ -50,8 +50,7 @@ public class ChampionshipTests : GameTest
     void StartMenu()
     {
         StartGame();
-        // Past the tutorial, which strips a new player's robot for its first steps.
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         // The arena as the start builds it, counted.
         EngineHost.RegisterScene("Robot", 1, () =>
         {
@@ -157,7 +156,7 @@ public class ChampionshipTests : GameTest
         // The first opponent plays on a device of their own, with a robot and three wins.
         UseDevice("rival");
         StartGame();
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         string rivalID = PlayFabLogin.m_PlayerPlayFabID;
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], false);
         ECore rivalCore = CPlayerData.Core.m_CoreIndex;

@@ -70,6 +70,15 @@ public abstract class GameTest : IDisposable
         Assert.Empty(EngineHost.Errors);
     }
 
+    /// <summary>
+    /// The player is past the tutorial, which strips a new player's robot for its first steps:
+    /// set before the tutorial reads the saved step, once the online data is in.
+    /// </summary>
+    protected static void PastTheTutorial()
+    {
+        CPlayerData.m_TutorialIndex = 17;
+    }
+
     /// <summary>The loaded scene's one active object of this type.</summary>
     protected static T Find<T>() where T : UnityEngine.Object
     {

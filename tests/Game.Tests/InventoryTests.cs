@@ -32,7 +32,7 @@ public class InventoryTests : GameTest
         CEventManager.AddListener<CEventPlayer_OnFuseParts>(m_Events.Add);
         CEventManager.AddListener<CEventPlayer_OpenedScreen>(m_Events.Add);
         StartGame();
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         TutorialManager tutorial = Find<StartPlayerNameScreen>().m_Tutorial;
         Assert.True(EngineHost.StepUntil(() => !tutorial.gameObject.activeSelf, 5f));
 

@@ -32,8 +32,7 @@ public class StartTests : GameTest
     public void SecondStartLoadsWhatWasSaved()
     {
         StartGame();
-        // Past the tutorial, which strips a new player's robot for its first steps.
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         BasePartDataStruct core = InventoryBase.m_InventoryPartDataList.m_CorePartList[0];
         InventoryBase.Equip_Core(core, false);
         CPlayerData.RobotName = "Ironclad";

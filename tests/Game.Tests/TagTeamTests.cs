@@ -31,8 +31,7 @@ public class TagTeamTests : GameTest
         PlayFabLogin.m_TagPartnerMachineIndex = 0;
         UseDevice(device);
         StartGame();
-        // Past the tutorial, which strips a new player's robot for its first steps.
-        CPlayerData.m_TutorialIndex = 17;
+        PastTheTutorial();
         m_IDs[device] = PlayFabLogin.m_PlayerPlayFabID;
     }
 
