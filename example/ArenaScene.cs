@@ -161,6 +161,8 @@ public static class ArenaScene
         robot.m_Movement.m_RobotCharacter = robot;
         robot.m_Movement.m_BoostFX = Make("BoostFX", mesh.transform, Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
+        // The body's part rigs, which take the meshes of the robot's core, head, arm and leg.
+        Scenes.PartRigs(mesh.transform);
         robot.m_RobotRigMeshSetup = mesh.AddComponent<RobotRigSetup>();
         robot.m_RobotRigMeshSetup.m_RobotCharacter = robot;
         robot.m_RobotRigMeshSetup.m_PelvisBoosterFX = Make("PelvisBoosterFX", mesh.transform, Vector3.zero);
@@ -207,7 +209,12 @@ public static class ArenaScene
             blade.transform.position = new Vector3(x, 1f, 0f);
             blade.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
             blade.m_HitFX = new GameObject(name + "HitFX");
-            blade.m_Wall = new GameObject(name + "Wall");
+            // The arena's wall on the blade's side, which turns a robot back ("Wall" on the left,
+            // "WallR" on the right) and moves in with the blade at time up.
+            blade.m_Wall = Make(name + "Wall", null, new Vector3(x, 1f, 0f), typeof(Collider));
+            blade.m_Wall.tag = x < 0f ? "Wall" : "WallR";
+            blade.m_Wall.GetComponent<Collider>().isTrigger = true;
+            blade.m_Wall.GetComponent<Collider>().extents = new Vector3(0.5f, 5f, 5f);
             Make("Blade", blade.transform, Vector3.zero, typeof(RotateArm));
             blade.m_PlayerRobot = Player;
             blade.m_EnemyRobot = Enemy;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -102,7 +103,6 @@ public static partial class Scenes
         InventoryMainUI inventory = EngineHost.Spawn<InventoryMainUI>("InventoryScreen", screen =>
         {
             screen.m_ScreenGroup = Child("ScreenGroup", screen.transform);
-            screen.m_ScreenGroup.SetActive(false);
             screen.m_GroupList = Enum.GetNames(typeof(EInventoryIndex)).Select(n => Child(n, screen.m_ScreenGroup.transform)).ToList();
             screen.m_PartUIGroup = Child("PartList", screen.m_ScreenGroup.transform).transform;
             screen.m_PartUIPrefab = Card("PartUI", false, null, images);
@@ -141,8 +141,17 @@ public static partial class Scenes
                 sort.m_SortMethod = (ESortMethod)Enum.Parse(typeof(ESortMethod), key + "_Ascending");
                 sort.m_SortMethod_Inverse = (ESortMethod)Enum.Parse(typeof(ESortMethod), key + "_Descending");
             }, sortGroup.m_ScreenGroup.transform);
+        // Shown in the scene, so that the objects under it wake at load and start on the first frame,
+        // as a scene's do (the slot displays listen for the loaded parts); hidden after that.
+        inventory.StartCoroutine(HideAfterFirstFrame(inventory.m_ScreenGroup));
         scene.Screen<MachineSwitchUI>(ui => ui.m_ImageList = Enumerable.Range(0, 3).Select(i => Child("Machine" + i, ui.transform).AddComponent<Image>()).ToList());
         return inventory;
+    }
+
+    static IEnumerator HideAfterFirstFrame(GameObject group)
+    {
+        yield return null;
+        group.SetActive(false);
     }
 
     /// <summary>
@@ -192,10 +201,19 @@ public static partial class Scenes
         });
         scene.Screen<NoCoreScreen>(screen =>
         {
-            screen.m_ScreenGroup = Child("NoCoreScreenGroup", screen.transform);
-            screen.m_ScreenGroup.SetActive(false);
-            EngineHost.Spawn<UIButtonFunction>("OkButton", ok => ok.m_HideObject = screen.m_ScreenGroup, screen.m_ScreenGroup.transform);
+            screen.m_ScreenGroup = Notice("NoCoreScreenGroup", screen.transform);
         });
+    }
+
+    /// <summary>
+    /// A notice, hidden until the game shows it, with the OK button that hides it.
+    /// </summary>
+    static GameObject Notice(string name, Transform parent)
+    {
+        GameObject notice = Child(name, parent);
+        notice.SetActive(false);
+        EngineHost.Spawn<UIButtonFunction>("OkButton", ok => ok.m_HideObject = notice, notice.transform);
+        return notice;
     }
 
     /// <summary>
@@ -221,6 +239,8 @@ public static partial class Scenes
             feed.m_Model2 = Child("Food2", feed.transform);
             feed.m_Model3 = Child("Food3", feed.transform);
             feed.m_LoveModel = Child("LoveModel", feed.transform);
+            // The food shows its first model until a meal begins.
+            foreach (GameObject later in new[] { feed.m_Model2, feed.m_Model3, feed.m_LoveModel }) later.SetActive(false);
             feed.m_Animator = feed.gameObject.AddComponent<Animator>();
             feed.m_DebugRotation = Child("DebugRotation", feed.transform);
             feed.m_DebugText = Child("DebugText", feed.transform).AddComponent<Text>();
@@ -237,20 +257,14 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A robot for show: a rig per body part (its mesh as child 0, mirrored parts twice), what
-    /// lights up with the core, the booster effect, and the weapon mounts.
+    /// A robot for show: its part rigs, what lights up with the core, the booster effect, and the
+    /// weapon mounts.
     /// </summary>
     static GameObject DisplayRobot(string name, Transform parent)
     {
         GameObject robot = Child(name, parent);
         robot.SetActive(false);
-        foreach (string part in new[] { "Head", "Chest", "Pelvis", "Clavicle_L", "Clavicle_R", "Shoulder_L", "Shoulder_R", "Elbow_L", "Elbow_R",
-            "Wrist_L", "Wrist_R", "Leg_L", "Leg_R", "Feet_L", "Feet_R" })
-        {
-            GameObject rig = Child(part + "_Rig", robot.transform);
-            Child(part + "Mesh", rig.transform).AddComponent<MeshFilter>().gameObject.AddComponent<MeshRenderer>();
-            rig.AddComponent<RobotPartRig>();
-        }
+        PartRigs(robot.transform);
         RobotRigSetup setup = robot.AddComponent<RobotRigSetup>();
         setup.m_ObjectsBindedWithCore = new List<GameObject> { Child("CoreLight", robot.transform) };
         setup.m_PelvisBoosterFX = Child("PelvisBoosterFX", robot.transform);
@@ -262,6 +276,21 @@ public static partial class Scenes
         weapons.m_RShoulderWeapon = Child("RShoulderWeaponMount", robot.transform);
         robot.SetActive(true);
         return robot;
+    }
+
+    /// <summary>
+    /// A rig per body part, its mesh as child 0, mirrored parts twice: the menu's robots and the
+    /// arena's have the same.
+    /// </summary>
+    public static void PartRigs(Transform robot)
+    {
+        foreach (string part in new[] { "Head", "Chest", "Pelvis", "Clavicle_L", "Clavicle_R", "Shoulder_L", "Shoulder_R", "Elbow_L", "Elbow_R",
+            "Wrist_L", "Wrist_R", "Leg_L", "Leg_R", "Feet_L", "Feet_R" })
+        {
+            GameObject rig = Child(part + "_Rig", robot);
+            Child(part + "Mesh", rig.transform).AddComponent<MeshFilter>().gameObject.AddComponent<MeshRenderer>();
+            rig.AddComponent<RobotPartRig>();
+        }
     }
 
     static GameObject Child(string name, Transform parent)

@@ -88,7 +88,7 @@ public static partial class Scenes
             shop.m_CrateBoxManager = crateBox;
             shop.m_ScreenGroup = Group("CrateShopScreenGroup");
         });
-        EngineHost.Spawn<NotEnoughMoneyScreen>("NotEnoughMoneyScreen", screen => screen.m_ScreenGroup = Group("NotEnoughMoneyGroup", false));
+        EngineHost.Spawn<NotEnoughMoneyScreen>("NotEnoughMoneyScreen", screen => screen.m_ScreenGroup = Notice("NotEnoughMoneyGroup", null));
         EngineHost.Spawn<ItemGainedUIScreen>("ItemGainedUIScreen", screen =>
         {
             screen.m_StarUI = Stars("ItemStarUI");
@@ -123,7 +123,7 @@ public static partial class Scenes
             shop.m_SliderGrp = Group("ShopSlider");
             shop.m_CrateBoxManager = crateBox;
             shop.m_MainMenu = mainMenu;
-            shop.m_ShopConfirmUIList = UIList<Transform>("ShopConfirm", 6).ConvertAll(confirm => confirm.gameObject);
+            shop.m_ShopConfirmUIList = Enumerable.Range(0, 6).Select(i => Group("ShopConfirm" + i, false)).ToList();
             shop.m_TimerReachedMainMenuImage = Group("FreeCrateReadyMenuImage");
             shop.m_TimerReachedShopImage = Group("FreeCrateReadyShopImage");
             shop.m_TimerText = UI<TextMeshProUGUI>("FreeCrateTimerText");

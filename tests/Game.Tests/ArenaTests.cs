@@ -67,6 +67,7 @@ public class ArenaTests : GameTest
     {
         OpenMenuWithStarterRobot();
         InventoryBase.Equip_RWeapon(NewWeapon(EWeapon.Laser), false);
+        InventoryBase.Equip_Core(new BasePartDataStruct { m_PartType = EPartSlot.Core, m_CoreIndex = ECore.Heavy }, false);
         // The opponent of the tutorial's fights is unarmed: every projectile here is the player's.
         CPlayerData.m_TutorialIndex = 0;
         int wins = CPlayerData.QuickFightWinAmount;
@@ -98,6 +99,11 @@ public class ArenaTests : GameTest
         Assert.False(shot.gameObject.activeSelf);
         Assert.True(EngineHost.StepUntil(() => playerShot() != null, 2f));
         Assert.Same(shot, playerShot());
+
+        // Each body shows its core's chest model.
+        Func<RobotCharacter, Mesh> chest = robot => robot.m_Mesh.GetComponentsInChildren<RobotPartRig>().Single(rig => rig.m_PartType == "Chest").m_MeshFilter.mesh;
+        Assert.Same((Resources.Load("Heavy_SO") as PartModel_ScriptableObject).Chest, chest(player));
+        Assert.Same((Resources.Load(enemy.m_Machine.m_Core.m_CoreIndex + "_SO") as PartModel_ScriptableObject).Chest, chest(enemy));
 
         KnockOut(enemy);
         Assert.False(enemy.m_Mesh.GetComponent<CharacterController>().enabled);
@@ -273,6 +279,13 @@ public class ArenaTests : GameTest
         TimeUpSawBlade blade = ArenaScene.SawBladeLeft;
         RobotCharacter player = ArenaScene.Player, enemy = ArenaScene.Enemy;
         float startX = blade.transform.position.x;
+        GameObject leftWall = blade.m_Wall, rightWall = ArenaScene.SawBladeRight.m_Wall;
+
+        // A robot that meets a wall turns back: the left wall to 90 degrees, the right to 270.
+        player.m_Movement.Send("OnTriggerEnter", rightWall.GetComponent<Collider>());
+        Assert.Equal(270f, player.m_Movement.transform.rotation.eulerAngles.y, 2);
+        player.m_Movement.Send("OnTriggerEnter", leftWall.GetComponent<Collider>());
+        Assert.Equal(90f, player.m_Movement.transform.rotation.eulerAngles.y, 2);
 
         EngineHost.Run(blade.m_SawBladeStartTime - 0.5f);
         Assert.Equal(startX, blade.transform.position.x);
@@ -292,6 +305,18 @@ public class ArenaTests : GameTest
         Assert.Equal(playerHP - frames * player.m_HPMax * 0.005f, player.m_HP, 2);
         Assert.Equal(enemyHP, enemy.m_HP);
         Assert.InRange(blade.transform.position.x, startX + 1.4f, startX + 1.6f);
+
+        // Once the blades have come two units, each wall moves in with its blade.
+        Assert.True(EngineHost.StepUntil(() =>
+        {
+            player.m_Movement.transform.position = enemy.m_Movement.transform.position = new Vector3(0f, 1f, 0f);
+            return leftWall.transform.parent == blade.transform;
+        }, 2f));
+        Assert.Same(ArenaScene.SawBladeRight.transform, rightWall.transform.parent);
+        float leftX = leftWall.transform.position.x, rightX = rightWall.transform.position.x, bladeX = blade.transform.position.x;
+        EngineHost.Run(0.1f);
+        Assert.Equal(blade.transform.position.x - bladeX, leftWall.transform.position.x - leftX, 3);
+        Assert.True(leftWall.transform.position.x > leftX && rightWall.transform.position.x < rightX);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -191,7 +191,9 @@ public class CrateTests : GameTest
         StartAfterTutorial();
         int partCount = OwnedParts().Count;
         Shop.OpenScreen();
+        Assert.DoesNotContain(Shop.m_ShopConfirmUIList, confirm => confirm.activeSelf);
         Shop.OnPressShopUIButton(0);
+        Assert.Equal(new[] { true, false, false, false, false, false }, Shop.m_ShopConfirmUIList.Select(confirm => confirm.activeSelf));
 
         Shop.OnPressBuyButton(0);
         EngineHost.Step();

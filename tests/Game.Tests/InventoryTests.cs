@@ -199,6 +199,28 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
+    public void TheSlotsShowTheSavedWeaponAndChipAfterARestart()
+    {
+        OpenMenu();
+        BasePartDataStruct katana = Owned.m_WeaponPartList[0], chip = Owned.m_ChipPartList[0];
+        InventoryBase.Equip_LWeapon(katana, false);
+        InventoryBase.Equip_Chip(chip, false);
+        QuitGame();
+
+        StartGame();
+        m_Screen = Find<InventoryMainUI>();
+
+        Assert.False(m_Screen.m_ScreenGroup.activeSelf);
+        Assert.Equal(katana.GetName(), SlotDisplay(EPartSlot.LWeapon).m_TextBtm.text);
+        Assert.Equal(chip.GetName(), SlotDisplay(EPartSlot.Chip).m_TextBtm.text);
+        // The slot's placeholder is the scene's, not the loaded part's.
+        Open(EInventoryIndex.Main);
+        InventoryBase.Equip_LWeapon(null, false);
+        EngineHost.Step();
+        Assert.Equal("Drag here", SlotDisplay(EPartSlot.LWeapon).m_TextBtm.text);
+    }
+
+    [Fact]
     public void DroppingACardOnTheSideCardFusesItForCoins()
     {
         OpenMenu();
@@ -229,6 +251,8 @@ public class InventoryTests : GameTest
         DragCard(Cards[1], m_SideCardArea);
 
         Assert.True(warning.m_ScreenGroup.activeSelf);
+        warning.m_ScreenGroup.GetComponentsInChildren<UIButtonFunction>().Single().HideObject();
+        Assert.False(warning.m_ScreenGroup.activeSelf);
         Assert.Equal(99, CPlayerData.CoinAmount);
         Assert.Equal(50, target.m_CurrentExp);
         Assert.Equal(2, Owned.m_HeadPartList.Count);

@@ -327,6 +327,7 @@ public class MenuTests : GameTest
         TouchRaycastBackup backup = Find<TouchRaycastBackup>();
         GameObject[] models = { feed.m_Model1, feed.m_Model2, feed.m_Model3, feed.m_LoveModel };
         Func<bool[]> shown = () => models.Select(m => m.activeSelf).ToArray();
+        Assert.Equal(new[] { true, false, false, false }, shown());
 
         Input.mousePosition = new Vector3(100f, 100f, 0f);
         feed.TouchScreenButton();
