@@ -535,8 +535,8 @@ public class CPlayerData : CSingleton<CPlayerData>
     }
 
     /// <summary>
-    /// Full wipe to a new-player state, including names, gems, tutorial progress and crate timers,
-    /// then leaves any tag team.
+    /// Full wipe to a new-player state, including names, gems, exp, tutorial progress and crate
+    /// timers, then leaves any tag team and drops its name.
     /// </summary>
     public static void CreateDefaultData()
     {
@@ -595,6 +595,8 @@ public class CPlayerData : CSingleton<CPlayerData>
         m_TutorialIndex = 0;
 
         PlayerRank = 1;
+        m_ExpAmount = 0;
+        m_OldExpAmount = 0;
         m_ReincarnationCount = 0;
 
         m_HasFinishedTutorial = false;
@@ -641,6 +643,7 @@ public class CPlayerData : CSingleton<CPlayerData>
         }
 
         //Tag team
+        TagTeamName = "";
         PlayFabLogin.m_TagTeamMembership = ETagTeamMembership.None;
         PlayFabFriendGroup.TagTeamLeaveTeam();
         PlayFabFriendGroup.RemoveAllJoinedTagTeamGroup("");

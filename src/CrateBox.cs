@@ -181,19 +181,19 @@ public class CrateBox : MonoBehaviour
 
 	/// <summary>
 	/// Opening the crate that is being timed also clears the timer state; opening any other slot
-	/// leaves the running timer untouched.
+	/// leaves the running timer untouched. The tutorial's free opening pays no gem.
 	/// </summary>
-	public void UnlockWithGem(int crateIndex)
+	public void UnlockWithGem(int crateIndex, bool paidWithGem = true)
 	{
 		if (crateIndex == CPlayerData.m_ActivatedCrateIndex)
 		{
 			this.m_CrateWaitTime = 0.0;
 			CPlayerData.m_CrateWatchAdAmount = 0;
-			this.OpenCrate(crateIndex, true, true);
+			this.OpenCrate(crateIndex, true, paidWithGem);
 		}
 		else
 		{
-			this.OpenCrate(crateIndex, false, true);
+			this.OpenCrate(crateIndex, false, paidWithGem);
 		}
 	}
 

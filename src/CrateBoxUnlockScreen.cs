@@ -122,7 +122,7 @@ public class CrateBoxUnlockScreen : MonoBehaviour, IRewardedVideoAdListener
         // no feature event.
         if (CPlayerData.m_TutorialIndex < 9)
         {
-            m_CrateBoxManager.UnlockWithGem(m_CurrentSelectedIndex);
+            m_CrateBoxManager.UnlockWithGem(m_CurrentSelectedIndex, false);
             CloseScreen();
         }
         else

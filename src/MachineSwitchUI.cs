@@ -60,6 +60,7 @@ public class MachineSwitchUI : MonoBehaviour
         {
             return;
         }
+        CEventManager.QueueEvent(new CEventUI_SwapMachine());
 
         // Update image color
         EvaluateImageColor(index);

@@ -396,7 +396,7 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
     /// Publishes the equipped robot as "MachineData" (what quick-fight and championship opponents
     /// meet) and as "MachineData" with its machine index (what a tag-team partner fights beside).
     /// </summary>
-    static void UpdateUserMachineData()
+    public static void UpdateUserMachineData()
     {
         if (!PlayerLoginIsValid() || CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
@@ -551,7 +551,8 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
 
     /// <summary>
     /// The round as shown: copies of the cache (CGameMode adds to the player's row itself), sorted
-    /// by wins, with the player's place and the round's size; the championship screen redraws.
+    /// by wins, with the player's place and the round's size; the player's own row takes the
+    /// player's current name; the championship screen redraws.
     /// </summary>
     static void UpdateChampionshipPlayerDataList()
     {
@@ -559,7 +560,8 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
         for (int i = 0; i < CPlayerData.m_ChampionshipPlayersListLocalCache.Count; i++)
         {
             ChampionshipPlayerData cached = CPlayerData.m_ChampionshipPlayersListLocalCache[i];
-            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = cached.name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = cached.playfabID == m_PlayerPlayFabID });
+            string name = cached.playfabID == m_PlayerPlayFabID ? CPlayerData.PlayerName : cached.name;
+            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = cached.playfabID == m_PlayerPlayFabID });
         }
         m_ChampionshipPlayerDataList.Sort();
 

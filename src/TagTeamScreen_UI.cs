@@ -649,8 +649,10 @@ public class TagTeamScreen_UI: MonoBehaviour {
         EvaluateMainScreenOpen();
 
         // The applicant's machine index is stored in the shared group under his own key; the
-        // accept makes the accepted one's the team's JoinerMachineIndex, so the creator shows it.
+        // accept makes the accepted one's the team's JoinerMachineIndex, so the creator shows it;
+        // the machine itself is published now, as he may switch away before the next save.
         PlayFabFriendGroup.UpdateSharedGroupData(CPlayerData.m_TagGroupID, "JoinerMachineIndex_" + PlayFabLogin.m_PlayerPlayFabID, CPlayerData.m_CurrentSelectedMachineIndex.ToString());
+        PlayFabLogin.UpdateUserMachineData();
     }
 
     public void OnPressCancelTeam(string groupId)

@@ -125,6 +125,11 @@ public class ChampionshipTests : GameTest
         Rivals(5, 9, 2);
         StartMenu();
         CPlayerData.AddPlayerRank();
+        // Renamed after the round was drawn: the player's row shows the new name.
+        Find<PlayerRenameUI>().OnEditNameButtonPress();
+        EngineHost.Step();
+        TouchScreenKeyboard.Submit("Rook");
+        EngineHost.Run(0.1f);
         WinInFights(3);
 
         Screen.OpenScreen();
@@ -134,7 +139,7 @@ public class ChampionshipTests : GameTest
         Assert.True(screen.m_ScreenGroup.activeSelf);
         string[] rows = screen.m_RankUIList.Where(row => row.gameObject.activeSelf)
             .Select(row => row.m_RankText.text + " " + row.m_TeamNameText.text + " " + row.m_WinCountText.text).ToArray();
-        Assert.Equal(new[] { "1 Rival1 9", "2 Rival0 5", "3 PlayerName 3", "4 Rival2 2" }, rows);
+        Assert.Equal(new[] { "1 Rival1 9", "2 Rival0 5", "3 Rook 3", "4 Rival2 2" }, rows);
         Assert.Equal(new[] { false, false, true, false }, screen.m_RankUIList.Take(4).Select(row => row.m_RowBGImage.color != Color.white));
         Assert.True(screen.m_FightButton.interactable);
         Assert.True(screen.m_Group7.activeSelf);

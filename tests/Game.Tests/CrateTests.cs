@@ -119,8 +119,13 @@ public class CrateTests : GameTest
         Queue(new CFabEvent_EvaluateTimePassed(7200));
         Crates.OnPressCrateBox(0);
         EngineHost.Step();
+        // The tutorial's crate is opened free, not with gems.
+        CPlayerData.m_TutorialIndex = 8;
+        StartUnlocking(ECrateType.Normal);
+        UnlockScreen.PayGem();
+        EngineHost.Step();
 
-        Assert.Equal(new[] { "Open CrateBox With Gem", "Open CrateBox" },
+        Assert.Equal(new[] { "Open CrateBox With Gem", "Open CrateBox", "Open CrateBox" },
             UnityEngine.Analytics.Analytics.Sent.Select(e => e.name).Where(name => name.StartsWith("Open CrateBox")));
     }
 

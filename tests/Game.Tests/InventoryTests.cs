@@ -318,9 +318,12 @@ public class InventoryTests : GameTest
         EngineHost.Step();
         int hp = CPlayerData.HP;
 
+        UnityEngine.Analytics.Analytics.Sent.Clear();
+        machines.OnPressSwitchMachine(1);
         machines.OnPressSwitchMachine(1);
         EngineHost.Step();
 
+        Assert.Equal(new[] { "SwapMachine" }, UnityEngine.Analytics.Analytics.Sent.Select(e => e.name));
         Assert.Equal(1, CPlayerData.m_CurrentSelectedMachineIndex);
         Assert.True(CPlayerData.Core.IsEmptyPart());
         Assert.Equal("Drag here", leftName.text);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,6 +58,8 @@ public class StartTests : GameTest
     {
         StartGame();
         CEventManager.QueueEvent(new CEventPlayer_AddCoin(500));
+        CPlayerData.AddExp(40);
+        CPlayerData.TagTeamName = "Bolt Brothers";
         EngineHost.Run(1f);
         EngineHost.Log.Clear();
 
@@ -67,6 +70,12 @@ public class StartTests : GameTest
         Assert.Contains("Create new save data", EngineHost.Log);
         Assert.Equal(1000, CPlayerData.CoinAmount);
         Assert.Equal(0, PlayerPrefs.GetInt("ResetGame"));
+        // No exp and no team, also on the next start.
+        string[] shown = { Find<MainMenuMasterUI>().m_ExpAmountText.text, Scenes.Labels[ETextType.TagTeamName].text };
+        QuitGame();
+        StartGame();
+        EngineHost.Run(0.5f);
+        Assert.Equal(new[] { "0 / 100", "", "0 / 100", "" }, shown.Concat(new[] { Find<MainMenuMasterUI>().m_ExpAmountText.text, Scenes.Labels[ETextType.TagTeamName].text }));
     }
 
     [Fact]

@@ -463,7 +463,10 @@ public class TagTeamTests : GameTest
         Assert.Equal("Hawks", Screen.m_TeamNameGroupText.text);
     }
 
-    /// <summary>Bob applies with his machine 1, Kite, then Carol with her machine 0; Alice accepts Bob.</summary>
+    /// <summary>
+    /// Bob applies with his machine 1, Kite, and switches back to machine 0 before he quits; then
+    /// Carol applies with her machine 0; Alice accepts Bob.
+    /// </summary>
     [Fact]
     public void TheAcceptedJoinersChosenMachineIsTheCreatorsPartnerOnScreenAndInTheFight()
     {
@@ -474,6 +477,7 @@ public class TagTeamTests : GameTest
         InventoryBase.Equip_Core(InventoryBase.m_InventoryPartDataList.m_CorePartList[0], true);
         CPlayerData.RobotName = "Kite";
         FindTeams()[0].OnPressJoinTeam();
+        Find<MachineSwitchUI>().OnPressSwitchMachine(0);
         NewPlayer("C", "Carol");
         FindTeams()[0].OnPressJoinTeam();
         Play("A");
