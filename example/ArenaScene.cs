@@ -211,10 +211,11 @@ public static class ArenaScene
             blade.m_HitFX = new GameObject(name + "HitFX");
             // The arena's wall on the blade's side, which turns a robot back ("Wall" on the left,
             // "WallR" on the right) and moves in with the blade at time up.
-            blade.m_Wall = Make(name + "Wall", null, new Vector3(x, 1f, 0f), typeof(Collider));
-            blade.m_Wall.tag = x < 0f ? "Wall" : "WallR";
-            blade.m_Wall.GetComponent<Collider>().isTrigger = true;
-            blade.m_Wall.GetComponent<Collider>().extents = new Vector3(0.5f, 5f, 5f);
+            Collider wall = Make(name + "Wall", null, new Vector3(x, 1f, 0f), typeof(Collider)).GetComponent<Collider>();
+            wall.tag = x < 0f ? "Wall" : "WallR";
+            wall.isTrigger = true;
+            wall.extents = new Vector3(0.5f, 5f, 5f);
+            blade.m_Wall = wall.gameObject;
             Make("Blade", blade.transform, Vector3.zero, typeof(RotateArm));
             blade.m_PlayerRobot = Player;
             blade.m_EnemyRobot = Enemy;

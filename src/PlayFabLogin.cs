@@ -560,8 +560,8 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
         for (int i = 0; i < CPlayerData.m_ChampionshipPlayersListLocalCache.Count; i++)
         {
             ChampionshipPlayerData cached = CPlayerData.m_ChampionshipPlayersListLocalCache[i];
-            string name = cached.playfabID == m_PlayerPlayFabID ? CPlayerData.PlayerName : cached.name;
-            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = cached.playfabID == m_PlayerPlayFabID });
+            bool isPlayer = cached.playfabID == m_PlayerPlayFabID;
+            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = isPlayer ? CPlayerData.PlayerName : cached.name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = isPlayer });
         }
         m_ChampionshipPlayerDataList.Sort();
 
