@@ -122,8 +122,12 @@ public static class ArenaScene
     {
         GameObject root = new GameObject(name);
         root.SetActive(false);
+        // Turned a quarter, so that the movement's local x runs across the arena and its local z
+        // along the line the robots fight on.
+        root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 
-        GameObject mesh = Make("Mesh", root.transform, new Vector3(x, 1f, 0f), typeof(CharacterController), typeof(Animator));
+        GameObject mesh = Make("Mesh", root.transform, Vector3.zero, typeof(CharacterController), typeof(Animator));
+        mesh.transform.position = new Vector3(x, 1f, 0f);
         mesh.transform.rotation = Quaternion.Euler(0f, isPlayer ? 90f : 270f, 0f);
         Make("GroundChecker", mesh.transform, new Vector3(0f, -1f, 0f));
 

@@ -244,7 +244,7 @@ public static partial class Scenes
             feed.m_Animator = feed.gameObject.AddComponent<Animator>();
             feed.m_DebugRotation = Child("DebugRotation", feed.transform);
             feed.m_DebugText = Child("DebugText", feed.transform).AddComponent<Text>();
-            feed.gameObject.AddComponent<TouchRaycastBackup>();
+            feed.gameObject.AddComponent<TouchRaycastBackup>().m_DebugText = feed.m_DebugText;
             GameObject food = Child("Food", feed.transform);
             food.AddComponent<FollowMouse>().m_OffsetZ = 10f;
             RandomizeTexture look = food.AddComponent<RandomizeTexture>();

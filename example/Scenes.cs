@@ -124,6 +124,7 @@ public static partial class Scenes
             shop.m_CrateBoxManager = crateBox;
             shop.m_MainMenu = mainMenu;
             shop.m_ShopConfirmUIList = Enumerable.Range(0, 6).Select(i => Group("ShopConfirm" + i, false)).ToList();
+            shop.m_ShopConfirmUIList.ForEach(confirm => confirm.transform.parent = shop.m_ScreenGroup.transform);
             shop.m_TimerReachedMainMenuImage = Group("FreeCrateReadyMenuImage");
             shop.m_TimerReachedShopImage = Group("FreeCrateReadyShopImage");
             shop.m_TimerText = UI<TextMeshProUGUI>("FreeCrateTimerText");

@@ -19,7 +19,7 @@ public class ChampionshipRanking_UI : MonoBehaviour
     public void UpdateChampionshipDataUI(ChampionshipPlayerData championshipPlayerDataData)
     {
         m_WinCountText.text = championshipPlayerDataData.winCount.ToString();
-        m_TeamNameText.text = championshipPlayerDataData.name;
+        m_TeamNameText.text = championshipPlayerDataData.isPlayer ? CPlayerData.PlayerName : championshipPlayerDataData.name;
         // ranking is zero-based; for example, a ranking of 0 is shown as "1".
         m_RankText.text = (championshipPlayerDataData.ranking + 1).ToString();
 

@@ -551,8 +551,7 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
 
     /// <summary>
     /// The round as shown: copies of the cache (CGameMode adds to the player's row itself), sorted
-    /// by wins, with the player's place and the round's size; the player's own row takes the
-    /// player's current name; the championship screen redraws.
+    /// by wins, with the player's place and the round's size; the championship screen redraws.
     /// </summary>
     static void UpdateChampionshipPlayerDataList()
     {
@@ -560,8 +559,7 @@ public class PlayFabLogin : CSingleton<PlayFabLogin>
         for (int i = 0; i < CPlayerData.m_ChampionshipPlayersListLocalCache.Count; i++)
         {
             ChampionshipPlayerData cached = CPlayerData.m_ChampionshipPlayersListLocalCache[i];
-            bool isPlayer = cached.playfabID == m_PlayerPlayFabID;
-            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = isPlayer ? CPlayerData.PlayerName : cached.name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = isPlayer });
+            m_ChampionshipPlayerDataList.Add(new ChampionshipPlayerData() { name = cached.name, playfabID = cached.playfabID, winCount = cached.winCount, isPlayer = cached.playfabID == m_PlayerPlayFabID });
         }
         m_ChampionshipPlayerDataList.Sort();
 

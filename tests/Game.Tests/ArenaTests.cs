@@ -281,11 +281,18 @@ public class ArenaTests : GameTest
         float startX = blade.transform.position.x;
         GameObject leftWall = blade.m_Wall, rightWall = ArenaScene.SawBladeRight.m_Wall;
 
-        // A robot that meets a wall turns back: the left wall to 90 degrees, the right to 270.
+        // A robot that meets a wall turns back (the left wall to 90 degrees, the right to 270) where
+        // it stands, its sideways drift cleared.
+        Transform movement = player.m_Movement.transform;
+        movement.position = new Vector3(5f, 1f, 0.3f);
         player.m_Movement.Send("OnTriggerEnter", rightWall.GetComponent<Collider>());
-        Assert.Equal(270f, player.m_Movement.transform.rotation.eulerAngles.y, 2);
+        Assert.Equal(270f, movement.rotation.eulerAngles.y, 2);
+        Assert.Equal(5f, movement.position.x, 3);
+        Assert.Equal(0f, movement.position.z, 3);
+        movement.position = new Vector3(-5.1f, 1f, 0f);
         player.m_Movement.Send("OnTriggerEnter", leftWall.GetComponent<Collider>());
-        Assert.Equal(90f, player.m_Movement.transform.rotation.eulerAngles.y, 2);
+        Assert.Equal(90f, movement.rotation.eulerAngles.y, 2);
+        Assert.Equal(-5.1f, movement.position.x, 3);
 
         EngineHost.Run(blade.m_SawBladeStartTime - 0.5f);
         Assert.Equal(startX, blade.transform.position.x);

@@ -125,12 +125,12 @@ public class ChampionshipTests : GameTest
         Rivals(5, 9, 2);
         StartMenu();
         CPlayerData.AddPlayerRank();
-        // Renamed after the round was drawn: the player's row shows the new name.
+        WinInFights(3);
+        // Renamed with no fight since: the player's row shows the new name.
         Find<PlayerRenameUI>().OnEditNameButtonPress();
         EngineHost.Step();
         TouchScreenKeyboard.Submit("Rook");
         EngineHost.Run(0.1f);
-        WinInFights(3);
 
         Screen.OpenScreen();
         EngineHost.Run(1f);

@@ -199,6 +199,10 @@ public class CrateTests : GameTest
         Assert.DoesNotContain(Shop.m_ShopConfirmUIList, confirm => confirm.activeSelf);
         Shop.OnPressShopUIButton(0);
         Assert.Equal(new[] { true, false, false, false, false, false }, Shop.m_ShopConfirmUIList.Select(confirm => confirm.activeSelf));
+        // Closed with a confirm open: no confirm stays over the menu.
+        Shop.CloseScreen();
+        Assert.DoesNotContain(Shop.m_ShopConfirmUIList, confirm => confirm.activeInHierarchy);
+        Shop.OpenScreen();
 
         Shop.OnPressBuyButton(0);
         EngineHost.Step();

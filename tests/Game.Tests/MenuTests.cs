@@ -319,9 +319,20 @@ public class MenuTests : GameTest
         Assert.True(EngineHost.QuitRequested);
     }
 
-    [Fact]
-    public void DraggingOverTheFoodEatsItStageByStageUntilTheLoveModelShows()
+    /// <summary>
+    /// With the mouse, or with a finger on a phone.
+    /// </summary>
+    [Theory]
+    [InlineData(RuntimePlatform.LinuxPlayer)]
+    [InlineData(RuntimePlatform.Android)]
+    public void DraggingOverTheFoodEatsItStageByStageUntilTheLoveModelShows(RuntimePlatform platform)
     {
+        Application.platform = platform;
+        Action<Vector3> point = position =>
+        {
+            Input.mousePosition = position;
+            Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = TouchPhase.Moved } };
+        };
         StartMenu();
         TouchRaycastFeedFood feed = Find<TouchRaycastFeedFood>();
         TouchRaycastBackup backup = Find<TouchRaycastBackup>();
@@ -329,12 +340,13 @@ public class MenuTests : GameTest
         Func<bool[]> shown = () => models.Select(m => m.activeSelf).ToArray();
         Assert.Equal(new[] { true, false, false, false }, shown());
 
-        Input.mousePosition = new Vector3(100f, 100f, 0f);
+        // On a phone the button reports its press before the finger is among the touches.
         feed.TouchScreenButton();
         backup.TouchScreenButton();
+        point(new Vector3(100f, 100f, 0f));
         EngineHost.Run(2f);
         Assert.DoesNotContain("Eat", EngineHost.Log);
-        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        point(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
         EngineHost.Step();
         Assert.Contains("Eat", EngineHost.Log);
         Assert.Equal(true, feed.m_Animator.Parameters["Eating"]);
