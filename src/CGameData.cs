@@ -14,6 +14,7 @@ public class CGameData
         {
             instance = this;
         }
+        Awake();
     }
     private void Awake()
     {
@@ -98,12 +99,12 @@ public class CGameData
         CPlayerData.RobotName = CSaveLoad.m_SavedGame.m_RobotName;
         CPlayerData.Chip = CSaveLoad.m_SavedGame.m_Chip;
 
-        if (CPlayerData.Chip2 == null)
-        { CPlayerData.Chip2 = new BasePartDataStruct(); }
+        if (CSaveLoad.m_SavedGame.m_Chip2 == null)
+        { CSaveLoad.m_SavedGame.m_Chip2 = new BasePartDataStruct(); }
         CPlayerData.Chip2 = CSaveLoad.m_SavedGame.m_Chip2;
 
-        if (CPlayerData.Chip3 == null)
-        { CPlayerData.Chip3 = new BasePartDataStruct(); }
+        if (CSaveLoad.m_SavedGame.m_Chip3 == null)
+        { CSaveLoad.m_SavedGame.m_Chip3 = new BasePartDataStruct(); }
         CPlayerData.Chip3 = CSaveLoad.m_SavedGame.m_Chip3;
 
         CPlayerData.Core = CSaveLoad.m_SavedGame.m_Core;

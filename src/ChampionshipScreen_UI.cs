@@ -355,6 +355,7 @@ public class ChampionshipScreen_UI : MonoBehaviour
         PlayFabLogin.SetServerTimestamp();
         CPlayerData.ChampionshipTimePassed = 0;
         m_HasReachedTime = false;
+        m_ChampionshipTimerReached = false;
         m_InstantWin = false;
 
         StartCoroutine(DelayGetLeaderboard());
@@ -465,9 +466,8 @@ public class ChampionshipScreen_UI : MonoBehaviour
 
     public void ChampionshipEndNextButton()
     {
-        // Uses the stored rank, not the instant-win override, so an instant winner ranked below 3
-        // skips the tier-up animation.
-        if(m_PlayerRanking <= 3)
+        // An instant win counts as first place here too, as for the prizes.
+        if(m_PlayerRanking <= 3 || m_InstantWin)
         {
             m_TierUpScreen.SetActive(false);
             OpenTierMapButton();

@@ -34,6 +34,8 @@ public class ChampionshipWinStreakScreenUI : MonoBehaviour
         m_WinStreakBonus = winStreakBonus;
         m_ChampionshipWinStreak = championshipWinStreak;
         m_CurrentTotalwinCount = currentTotalwinCount;
+        m_FinishAddWinStreak = false;
+        m_FinishAddBonus = false;
 
         // A short delay when skipping, otherwise 3 s so the earlier result screen can show first.
         if (skipInstantly)
@@ -86,9 +88,10 @@ public class ChampionshipWinStreakScreenUI : MonoBehaviour
             {
                 m_FinishAddBonus = true;
                 StartCoroutine(DelayCloseScreen());
-                // Clearing this with m_FinishAddBonus set stops the update loop; neither flag is
-                // ever reset, so a second close does nothing.
+                // Clearing this with m_FinishAddBonus set stops the update loop; both flags stay
+                // until the next OpenScreen, so a second close does nothing.
                 m_IsClosingScreen = false;
+                return;
             }
 
             m_Timer += Time.deltaTime;
@@ -104,8 +107,6 @@ public class ChampionshipWinStreakScreenUI : MonoBehaviour
                 }
                 else if (m_FinishAddWinStreak == true)
                 {
-                    // The bonus still goes down in this same pass, so it can drop below zero and
-                    // is then only stopped the next frame.
                     m_WinStreakBonus--;
                     m_CurrentTotalwinCount++;
                     m_Timer = 0;

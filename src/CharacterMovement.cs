@@ -258,7 +258,7 @@ public class CharacterMovement : MonoBehaviour
         {
             if (m_GravityForce.y != 0f)
             {
-                return;
+                m_GravityForce = Vector3.zero;
             }
         }
         else

@@ -931,6 +931,13 @@ public class CrateBox : MonoBehaviour
 			return;
 		}
 		CEventManager.RemoveListener<CEventPlayer_GameDataFinishLoaded>(new CEventManager.EventDelegate<CEventPlayer_GameDataFinishLoaded>(this.CPlayer_OnStartGame));
+	}
+
+	/// <summary>
+	/// LoadCrate disables the component while no timer runs, so crates are still taken then.
+	/// </summary>
+	private void OnDestroy()
+	{
 		CEventManager.RemoveListener<CEventPlayer_AddCrateBox>(new CEventManager.EventDelegate<CEventPlayer_AddCrateBox>(this.CPlayer_OnAddCrateBox));
 	}
 

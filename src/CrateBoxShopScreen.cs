@@ -26,12 +26,15 @@ public class CrateBoxShopScreen : MonoBehaviour
 
 	/// <summary>
 	/// The price is 6000 coins. Coins are taken through a queued event, but the crate is added
-	/// right away; if every slot is full the crate is not added even though the coins are still
-	/// spent.
+	/// right away; with every slot full nothing is bought.
 	/// </summary>
 	public void BuyCrateButton()
 	{
-		if (CPlayerData.CoinAmount >= 6000)
+		if (CPlayerData.m_IsCrateSlotFull)
+		{
+			this.CloseScreen();
+		}
+		else if (CPlayerData.CoinAmount >= 6000)
 		{
 			CEventManager.QueueEvent(new CEventPlayer_OnBuyCrateBoxWithCoins());
 			CEventManager.QueueEvent(new CEventPlayer_AddCoin(-6000));

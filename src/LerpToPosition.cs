@@ -10,8 +10,8 @@ public class LerpToPosition : MonoBehaviour {
     #region Unity Methods
     // Use this for initialization
     void Awake() {
-        // The target starts at the position held at Awake. Event offsets are added on top of it.
-        m_LerpPos = transform.position;
+        // The target starts at the local position held at Awake; event offsets are added on top.
+        m_LerpPos = transform.localPosition;
     }
 
     void Update() {

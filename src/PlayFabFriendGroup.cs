@@ -238,13 +238,11 @@ public class PlayFabFriendGroup : CSingleton<PlayFabFriendGroup>
             {
                 print(result.Logs[i].Message);
             }
-            // Success is reported with the add-friend event and errors go through the add-friend
-            // failure path. Listeners cannot tell a server-side removal apart from an add.
-            AddFriendServerSuccess(fmFriendPlayfabID);
+            RemoveFriendSuccess(fmFriendPlayfabID);
 
         }, (error) =>
         {
-            AddFriendFailed(error);
+            RemoveFriendFailed(error);
         });
     }
     static void AddFriendServerSuccess(string friendNameInput)
@@ -518,7 +516,7 @@ public class PlayFabFriendGroup : CSingleton<PlayFabFriendGroup>
           },
           error =>
           {
-              print(error.ErrorMessage);
+              AddSharedGroupMembersServerFailed(error);
           });
     }
     public static void GetSharedGroupData(string playfabID)

@@ -134,6 +134,7 @@ public class PlayerInput : MonoBehaviour {
         // the same half within 0.7 s.
         if(!m_LeftScreenTapped)
         {
+            m_DoubleTapTimer = 0f;
             m_LeftScreenTapped = true;
             m_RightScreenTapped = false;
         }
@@ -149,6 +150,7 @@ public class PlayerInput : MonoBehaviour {
     {
         if (!m_RightScreenTapped)
         {
+            m_DoubleTapTimer = 0f;
             m_RightScreenTapped = true;
             m_LeftScreenTapped = false;
         }

@@ -38,12 +38,12 @@ public class Projectile : MonoBehaviour
     {
         m_Timer += Time.deltaTime;
 
-        // Once the lifetime is reached the projectile is only deactivated: no hit effect plays and
-        // the child mesh is left in place.
+        // Once the lifetime is reached the projectile is only deactivated: no hit effect plays.
         if (m_Timer >= m_Duration)
         {
             m_Timer = 0;
 
+            Destroy(m_ChildMesh.gameObject);
             gameObject.SetActive(false);
         }
 
@@ -102,8 +102,8 @@ public class Projectile : MonoBehaviour
 
         // Loading projectile prefab
         ProjectileDataHolder projectileDataHolder = Resources.Load<ProjectileDataHolder>("Projectile/P_" + partData.m_WeaponIndex.ToString());
-        // A new child mesh is created on each Init; DestroyProjectile destroys it so meshes don't
-        // build up across reuses.
+        // A new child mesh is created on each Init; DestroyProjectile and the timeout destroy it so
+        // meshes don't build up across reuses.
         m_ChildMesh = Instantiate(projectileDataHolder.gameObject, transform.position, transform.rotation);
         m_ChildMesh.transform.parent = transform;
 

@@ -75,7 +75,7 @@ public class TimeUpSawBlade : MonoBehaviour
 
         EvaluateAddPosition();
 
-        // This runs from the first frame, but the damage values stay 0 until time-up.
+        // This runs from the first frame, but cuts only from time-up.
         EvaluateDamage();
 
         if (m_IsStopMove)
@@ -116,7 +116,7 @@ public class TimeUpSawBlade : MonoBehaviour
     private float m_EnemyTagDamage;
     private void EvaluateDamage()
     {
-        if (m_IsStopMove)
+        if (m_IsStopMove || !m_IsTimeUp)
         {
             m_HitFX.SetActive(false);
             return;

@@ -226,9 +226,8 @@ public class TouchRaycastBackup : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // On mobile the press only registers if no touch is active at the moment the button
-            // reports it.
-            if (Input.touchCount < 1)
+            // On mobile the press registers for one finger, the tap that the button reports.
+            if (Input.touchCount <= 1)
             {
                 m_MouseDown = true;
             }

@@ -266,6 +266,7 @@ public class TouchRaycastFeedFood : MonoBehaviour
         m_Model1.SetActive(true);
         m_Model2.SetActive(false);
         m_Model3.SetActive(false);
+        m_LoveModel.SetActive(false);
 
         m_EatAmount = 0;
         m_EatTimer = 0f;

@@ -269,6 +269,53 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
+    public void ARobotThatHasLandedStartsItsNextFallFromRest()
+    {
+        OpenMenuWithStarterRobot();
+        EnterArena(2);
+        TapToFight();
+        Transform body = ArenaScene.Player.m_Movement.transform;
+
+        body.position += new Vector3(0f, 2f, 0f);
+        EngineHost.Run(1f);
+        float y = body.position.y;
+        EngineHost.Run(0.1f);
+        Assert.Equal(y, body.position.y);
+
+        // Off the floor's side edge it falls again.
+        body.position = new Vector3(body.position.x, y, 6f);
+        EngineHost.Run(0.1f);
+        Assert.InRange(y - body.position.y, 0.01f, 0.1f);
+    }
+
+    [Fact]
+    public void ADoubleTapDashesWhenItsSecondTapComesWithinItsWindowFromTheFirst()
+    {
+        OpenMenuWithStarterRobot();
+        EnterArena(2);
+        Transform mover = Find<PlayerInput>().transform;
+        Input.mousePosition = new Vector3(Screen.width * 0.75f, 100f, 0f);
+        Action tap = () =>
+        {
+            Input.MouseDown.Add(0);
+            EngineHost.Step();
+            Input.MouseUp.Add(0);
+            EngineHost.Step();
+        };
+
+        // After a dash whose taps came half a second apart, the next two taps 0.4 s apart dash too.
+        foreach (float wait in new[] { 0.5f, 0.4f })
+        {
+            float x = mover.position.x;
+            tap();
+            EngineHost.Run(wait);
+            tap();
+            EngineHost.Run(0.3f);
+            Assert.True(mover.position.x > x + 1f);
+        }
+    }
+
+    [Fact]
     public void SawBladesCloseInAfterTheirStartTimeAndCutTheRobotsNearThem()
     {
         bool activated = false;
@@ -403,6 +450,22 @@ public class ArenaTests : GameTest
         // One missile spends the shield: its energy field hides.
         Assert.False(shield.transform.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void AShotThatHitsNothingLeavesWithItsMeshAndIsFiredAgainWithOne()
+    {
+        OpenMenuWithStarterRobot();
+        InventoryBase.Equip_RWeapon(NewWeapon(EWeapon.Laser), false);
+        EnterArena(2);
+        TapToFight();
+        Func<Projectile> laser = () => ArenaScene.Pool.GetComponentsInChildren<Projectile>().FirstOrDefault(p => p.m_Owner == ArenaScene.Player);
+        Assert.True(EngineHost.StepUntil(() => laser() != null, 2f));
+        Projectile shot = laser();
+
+        Assert.True(EngineHost.StepUntil(() => !shot.gameObject.activeSelf, 3f));
+        Assert.True(EngineHost.StepUntil(() => shot.gameObject.activeSelf, 3f));
+        Assert.Single(shot.GetComponentsInChildren<ProjectileDataHolder>());
     }
 
     [Theory]

@@ -139,6 +139,21 @@ public class BackendTests : GameTest
     }
 
     [Fact]
+    public void AFriendRemovedOnTheServerIsReportedAsRemovedNotAdded()
+    {
+        string friendID = StartAs("friend");
+        QuitGame();
+        string playerID = StartAs("player");
+        bool added = false;
+        CEventManager.AddListener<CFabEvent_AddFriendSuccess>(evt => added = true);
+
+        PlayFabFriendGroup.RemoveFriendServerCall(playerID, friendID);
+
+        Assert.Equal(friendID, NextEvent<CFabEvent_RemoveFriendSuccess>().m_PlayFabID);
+        Assert.False(added);
+    }
+
+    [Fact]
     public void LeavingEndsTheTeamForBothPlayers()
     {
         string creatorID = StartAs("creator");

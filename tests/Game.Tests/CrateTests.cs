@@ -326,7 +326,7 @@ public class CrateTests : GameTest
     }
 
     [Fact]
-    public void ASlotCrateIsRefusedWithoutItsCoinPrice()
+    public void ASlotCrateIsRefusedWithoutItsCoinPriceOrAFreeSlot()
     {
         StartAfterTutorial();
         CrateBoxShopScreen coinShop = Object.FindObjectOfType<CrateBoxShopScreen>();
@@ -339,5 +339,17 @@ public class CrateTests : GameTest
         Assert.Equal(5999, CPlayerData.CoinAmount);
         Assert.Equal(ECrateType.None, Crates.m_CrateList[1]);
         Assert.True(Object.FindObjectOfType<NotEnoughMoneyScreen>().m_ScreenGroup.activeSelf);
+
+        // Crates granted while no crate is unlocking fill the slots; a full row takes no coins.
+        Queue(new CEventPlayer_SetCoin(6000));
+        for (int i = 0; i < 4; i++)
+        {
+            Queue(new CEventPlayer_AddCrateBox(1));
+        }
+        Assert.Equal(new List<int> { 1, 1, 1, 1 }, CPlayerData.m_CrateIndexList);
+        coinShop.BuyCrateButton();
+        EngineHost.Step();
+        Assert.Equal(6000, CPlayerData.CoinAmount);
+        Assert.False(coinShop.m_ScreenGroup.activeSelf);
     }
 }

@@ -340,10 +340,10 @@ public class MenuTests : GameTest
         Func<bool[]> shown = () => models.Select(m => m.activeSelf).ToArray();
         Assert.Equal(new[] { true, false, false, false }, shown());
 
-        // On a phone the button reports its press before the finger is among the touches.
+        // On a phone the button reports the press of the finger that is among the touches.
+        point(new Vector3(100f, 100f, 0f));
         feed.TouchScreenButton();
         backup.TouchScreenButton();
-        point(new Vector3(100f, 100f, 0f));
         EngineHost.Run(2f);
         Assert.DoesNotContain("Eat", EngineHost.Log);
         point(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));

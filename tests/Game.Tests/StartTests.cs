@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,6 +52,22 @@ public class StartTests : GameTest
         Assert.Equal("Ironclad", CPlayerData.RobotName);
         Assert.Equal(core.m_CoreIndex, CPlayerData.Core.m_CoreIndex);
         Assert.Equal(partCount, InventoryBase.m_InventoryPartDataList.m_WeaponPartList.Count);
+    }
+
+    [Fact]
+    public void ASaveWithoutTheSecondAndThirdChipLoadsThemEmpty()
+    {
+        StartGame();
+        QuitGame();
+        foreach (string chip in new[] { "m_Chip2", "m_Chip3" })
+        {
+            typeof(CGameData).GetField(chip, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(CSaveLoad.m_SavedGame, null);
+        }
+        CSaveLoad.Save();
+
+        StartGame();
+
+        Assert.Equal(new[] { EChip.None, EChip.None }, new[] { CPlayerData.Chip2.m_ChipIndex, CPlayerData.Chip3.m_ChipIndex });
     }
 
     [Fact]
