@@ -33,38 +33,38 @@ public class DevScreen : MonoBehaviour
 
     public void PressGame1Button()
     { 
-        string url1 = "https://play.google.com/store/apps/details?id=com.example.gameone";
-        string url2 = "https://itunes.apple.com/us/app/example-game-one/id0000000001";
+        string googlePlayUrl = "https://play.google.com/store/apps/details?id=com.example.gameone";
+        string appStoreUrl = "https://itunes.apple.com/us/app/example-game-one/id0000000001";
         // Every platform except Android opens the App Store link, including the editor and
         // desktop.
         if(Application.platform == RuntimePlatform.Android)
         {
-            Application.OpenURL(url1);
+            Application.OpenURL(googlePlayUrl);
         }else if(Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            Application.OpenURL(url2);
+            Application.OpenURL(appStoreUrl);
         }else
         {
-            Application.OpenURL(url2);
+            Application.OpenURL(appStoreUrl);
         }
     }
 
     public void PressGame2Button()
     {
-        string url1 = "https://play.google.com/store/apps/details?id=com.example.gametwo";
-        string url2 = "https://itunes.apple.com/us/app/example-game-two/id0000000002";
+        string googlePlayUrl = "https://play.google.com/store/apps/details?id=com.example.gametwo";
+        string appStoreUrl = "https://itunes.apple.com/us/app/example-game-two/id0000000002";
         // Same platform rule as the first game: anything not Android gets the App Store link.
         if (Application.platform == RuntimePlatform.Android)
         {
-            Application.OpenURL(url1);
+            Application.OpenURL(googlePlayUrl);
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            Application.OpenURL(url2);
+            Application.OpenURL(appStoreUrl);
         }
         else
         {
-            Application.OpenURL(url2);
+            Application.OpenURL(appStoreUrl);
         }
     }
 

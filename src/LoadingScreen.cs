@@ -9,7 +9,7 @@ public class LoadingScreen : MonoBehaviour
     public GameObject m_ScreenGrp;
     public bool m_SkipLoading;
     private float m_MinWaitTime = 0.5f;
-    private float m_MaxWinTime = 5f;
+    private float m_MaxWaitTime = 5f;
 
     private float m_Timer;
     private bool m_FinishLoading;
@@ -35,7 +35,7 @@ public class LoadingScreen : MonoBehaviour
         m_Timer += Time.deltaTime;
 
         // Forced running if loading is extremely long
-        if (m_Timer >= m_MaxWinTime)
+        if (m_Timer >= m_MaxWaitTime)
             m_FinishLoading = true;
 
         // Hides only after the minimum time, so a fast load does not leave the screen as a brief
