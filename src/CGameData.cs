@@ -185,12 +185,9 @@ public class CGameData
     /// </summary>
     public void SetLoadData<T>(ref T data, T loadData)
     {
-        // The parameter is copied to a local before the null check. The comparison of a generic T
-        // against null compiles for both value and reference types.
-        T _ref = loadData;
-
-        if (_ref != null)
-        { data = _ref; }
+        // The comparison of a generic T against null compiles for both value and reference types.
+        if (loadData != null)
+        { data = loadData; }
     }
 
     /// <summary>

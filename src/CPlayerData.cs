@@ -746,9 +746,7 @@ public class CPlayerData : CSingleton<CPlayerData>
     {
         // The integer division has already truncated, so the floor changes nothing. Rank 0 gives
         // -1/5, which is 0 in C#.
-        int tempNumber = Mathf.FloorToInt((playerRank - 1) / 5);
-
-        return tempNumber;
+        return Mathf.FloorToInt((playerRank - 1) / 5);
     }
 
     /// <summary>
@@ -757,11 +755,9 @@ public class CPlayerData : CSingleton<CPlayerData>
     /// </summary>
     public static int CalculatePartStarForumla(int playerRank)
     {
-        int tempNumber1 = playerRank;
-        int tempNumber2 = CalculatePartGradeForumla(playerRank);
-        int tempNumber3 = (tempNumber1 - 5 * tempNumber2);
+        int grade = CalculatePartGradeForumla(playerRank);
 
-        return tempNumber3;
+        return playerRank - 5 * grade;
     }
 
     private void OnEnable()

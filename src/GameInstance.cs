@@ -42,14 +42,14 @@ public class GameInstance : CSingleton<GameInstance>
         m_ChampionshipMatchCount = m_ChampionshipMatchCount + 1;
         // Copies the static count into a serialized public field, where the Unity Inspector can
         // show it.
-        CSingleton<GameInstance>.Instance.m_ChampionshipMatchCountPublic = m_ChampionshipMatchCount;
+        Instance.m_ChampionshipMatchCountPublic = m_ChampionshipMatchCount;
     }
 
     // Championship Match Update Number
     public static void ResetChampionshipMatchCount()
     {
         m_ChampionshipMatchCount = 0;
-        CSingleton<GameInstance>.Instance.m_ChampionshipMatchCountPublic = 0;
+        Instance.m_ChampionshipMatchCountPublic = 0;
     }
 
 }
