@@ -102,18 +102,18 @@ public struct MachineStruct
     {
         int sum = 0;
         sum = m_LWeapon.GetAtkPowerTotalBasedOnWeight() + m_RWeapon.GetAtkPowerTotalBasedOnWeight();
-        // A shoulder weapon with index 0 adds no attack. The hand weapons are always counted,
+        // An empty shoulder weapon (None) adds no attack. The hand weapons are always counted,
         // whatever their index.
         if (m_LShoulderWeapon != null)
         {
-            if(m_LShoulderWeapon.m_WeaponIndex != 0)
+            if(m_LShoulderWeapon.m_WeaponIndex != EWeapon.None)
             {
                 sum += m_LShoulderWeapon.GetAtkPowerTotalBasedOnWeight();
             }
         }
         if (m_RShoulderWeapon != null)
         {
-            if (m_RShoulderWeapon.m_WeaponIndex != 0)
+            if (m_RShoulderWeapon.m_WeaponIndex != EWeapon.None)
             {
                 sum += m_RShoulderWeapon.GetAtkPowerTotalBasedOnWeight();
             }
