@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 2: the start, the save, time away, reset, money and the main menu.
+/// The start, the save, time away, reset, money and the main menu.
 /// </summary>
 public class StartTests : GameTest
 {
