@@ -155,7 +155,7 @@ public class MachineSwitchUI : MonoBehaviour
 
 
         // Update tag team select machine index
-            if (loadingMachine.m_Core != null && loadingMachine.m_Core.m_CoreIndex != 0)
+            if (loadingMachine.m_Core != null && loadingMachine.m_Core.m_CoreIndex != ECore.None)
         {
             if (PlayFabLogin.m_TagTeamMembership == ETagTeamMembership.Creator)
             {

@@ -82,9 +82,9 @@ public class RobotRigSetup : MonoBehaviour
 	{
 		// The booster effect shows only with a non-zero core and leg index zero. SwapLeg checks
 		// the same rule from its side, so each swap relies on the index the other one stored.
-		if (coreIndex != 0 && m_CurrentLegIndex == 0) {
+		if (coreIndex != ECore.None && m_CurrentLegIndex == ELeg.None) {
 			m_PelvisBoosterFX.SetActive (true);
-		} else if (coreIndex == 0) {
+		} else if (coreIndex == ECore.None) {
 			m_PelvisBoosterFX.SetActive (false);
 		} else {
 			m_PelvisBoosterFX.SetActive (false);
@@ -134,7 +134,7 @@ public class RobotRigSetup : MonoBehaviour
 
 	public void SwapLeg(ELeg legIndex)
 	{
-		if (m_CurrentCoreIndex != 0 && legIndex == 0) {
+		if (m_CurrentCoreIndex != ECore.None && legIndex == ELeg.None) {
 			m_PelvisBoosterFX.SetActive (true);
 		} else {
 			m_PelvisBoosterFX.SetActive (false);

@@ -11,7 +11,7 @@ public class TapToBuildUI : MonoBehaviour
         // Hide first, then show only if the no-core condition holds, so every refresh starts from
         // the same state.
         m_TextImageDisplay.SetActive(false);
-        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == 0)
+        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             m_TextImageDisplay.SetActive(true);
         }
@@ -44,7 +44,7 @@ public class TapToBuildUI : MonoBehaviour
     {
         m_TextImageDisplay.SetActive(false);
  
-        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == 0)
+        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             m_TextImageDisplay.SetActive(true);
         }
@@ -54,7 +54,7 @@ public class TapToBuildUI : MonoBehaviour
     {
         m_TextImageDisplay.SetActive(false);
 
-        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == 0)
+        if (CPlayerData.Core == null || CPlayerData.Core.m_CoreIndex == ECore.None)
         {
             m_TextImageDisplay.SetActive(true);
         }
