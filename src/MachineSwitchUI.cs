@@ -35,7 +35,7 @@ public class MachineSwitchUI : MonoBehaviour
 
     #region Main
     /// <summary>
-    /// Updates image to match index_2
+    /// Updates image to match index
     /// </summary>
     private void EvaluateImageColor(int index)
     {
