@@ -16,15 +16,15 @@ public class ChampionshipRanking_UI : MonoBehaviour
         m_RankText.text = index.ToString();
     }
     
-    public void UpdateChampionshipDataUI(ChampionshipPlayerData championshipPlayerDataData)
+    public void UpdateChampionshipDataUI(ChampionshipPlayerData playerData)
     {
-        m_WinCountText.text = championshipPlayerDataData.winCount.ToString();
-        m_TeamNameText.text = championshipPlayerDataData.isPlayer ? CPlayerData.PlayerName : championshipPlayerDataData.name;
+        m_WinCountText.text = playerData.winCount.ToString();
+        m_TeamNameText.text = playerData.isPlayer ? CPlayerData.PlayerName : playerData.name;
         // ranking is zero-based; for example, a ranking of 0 is shown as "1".
-        m_RankText.text = (championshipPlayerDataData.ranking + 1).ToString();
+        m_RankText.text = (playerData.ranking + 1).ToString();
 
         // Highlight row if player
-        if (championshipPlayerDataData.isPlayer == true)
+        if (playerData.isPlayer == true)
         {
             m_RowBGImage.color = m_PlayerRowColorTint;
         }
