@@ -543,7 +543,7 @@ public class ChampionshipScreen_UI : MonoBehaviour
         float timeRemaining = (float)(m_ChampionshipWaitTime - CPlayerData.ChampionshipTimePassed);
 
         // Seconds since UTC midnight. Example: 23:59:30 gives 86370, so 30 s remain.
-        int timeInSeconds = (int)(System.DateTime.UtcNow.Hour * 3600 + System.DateTime.UtcNow.Minute * 60 + System.DateTime.UtcNow.Second);
+        int timeInSeconds = System.DateTime.UtcNow.Hour * 3600 + System.DateTime.UtcNow.Minute * 60 + System.DateTime.UtcNow.Second;
 
         timeRemaining = 86400 - (timeInSeconds % 86400); 
 
