@@ -52,8 +52,8 @@ public class Tournament_UI : MonoBehaviour
 
             // Integer division splits stars into rows. For example i = 6 gives amount 7, row 1,
             // count 2; i = 4 gives amount 5, row 0, count 5.
-            int newRow = Mathf.FloorToInt(((amount - 1) / 5));
-            int newAmount = amount - (newRow * (5));
+            int newRow = (amount - 1) / 5;
+            int newAmount = amount - newRow * 5;
             m_StarUIList[i].SetStarUIAmount(newAmount, newRow);
         }
     }
