@@ -12,12 +12,12 @@ public class DeactivateAfterTime : MonoBehaviour {
     /// Restarts on every enable, so a pooled object hides m_Timer seconds after each reactivation.
     /// </summary>
     void OnEnable() {
-        StartCoroutine(DestroyDelay());
+        StartCoroutine(DeactivateDelay());
     }
     #endregion
 
     #region Instance Methods
-    IEnumerator DestroyDelay() {
+    IEnumerator DeactivateDelay() {
         yield return new WaitForSeconds(m_Timer);
         gameObject.SetActive(false);
     }
