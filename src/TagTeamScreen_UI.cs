@@ -344,9 +344,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
         {
             if(evt.m_Result.Members[a] != PlayFabLogin.m_PlayerPlayFabID)
             {
-                PlayFabNameID temp = new PlayFabNameID();
-                temp.playfabID = evt.m_Result.Members[a];
-                m_PendingJoinersIDList.Add(temp);
+                PlayFabNameID joiner = new PlayFabNameID();
+                joiner.playfabID = evt.m_Result.Members[a];
+                m_PendingJoinersIDList.Add(joiner);
                 PlayFabLogin.PF_GetPlayerProfile(evt.m_Result.Members[a]);
             }
         }
@@ -373,9 +373,9 @@ public class TagTeamScreen_UI: MonoBehaviour {
         {
             // Only the segment after the last '.' is compared. With several tags, the last one
             // that matches decides the membership.
-            string[] temp = evt.m_Result.Tags[i].Split(char.Parse("."));
+            string[] tagParts = evt.m_Result.Tags[i].Split(char.Parse("."));
 
-            string lastTag = temp[temp.Length - 1];
+            string lastTag = tagParts[tagParts.Length - 1];
 
             if (lastTag == "")
             {
