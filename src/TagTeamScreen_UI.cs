@@ -985,7 +985,7 @@ public class TagTeamScreen_UI: MonoBehaviour {
             return;
         }
 
-        int days = (int)(wintime / (float)86400);
+        int days = (int)(wintime / 86400f);
 
         // For 93784 seconds, the value is 93784 / 3600 = 26.05, and mod 24 gives 2 hours alongside
         // the 1 day.
