@@ -16,9 +16,9 @@ public class PlayFabFriendGroup : CSingleton<PlayFabFriendGroup>
     /// Every handler in this class either queues an event or prints. None of them update local
     /// state.
     /// </summary>
-    static void AddFriendSuccess(string friendNameInput)
+    static void AddFriendSuccess(string friendPlayfabID)
     {
-        CEventManager.QueueEvent(new CFabEvent_AddFriendSuccess(friendNameInput));
+        CEventManager.QueueEvent(new CFabEvent_AddFriendSuccess(friendPlayfabID));
     }
     static void AddFriendFailed(PlayFabError error)
     {
@@ -245,9 +245,9 @@ public class PlayFabFriendGroup : CSingleton<PlayFabFriendGroup>
             RemoveFriendFailed(error);
         });
     }
-    static void AddFriendServerSuccess(string friendNameInput)
+    static void AddFriendServerSuccess(string friendPlayfabID)
     {
-        CEventManager.QueueEvent(new CFabEvent_AddFriendSuccess(friendNameInput));
+        CEventManager.QueueEvent(new CFabEvent_AddFriendSuccess(friendPlayfabID));
     }
     /// <summary>
     /// Calls any cloud function by name with a fixed placeholder parameter, then prints the logs
