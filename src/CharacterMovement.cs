@@ -36,8 +36,7 @@ public class CharacterMovement : MonoBehaviour
     {
         m_CharacterController = GetComponent<CharacterController>();
         // A child named "GroundChecker" is required; ApplyGravity reads its position.
-        Transform stageChecker = transform.Find("GroundChecker");
-        m_GroundCheckerObj = stageChecker;
+        m_GroundCheckerObj = transform.Find("GroundChecker");
     }
 
 
@@ -167,16 +166,16 @@ public class CharacterMovement : MonoBehaviour
                 transform.rotation = Quaternion.Euler(0f, 270f, 0f);
             }
 
-            Vector3 pos2 = transform.localPosition;
+            Vector3 localPos = transform.localPosition;
 
             // Anomaly: Character keeps flying which results in puppetmaster malfunction.
             if (transform.localPosition.y < 0f)
             {
-                transform.localPosition = new Vector3(0f, 0f, pos2.z);
+                transform.localPosition = new Vector3(0f, 0f, localPos.z);
             }
             else
             {
-                transform.localPosition = new Vector3(0f, pos2.y, pos2.z);
+                transform.localPosition = new Vector3(0f, localPos.y, localPos.z);
             }
 
             m_RobotCharacter.ResetPuppetMaster();
