@@ -237,10 +237,8 @@ public class Weapon : MonoBehaviour
         {
             m_ProjectileFireTimer = 0;
 
-            PoolObjectType objecttype = PoolObjectType.projectile;
-
             // Shots face the same way as the owner's movement transform, not the weapon itself.
-            GameObject projectileObject = PoolingManager.ActivateObject(objecttype, transform.position, m_Owner.m_Movement.transform.rotation, null);
+            GameObject projectileObject = PoolingManager.ActivateObject(PoolObjectType.projectile, transform.position, m_Owner.m_Movement.transform.rotation, null);
 
             projectileObject.GetComponent<Projectile>().Init(m_Owner, null, m_PartData, m_MinDamage);
         }
