@@ -470,7 +470,7 @@ public class RobotCharacter : MonoBehaviour
         {
             m_ChipTimer = 0.0f;
 
-            bool teleport = false;
+            bool chipFound = false;
 
             if (m_IsPlayer)
             {
@@ -483,45 +483,45 @@ public class RobotCharacter : MonoBehaviour
                 // skipped in order 0, 1, 2, 0. The second check of slot 0 lets the search wrap
                 // once when the later slots are empty.
                 m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 1)
+                if (!chipFound && m_CurrentChipCycleIndex == 1)
                 {
                     if (CPlayerData.Chip2 != null && CPlayerData.Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip2.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 2)
+                if (!chipFound && m_CurrentChipCycleIndex == 2)
                 {
                     if (CPlayerData.Chip3 != null && CPlayerData.Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip3.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
@@ -543,34 +543,34 @@ public class RobotCharacter : MonoBehaviour
                 // gates this, so the slot count here is above zero.
                 m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
 
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (m_Machine.m_Chip != null && m_Machine.m_Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 1)
+                if (!chipFound && m_CurrentChipCycleIndex == 1)
                 {
                     if (m_Machine.m_Chip2 != null && m_Machine.m_Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip2.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 2)
+                if (!chipFound && m_CurrentChipCycleIndex == 2)
                 {
                     if (m_Machine.m_Chip3 != null && m_Machine.m_Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip3.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
