@@ -233,20 +233,20 @@ public class RobotCharacter : MonoBehaviour
         BasePartDataStruct rightShoulderWeapon = machine.m_RShoulderWeapon;
 
         GameObject weapon = Resources.Load("Weapon") as GameObject;
-        GameObject lWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
-        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
-        lWeapon.Init(this, m_RWeapon, rightWeapon);
+        GameObject rWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
+        Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
+        rWeapon.Init(this, m_RWeapon, rightWeapon);
         if (machine.m_IsRealPlayerData)
         {
-            lWeapon.SetCustomDamage(machine.m_CustomRWeaponAtk);
+            rWeapon.SetCustomDamage(machine.m_CustomRWeaponAtk);
         }
 
-        GameObject rWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
-        Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
-        rWeapon.Init(this, m_LWeapon, leftWeapon);
+        GameObject lWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
+        lWeapon.Init(this, m_LWeapon, leftWeapon);
         if (machine.m_IsRealPlayerData)
         {
-            rWeapon.SetCustomDamage(machine.m_CustomLWeaponAtk);
+            lWeapon.SetCustomDamage(machine.m_CustomLWeaponAtk);
         }
 
         int atkPowerTotal = leftWeapon.GetAtkPowerTotalBasedOnWeight() + rightWeapon.GetAtkPowerTotalBasedOnWeight();
@@ -360,13 +360,13 @@ public class RobotCharacter : MonoBehaviour
         }
 
         GameObject weapon = Resources.Load("Weapon") as GameObject;
-        GameObject lWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
-        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
-        lWeapon.Init(this, m_RWeapon, rightWeapon);
-
-        GameObject rWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        GameObject rWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
         Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
-        rWeapon.Init(this, m_LWeapon, leftWeapon);
+        rWeapon.Init(this, m_RWeapon, rightWeapon);
+
+        GameObject lWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
+        lWeapon.Init(this, m_LWeapon, leftWeapon);
 
         int atkPowerTotal = leftWeapon.GetAtkPowerTotalBasedOnWeight() + rightWeapon.GetAtkPowerTotalBasedOnWeight();
 
