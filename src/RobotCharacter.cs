@@ -1004,13 +1004,13 @@ public class RobotCharacter : MonoBehaviour
 
         if (!m_HeadJointBroken)
         {
-            int collisionAgainstHeadJoint = UnityEngine.Random.Range(0, 100);
+            int headBreakRoll = UnityEngine.Random.Range(0, 100);
             // The upper bound shrinks with remaining HP, and the head breaks only when a 0-99 roll
             // reaches it. At 80% HP the bound is drawn from [0, 4000), so the head breaks on
             // roughly 2.5% of the hits taken. At 1% HP it is drawn from [0, 50), so a break is
             // likely.
-            int requiredDamage = (int)UnityEngine.Random.Range(0.0f,  m_HP / m_HPMax * 5000);
-            if (collisionAgainstHeadJoint >= requiredDamage)
+            int headBreakThreshold = (int)UnityEngine.Random.Range(0.0f,  m_HP / m_HPMax * 5000);
+            if (headBreakRoll >= headBreakThreshold)
             {
                 m_HeadJointBroken = true;
                 // The break message comes from the joint's JointBreakBroadcaster, so the joint
