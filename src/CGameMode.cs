@@ -352,36 +352,36 @@ public class CGameMode : CSingleton<CGameMode>
     /// </summary>
     private static int GetChampionshipWinStreakBonus()
     {
-        int winCount = 0;
+        int bonus = 0;
 
         if (GameInstance.m_ChampionshipWinCount >= 14)
         {
-            winCount = 21;
+            bonus = 21;
 
         }
         else if (GameInstance.m_ChampionshipWinCount >= 12)
         {
-            winCount = 15;
+            bonus = 15;
 
         }
         else if (GameInstance.m_ChampionshipWinCount >= 9)
         {
-            winCount = 10;
+            bonus = 10;
         }
         else if (GameInstance.m_ChampionshipWinCount >= 6)
         {
-            winCount = 6;
+            bonus = 6;
         }
         else if (GameInstance.m_ChampionshipWinCount >= 3)
         {
-            winCount = 3;
+            bonus = 3;
         }
         else if (GameInstance.m_ChampionshipWinCount == 2)
         {
-            winCount = 1;
+            bonus = 1;
         }
 
-        return winCount;
+        return bonus;
     }
 
     /// <summary>
