@@ -242,7 +242,7 @@ public class PlayerInput : MonoBehaviour {
         // the reverse of the player.
         if (!m_IsAi)
         {
-            if (IsAtMoveLimitMax())
+            if (IsWithinMoveLimitMax())
             {
                 float x = transform.localPosition.x + Time.deltaTime * 1.5f;
                 transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -250,7 +250,7 @@ public class PlayerInput : MonoBehaviour {
         }
         else
         {
-            if (IsAtMoveLimitMin())
+            if (IsWithinMoveLimitMin())
             {
                 float x = transform.localPosition.x + Time.deltaTime * 1.5f;
                 transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -264,7 +264,7 @@ public class PlayerInput : MonoBehaviour {
 
         if(!m_IsAi)
         {
-            if (IsAtMoveLimitMin())
+            if (IsWithinMoveLimitMin())
             {
                 float x = transform.localPosition.x - Time.deltaTime * 1.5f;
                 transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -272,7 +272,7 @@ public class PlayerInput : MonoBehaviour {
         }
         else
         {
-            if (IsAtMoveLimitMax())
+            if (IsWithinMoveLimitMax())
             {
                 float x = transform.localPosition.x - Time.deltaTime * 1.5f;
                 transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -282,7 +282,7 @@ public class PlayerInput : MonoBehaviour {
 
     void DashForward()
     {
-        if(IsAtMoveLimitMax())
+        if(IsWithinMoveLimitMax())
         {
             float x = transform.localPosition.x + Time.deltaTime * 7.5f;
             transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -291,7 +291,7 @@ public class PlayerInput : MonoBehaviour {
 
     void DashBackward()
     {
-        if (IsAtMoveLimitMin())
+        if (IsWithinMoveLimitMin())
         {
             float x = transform.localPosition.x - Time.deltaTime * 7.5f;
             transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -302,7 +302,7 @@ public class PlayerInput : MonoBehaviour {
     /// Returns true when movement is allowed: the x-gap to the opponent is below the scaled max and
     /// the world x is above -4.5.
     /// </summary>
-    bool IsAtMoveLimitMin()
+    bool IsWithinMoveLimitMin()
     {
         if (m_DeltaDistance < m_DeltaDistanceMax && IsInBoundaryMinX(m_InputBoundaryMinX))
         {
@@ -313,7 +313,7 @@ public class PlayerInput : MonoBehaviour {
             return false;
         }
     }
-    bool IsAtMoveLimitMax()
+    bool IsWithinMoveLimitMax()
     {
         // A gap above 1.25 keeps the fighters from closing fully, and the world x must be below
         // 4.5.
