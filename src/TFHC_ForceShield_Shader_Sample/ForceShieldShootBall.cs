@@ -19,7 +19,7 @@ namespace TFHC_ForceShield_Shader_Sample
                 Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(mousePos);
 
                 Rigidbody cannonBallInstance;
-                cannonBallInstance = (Rigidbody)Instantiate(bullet, transform.position, Quaternion.identity);
+                cannonBallInstance = Instantiate(bullet, transform.position, Quaternion.identity);
                 cannonBallInstance.transform.LookAt(mouseWorld);
                 // This is a force, not a velocity, so the launch speed depends on the bullet's
                 // mass.
