@@ -233,20 +233,20 @@ public class RobotCharacter : MonoBehaviour
         BasePartDataStruct rightShoulderWeapon = machine.m_RShoulderWeapon;
 
         GameObject weapon = Resources.Load("Weapon") as GameObject;
-        GameObject lWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
-        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
-        lWeapon.Init(this, m_RWeapon, rightWeapon);
+        GameObject rWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
+        Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
+        rWeapon.Init(this, m_RWeapon, rightWeapon);
         if (machine.m_IsRealPlayerData)
         {
-            lWeapon.SetCustomDamage(machine.m_CustomRWeaponAtk);
+            rWeapon.SetCustomDamage(machine.m_CustomRWeaponAtk);
         }
 
-        GameObject rWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
-        Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
-        rWeapon.Init(this, m_LWeapon, leftWeapon);
+        GameObject lWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
+        lWeapon.Init(this, m_LWeapon, leftWeapon);
         if (machine.m_IsRealPlayerData)
         {
-            rWeapon.SetCustomDamage(machine.m_CustomLWeaponAtk);
+            lWeapon.SetCustomDamage(machine.m_CustomLWeaponAtk);
         }
 
         int atkPowerTotal = leftWeapon.GetAtkPowerTotalBasedOnWeight() + rightWeapon.GetAtkPowerTotalBasedOnWeight();
@@ -360,13 +360,13 @@ public class RobotCharacter : MonoBehaviour
         }
 
         GameObject weapon = Resources.Load("Weapon") as GameObject;
-        GameObject lWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
-        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
-        lWeapon.Init(this, m_RWeapon, rightWeapon);
-
-        GameObject rWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        GameObject rWeaponGo = Instantiate(weapon, m_RWeapon.transform.position, m_RWeapon.transform.rotation);
         Weapon rWeapon = rWeaponGo.GetComponent<Weapon>();
-        rWeapon.Init(this, m_LWeapon, leftWeapon);
+        rWeapon.Init(this, m_RWeapon, rightWeapon);
+
+        GameObject lWeaponGo = Instantiate(weapon, m_LWeapon.transform.position, m_LWeapon.transform.rotation);
+        Weapon lWeapon = lWeaponGo.GetComponent<Weapon>();
+        lWeapon.Init(this, m_LWeapon, leftWeapon);
 
         int atkPowerTotal = leftWeapon.GetAtkPowerTotalBasedOnWeight() + rightWeapon.GetAtkPowerTotalBasedOnWeight();
 
@@ -470,7 +470,7 @@ public class RobotCharacter : MonoBehaviour
         {
             m_ChipTimer = 0.0f;
 
-            bool teleport = false;
+            bool chipFound = false;
 
             if (m_IsPlayer)
             {
@@ -483,45 +483,45 @@ public class RobotCharacter : MonoBehaviour
                 // skipped in order 0, 1, 2, 0. The second check of slot 0 lets the search wrap
                 // once when the later slots are empty.
                 m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 1)
+                if (!chipFound && m_CurrentChipCycleIndex == 1)
                 {
                     if (CPlayerData.Chip2 != null && CPlayerData.Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip2.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 2)
+                if (!chipFound && m_CurrentChipCycleIndex == 2)
                 {
                     if (CPlayerData.Chip3 != null && CPlayerData.Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip3.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (CPlayerData.Chip != null && CPlayerData.Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)CPlayerData.Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % CPlayerData.Head.GetChipSlotAmount();
@@ -543,34 +543,34 @@ public class RobotCharacter : MonoBehaviour
                 // gates this, so the slot count here is above zero.
                 m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
 
-                if (!teleport && m_CurrentChipCycleIndex == 0)
+                if (!chipFound && m_CurrentChipCycleIndex == 0)
                 {
                     if (m_Machine.m_Chip != null && m_Machine.m_Chip.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 1)
+                if (!chipFound && m_CurrentChipCycleIndex == 1)
                 {
                     if (m_Machine.m_Chip2 != null && m_Machine.m_Chip2.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip2.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
                 }
 
-                if (!teleport && m_CurrentChipCycleIndex == 2)
+                if (!chipFound && m_CurrentChipCycleIndex == 2)
                 {
                     if (m_Machine.m_Chip3 != null && m_Machine.m_Chip3.m_ChipIndex != EChip.None)
                     {
                         m_CurrentChipIndex = (int)m_Machine.m_Chip3.m_ChipIndex;
-                        teleport = true;
+                        chipFound = true;
                     }
                     else
                         m_CurrentChipCycleIndex = (m_CurrentChipCycleIndex + 1) % m_Machine.m_Head.GetChipSlotAmount();
@@ -1004,13 +1004,13 @@ public class RobotCharacter : MonoBehaviour
 
         if (!m_HeadJointBroken)
         {
-            int collisionAgainstHeadJoint = UnityEngine.Random.Range(0, 100);
+            int headBreakRoll = UnityEngine.Random.Range(0, 100);
             // The upper bound shrinks with remaining HP, and the head breaks only when a 0-99 roll
             // reaches it. At 80% HP the bound is drawn from [0, 4000), so the head breaks on
             // roughly 2.5% of the hits taken. At 1% HP it is drawn from [0, 50), so a break is
             // likely.
-            int requiredDamage = (int)UnityEngine.Random.Range(0.0f,  m_HP / m_HPMax * 5000);
-            if (collisionAgainstHeadJoint >= requiredDamage)
+            int headBreakThreshold = (int)UnityEngine.Random.Range(0.0f,  m_HP / m_HPMax * 5000);
+            if (headBreakRoll >= headBreakThreshold)
             {
                 m_HeadJointBroken = true;
                 // The break message comes from the joint's JointBreakBroadcaster, so the joint
