@@ -30,14 +30,14 @@ public class CrateBox : MonoBehaviour
 	{
 		// Seconds left on the active crate. It is computed before the early return but only used
 		// when a timer is running.
-		float num2 = (float)(this.m_CrateWaitTime - CPlayerData.CrateTimePassed);
+		float secondsLeft = (float)(this.m_CrateWaitTime - CPlayerData.CrateTimePassed);
 		if (!CPlayerData.m_HasActivatedCrateTimer)
 		{
 			return;
 		}
 		// Once the countdown passes zero, the crate stays claimable until opened; the text is
 		// rewritten every frame while the component is enabled.
-		if (num2 < 0f)
+		if (secondsLeft < 0f)
 		{
 			this.m_CanClaimCrate = true;
 			this.m_LockImageList[CPlayerData.m_ActivatedCrateIndex].gameObject.SetActive(false);
@@ -47,43 +47,43 @@ public class CrateBox : MonoBehaviour
 		{
 			// Splits the remaining seconds into h:mm:ss, for example 3725.4 becomes 1:02:05. Hours
 			// are not padded and can exceed 23.
-			int num3 = (int)(num2 / 3600f);
-			int num4 = (int)(num2 / 60f) % 60;
-			float num5 = (float)((int)(num2 % 60f));
-			string text = num3.ToString();
-			string text2;
-			if (num4 > 9)
+			int hours = (int)(secondsLeft / 3600f);
+			int minutes = (int)(secondsLeft / 60f) % 60;
+			float seconds = (int)(secondsLeft % 60f);
+			string hourText = hours.ToString();
+			string minuteText;
+			if (minutes > 9)
 			{
-				text2 = num4.ToString();
+				minuteText = minutes.ToString();
 			}
 			else
 			{
-				text2 = "0" + num4.ToString();
+				minuteText = "0" + minutes.ToString();
 			}
-			string text3;
-			if (num5 > 9f)
+			string secondText;
+			if (seconds > 9f)
 			{
-				text3 = num5.ToString();
+				secondText = seconds.ToString();
 			}
 			else
 			{
-				text3 = "0" + num5.ToString();
+				secondText = "0" + seconds.ToString();
 			}
 			this.m_TimerTextList[CPlayerData.m_ActivatedCrateIndex].text = string.Concat(new string[]
 			{
-				text,
+				hourText,
 				":",
-				text2,
+				minuteText,
 				":",
-				text3
+				secondText
 			});
 			this.m_UnlockScreenTimerText.text = string.Concat(new string[]
 			{
-				text,
+				hourText,
 				":",
-				text2,
+				minuteText,
 				":",
-				text3
+				secondText
 			});
 		}
 	}
