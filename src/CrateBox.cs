@@ -152,12 +152,12 @@ public class CrateBox : MonoBehaviour
 		{
 			CPlayerData.SetQuickFightWinAmount(0);
 			print("Show get crate screen");
-			int num = Random.Range(0, 100);
+			int roll = Random.Range(0, 100);
 			if (CPlayerData.m_TutorialIndex < 9)
 			{
-				num = 50;
+				roll = 50;
 			}
-			if (num >= 40 && num <= 60)
+			if (roll >= 40 && roll <= 60)
 			{
 				this.AddToCrateList(2, -1);
 			}
@@ -281,39 +281,39 @@ public class CrateBox : MonoBehaviour
 	}
 
 	/// <summary>
-	/// index is cast straight to ECrateType. A valid specificIndex overrides the first free slot;
+	/// crateTypeIndex is cast straight to ECrateType. A valid specificIndex overrides the first free slot;
 	/// if that slot is taken, the first free slot is used instead. When all four slots are full,
 	/// nothing happens and no event is queued.
 	/// </summary>
-	public void AddToCrateList(int index, int specificIndex = -1)
+	public void AddToCrateList(int crateTypeIndex, int specificIndex = -1)
 	{
-		ECrateType ecrateType = (ECrateType)index;
-		bool flag = false;
-		int num = 0;
+		ECrateType crateType = (ECrateType)crateTypeIndex;
+		bool hasFreeSlot = false;
+		int freeSlotIndex = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (this.m_CrateList[i] == ECrateType.None)
 			{
-				flag = true;
-				num = i;
+				hasFreeSlot = true;
+				freeSlotIndex = i;
 				break;
 			}
 		}
 		// specificIndex must be -1 or between 0 and 3, otherwise the list index throws.
 		if (specificIndex != -1 && this.m_CrateList[specificIndex] == ECrateType.None)
 		{
-			flag = true;
-			num = specificIndex;
+			hasFreeSlot = true;
+			freeSlotIndex = specificIndex;
 		}
-		if (!flag)
+		if (!hasFreeSlot)
 		{
 			print("No more crate slot");
 			return;
 		}
 		CEventManager.QueueEvent(new CEventPlayer_OnAddCrateBox());
-		print("Add " + ecrateType + " Crate");
-		this.m_CrateList[num] = ecrateType;
-		this.m_LockImageList[num].gameObject.SetActive(true);
+		print("Add " + crateType + " Crate");
+		this.m_CrateList[freeSlotIndex] = crateType;
+		this.m_LockImageList[freeSlotIndex].gameObject.SetActive(true);
 		this.UpdateCrateListData();
 		this.EvaluateIsCrateSlotFull();
 	}
@@ -323,16 +323,16 @@ public class CrateBox : MonoBehaviour
 	/// </summary>
 	private void EvaluateIsCrateSlotFull()
 	{
-		bool flag = true;
+		bool allSlotsTaken = true;
 		for (int i = 0; i < 4; i++)
 		{
 			if (this.m_CrateList[i] == ECrateType.None)
 			{
-				flag = false;
+				allSlotsTaken = false;
 				break;
 			}
 		}
-		if (flag)
+		if (allSlotsTaken)
 		{
 			CPlayerData.m_IsCrateSlotFull = true;
 		}
@@ -449,28 +449,28 @@ public class CrateBox : MonoBehaviour
 		{
 			return;
 		}
-		int num = Random.Range(0, 1000);
-		if (num >= 0 && num < 75)
+		int roll = Random.Range(0, 1000);
+		if (roll >= 0 && roll < 75)
 		{
 			this.m_PartGainList.Add(this.GetChip(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 75 && num < 300)
+		if (roll >= 75 && roll < 300)
 		{
 			this.m_PartGainList.Add(this.GetWeapon(1, 9, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 300 && num < 475)
+		if (roll >= 300 && roll < 475)
 		{
 			this.m_PartGainList.Add(this.GetCore(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 475 && num < 650)
+		if (roll >= 475 && roll < 650)
 		{
 			this.m_PartGainList.Add(this.GetArm(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 650 && num < 825)
+		if (roll >= 650 && roll < 825)
 		{
 			this.m_PartGainList.Add(this.GetHead(1, 5, starsAmount, partGrade));
 			return;
@@ -484,14 +484,14 @@ public class CrateBox : MonoBehaviour
 	/// </summary>
 	private int CalculateCoinGain(int customCoinGain)
 	{
-		float num = 1f;
-		num += ((float)CPlayerData.PlayerRank - 1f) * 0.1f + 1.5f * CPlayerData.CalculatePartGradeForumla(CPlayerData.PlayerRank);
-		int num2 = Mathf.FloorToInt((float)Random.Range(15, 21) * 100f * num);
+		float multiplier = 1f;
+		multiplier += (CPlayerData.PlayerRank - 1f) * 0.1f + 1.5f * CPlayerData.CalculatePartGradeForumla(CPlayerData.PlayerRank);
+		int coinGain = Mathf.FloorToInt(Random.Range(15, 21) * 100f * multiplier);
 		if (customCoinGain != 0)
 		{
-			num2 = customCoinGain;
+			coinGain = customCoinGain;
 		}
-		return num2;
+		return coinGain;
 	}
 
 	private void EvaluateNormalBoxContent(int customCoinGain, int customGemGain)
