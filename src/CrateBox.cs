@@ -175,7 +175,7 @@ public class CrateBox : MonoBehaviour
 	public void WatchAdFinished(float reduceTimeAmount)
 	{
 		CPlayerData.m_CrateWatchAdAmount++;
-		CPlayerData.CrateTimePassed += (double)reduceTimeAmount;
+		CPlayerData.CrateTimePassed += reduceTimeAmount;
 		CEventManager.QueueEvent(new CEventPlayer_FinishedWatchAd(0));
 	}
 
@@ -505,12 +505,7 @@ public class CrateBox : MonoBehaviour
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
 		Debug.Log(this.m_PartGainList.Count);
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Normal, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Normal, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateTournamentBoxContent(int customCoinGain, int customGemGain, int tier)
@@ -520,7 +515,7 @@ public class CrateBox : MonoBehaviour
 		crateGradeStar.m_GradeStar = tier;
 		// Integer division splits tier into grade and stars, for example tier 12 gives grade 2 and
 		// 2 stars. The first part uses this exact split; the eight parts after it are randomized.
-		crateGradeStar.m_Grade = Mathf.FloorToInt((float)(tier / 5));
+		crateGradeStar.m_Grade = Mathf.FloorToInt(tier / 5);
 		crateGradeStar.m_Stars = tier - 5 * crateGradeStar.m_Grade;
 		this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		for (int i = 0; i < 8; i++)
@@ -529,12 +524,7 @@ public class CrateBox : MonoBehaviour
 			print("Star" + crateGradeStar.m_Stars);
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Tournament, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Tournament, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateSuperBoxContent(int customCoinGain, int customGemGain)
@@ -543,7 +533,7 @@ public class CrateBox : MonoBehaviour
 		int playerRank = this.GetPlayerRank();
 		CrateGradeStar crateGradeStar = default(CrateGradeStar);
 		crateGradeStar.m_GradeStar = playerRank;
-		crateGradeStar.m_Grade = Mathf.FloorToInt((float)(playerRank / 5));
+		crateGradeStar.m_Grade = Mathf.FloorToInt(playerRank / 5);
 		crateGradeStar.m_Stars = playerRank - 5 * crateGradeStar.m_Grade;
 		this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		for (int i = 0; i < 8; i++)
@@ -552,12 +542,7 @@ public class CrateBox : MonoBehaviour
 			print("Star" + crateGradeStar.m_Stars);
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Super, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Super, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateCoreBoxContent(int customCoinGain, int customGemGain)
@@ -790,7 +775,6 @@ public class CrateBox : MonoBehaviour
 	private List<EWeapon> EvaluateUnlockedWeapon()
 	{
 		List<EWeapon> list = new List<EWeapon>();
-		new List<EWeapon>();
 		if (PlayFabLogin.m_ChampionshipTier >= 1)
 		{
 			list.Add(EWeapon.Ball);
@@ -948,7 +932,7 @@ public class CrateBox : MonoBehaviour
 		// time.
 		if (CPlayerData.CrateTimePassed < 0.0)
 		{
-			CPlayerData.CrateTimePassed = (double)this.m_CrateWaitTime;
+			CPlayerData.CrateTimePassed = this.m_CrateWaitTime;
 		}
 	}
 
