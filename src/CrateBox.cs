@@ -143,8 +143,8 @@ public class CrateBox : MonoBehaviour
 
 	/// <summary>
 	/// Every third quick-fight win grants one crate and resets the counter. A roll of 40 to 60
-	/// inclusive (21 of 100 values) gives crate type 2, anything else type 1. The tutorial forces
-	/// 50, which lands in the type 2 branch.
+	/// inclusive (21 of 100 values) gives a Super crate, anything else a Normal one. The tutorial
+	/// forces 50, which lands in the Super branch.
 	/// </summary>
 	private void CheckQuickFightWinAmount()
 	{
@@ -159,11 +159,11 @@ public class CrateBox : MonoBehaviour
 			}
 			if (roll >= 40 && roll <= 60)
 			{
-				this.AddToCrateList(2, -1);
+				this.AddToCrateList((int)ECrateType.Super, -1);
 			}
 			else
 			{
-				this.AddToCrateList(1, -1);
+				this.AddToCrateList((int)ECrateType.Normal, -1);
 			}
 		}
 	}
@@ -769,7 +769,7 @@ public class CrateBox : MonoBehaviour
 
 	public void OnPressBuyCrateBoxButton(int index)
 	{
-		this.AddToCrateList(1, index);
+		this.AddToCrateList((int)ECrateType.Normal, index);
 	}
 
 	private List<EWeapon> EvaluateUnlockedWeapon()
