@@ -637,12 +637,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EWeapon> list = this.EvaluateUnlockedWeapon();
 		int index = Random.Range(0, list.Count);
-		EWeapon eweapon = list[index];
+		EWeapon weapon = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_Data[(int)eweapon].m_Name,
+			m_Name = InventoryBase.m_Data[(int)weapon].m_Name,
 			m_PartType = EPartSlot.Weapon,
-			m_WeaponIndex = eweapon,
+			m_WeaponIndex = weapon,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -654,12 +654,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EChip> list = this.EvaluateUnlockedChip();
 		int index = Random.Range(0, list.Count);
-		EChip echip = list[index];
+		EChip chip = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_ChipData[(int)echip].m_Name,
+			m_Name = InventoryBase.m_ChipData[(int)chip].m_Name,
 			m_PartType = EPartSlot.Chip,
-			m_ChipIndex = echip,
+			m_ChipIndex = chip,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -671,12 +671,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EHead> list = this.EvaluateUnlockedHead();
 		int index = Random.Range(0, list.Count);
-		EHead ehead = list[index];
+		EHead head = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_HeadData[(int)ehead].m_Name,
+			m_Name = InventoryBase.m_HeadData[(int)head].m_Name,
 			m_PartType = EPartSlot.Head,
-			m_HeadIndex = ehead,
+			m_HeadIndex = head,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -688,12 +688,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<ECore> list = this.EvaluateUnlockedCore();
 		int index = Random.Range(0, list.Count);
-		ECore ecore = list[index];
+		ECore core = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_CoreData[(int)ecore].m_Name,
+			m_Name = InventoryBase.m_CoreData[(int)core].m_Name,
 			m_PartType = EPartSlot.Core,
-			m_CoreIndex = ecore,
+			m_CoreIndex = core,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -705,12 +705,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EArm> list = this.EvaluateUnlockedArm();
 		int index = Random.Range(0, list.Count);
-		EArm earm = list[index];
+		EArm arm = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_ArmData[(int)earm].m_Name,
+			m_Name = InventoryBase.m_ArmData[(int)arm].m_Name,
 			m_PartType = EPartSlot.Arm,
-			m_ArmIndex = earm,
+			m_ArmIndex = arm,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -722,12 +722,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<ELeg> list = this.EvaluateUnlockedLeg();
 		int index = Random.Range(0, list.Count);
-		ELeg eleg = list[index];
+		ELeg leg = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_LegData[(int)eleg].m_Name,
+			m_Name = InventoryBase.m_LegData[(int)leg].m_Name,
 			m_PartType = EPartSlot.Leg,
-			m_LegIndex = eleg,
+			m_LegIndex = leg,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);

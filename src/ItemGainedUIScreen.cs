@@ -182,10 +182,7 @@ public class ItemGainedUIScreen : MonoBehaviour
 
         m_StarUI.gameObject.SetActive(false);
 
-        int amount = m_CoinAmountGained;
-
-
-        m_Text.text = amount.ToString();
+        m_Text.text = m_CoinAmountGained.ToString();
         
          
          // The coin reward is only queued when this screen is shown, so a crate that never gets
@@ -212,10 +209,7 @@ public class ItemGainedUIScreen : MonoBehaviour
 
         m_StarUI.gameObject.SetActive(false);
 
-        int amount = m_GemAmountGained;
-
-
-        m_Text.text = amount.ToString();
+        m_Text.text = m_GemAmountGained.ToString();
 
 
         CEventManager.QueueEvent(new CEventPlayer_AddGem(m_GemAmountGained));
