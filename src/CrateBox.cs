@@ -30,14 +30,14 @@ public class CrateBox : MonoBehaviour
 	{
 		// Seconds left on the active crate. It is computed before the early return but only used
 		// when a timer is running.
-		float num2 = (float)(this.m_CrateWaitTime - CPlayerData.CrateTimePassed);
+		float secondsLeft = (float)(this.m_CrateWaitTime - CPlayerData.CrateTimePassed);
 		if (!CPlayerData.m_HasActivatedCrateTimer)
 		{
 			return;
 		}
 		// Once the countdown passes zero, the crate stays claimable until opened; the text is
 		// rewritten every frame while the component is enabled.
-		if (num2 < 0f)
+		if (secondsLeft < 0f)
 		{
 			this.m_CanClaimCrate = true;
 			this.m_LockImageList[CPlayerData.m_ActivatedCrateIndex].gameObject.SetActive(false);
@@ -47,43 +47,43 @@ public class CrateBox : MonoBehaviour
 		{
 			// Splits the remaining seconds into h:mm:ss, for example 3725.4 becomes 1:02:05. Hours
 			// are not padded and can exceed 23.
-			int num3 = (int)(num2 / 3600f);
-			int num4 = (int)(num2 / 60f) % 60;
-			float num5 = (float)((int)(num2 % 60f));
-			string text = num3.ToString();
-			string text2;
-			if (num4 > 9)
+			int hours = (int)(secondsLeft / 3600f);
+			int minutes = (int)(secondsLeft / 60f) % 60;
+			float seconds = (int)(secondsLeft % 60f);
+			string hourText = hours.ToString();
+			string minuteText;
+			if (minutes > 9)
 			{
-				text2 = num4.ToString();
+				minuteText = minutes.ToString();
 			}
 			else
 			{
-				text2 = "0" + num4.ToString();
+				minuteText = "0" + minutes.ToString();
 			}
-			string text3;
-			if (num5 > 9f)
+			string secondText;
+			if (seconds > 9f)
 			{
-				text3 = num5.ToString();
+				secondText = seconds.ToString();
 			}
 			else
 			{
-				text3 = "0" + num5.ToString();
+				secondText = "0" + seconds.ToString();
 			}
 			this.m_TimerTextList[CPlayerData.m_ActivatedCrateIndex].text = string.Concat(new string[]
 			{
-				text,
+				hourText,
 				":",
-				text2,
+				minuteText,
 				":",
-				text3
+				secondText
 			});
 			this.m_UnlockScreenTimerText.text = string.Concat(new string[]
 			{
-				text,
+				hourText,
 				":",
-				text2,
+				minuteText,
 				":",
-				text3
+				secondText
 			});
 		}
 	}
@@ -143,8 +143,8 @@ public class CrateBox : MonoBehaviour
 
 	/// <summary>
 	/// Every third quick-fight win grants one crate and resets the counter. A roll of 40 to 60
-	/// inclusive (21 of 100 values) gives crate type 2, anything else type 1. The tutorial forces
-	/// 50, which lands in the type 2 branch.
+	/// inclusive (21 of 100 values) gives a Super crate, anything else a Normal one. The tutorial
+	/// forces 50, which lands in the Super branch.
 	/// </summary>
 	private void CheckQuickFightWinAmount()
 	{
@@ -152,18 +152,18 @@ public class CrateBox : MonoBehaviour
 		{
 			CPlayerData.SetQuickFightWinAmount(0);
 			print("Show get crate screen");
-			int num = Random.Range(0, 100);
+			int roll = Random.Range(0, 100);
 			if (CPlayerData.m_TutorialIndex < 9)
 			{
-				num = 50;
+				roll = 50;
 			}
-			if (num >= 40 && num <= 60)
+			if (roll >= 40 && roll <= 60)
 			{
-				this.AddToCrateList(2, -1);
+				this.AddToCrateList((int)ECrateType.Super, -1);
 			}
 			else
 			{
-				this.AddToCrateList(1, -1);
+				this.AddToCrateList((int)ECrateType.Normal, -1);
 			}
 		}
 	}
@@ -175,7 +175,7 @@ public class CrateBox : MonoBehaviour
 	public void WatchAdFinished(float reduceTimeAmount)
 	{
 		CPlayerData.m_CrateWatchAdAmount++;
-		CPlayerData.CrateTimePassed += (double)reduceTimeAmount;
+		CPlayerData.CrateTimePassed += reduceTimeAmount;
 		CEventManager.QueueEvent(new CEventPlayer_FinishedWatchAd(0));
 	}
 
@@ -281,39 +281,39 @@ public class CrateBox : MonoBehaviour
 	}
 
 	/// <summary>
-	/// index is cast straight to ECrateType. A valid specificIndex overrides the first free slot;
+	/// crateTypeIndex is cast straight to ECrateType. A valid specificIndex overrides the first free slot;
 	/// if that slot is taken, the first free slot is used instead. When all four slots are full,
 	/// nothing happens and no event is queued.
 	/// </summary>
-	public void AddToCrateList(int index, int specificIndex = -1)
+	public void AddToCrateList(int crateTypeIndex, int specificIndex = -1)
 	{
-		ECrateType ecrateType = (ECrateType)index;
-		bool flag = false;
-		int num = 0;
+		ECrateType crateType = (ECrateType)crateTypeIndex;
+		bool hasFreeSlot = false;
+		int freeSlotIndex = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (this.m_CrateList[i] == ECrateType.None)
 			{
-				flag = true;
-				num = i;
+				hasFreeSlot = true;
+				freeSlotIndex = i;
 				break;
 			}
 		}
 		// specificIndex must be -1 or between 0 and 3, otherwise the list index throws.
 		if (specificIndex != -1 && this.m_CrateList[specificIndex] == ECrateType.None)
 		{
-			flag = true;
-			num = specificIndex;
+			hasFreeSlot = true;
+			freeSlotIndex = specificIndex;
 		}
-		if (!flag)
+		if (!hasFreeSlot)
 		{
 			print("No more crate slot");
 			return;
 		}
 		CEventManager.QueueEvent(new CEventPlayer_OnAddCrateBox());
-		print("Add " + ecrateType + " Crate");
-		this.m_CrateList[num] = ecrateType;
-		this.m_LockImageList[num].gameObject.SetActive(true);
+		print("Add " + crateType + " Crate");
+		this.m_CrateList[freeSlotIndex] = crateType;
+		this.m_LockImageList[freeSlotIndex].gameObject.SetActive(true);
 		this.UpdateCrateListData();
 		this.EvaluateIsCrateSlotFull();
 	}
@@ -323,16 +323,16 @@ public class CrateBox : MonoBehaviour
 	/// </summary>
 	private void EvaluateIsCrateSlotFull()
 	{
-		bool flag = true;
+		bool allSlotsTaken = true;
 		for (int i = 0; i < 4; i++)
 		{
 			if (this.m_CrateList[i] == ECrateType.None)
 			{
-				flag = false;
+				allSlotsTaken = false;
 				break;
 			}
 		}
-		if (flag)
+		if (allSlotsTaken)
 		{
 			CPlayerData.m_IsCrateSlotFull = true;
 		}
@@ -449,28 +449,28 @@ public class CrateBox : MonoBehaviour
 		{
 			return;
 		}
-		int num = Random.Range(0, 1000);
-		if (num >= 0 && num < 75)
+		int roll = Random.Range(0, 1000);
+		if (roll >= 0 && roll < 75)
 		{
 			this.m_PartGainList.Add(this.GetChip(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 75 && num < 300)
+		if (roll >= 75 && roll < 300)
 		{
 			this.m_PartGainList.Add(this.GetWeapon(1, 9, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 300 && num < 475)
+		if (roll >= 300 && roll < 475)
 		{
 			this.m_PartGainList.Add(this.GetCore(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 475 && num < 650)
+		if (roll >= 475 && roll < 650)
 		{
 			this.m_PartGainList.Add(this.GetArm(1, 5, starsAmount, partGrade));
 			return;
 		}
-		if (num >= 650 && num < 825)
+		if (roll >= 650 && roll < 825)
 		{
 			this.m_PartGainList.Add(this.GetHead(1, 5, starsAmount, partGrade));
 			return;
@@ -484,14 +484,14 @@ public class CrateBox : MonoBehaviour
 	/// </summary>
 	private int CalculateCoinGain(int customCoinGain)
 	{
-		float num = 1f;
-		num += ((float)CPlayerData.PlayerRank - 1f) * 0.1f + 1.5f * CPlayerData.CalculatePartGradeForumla(CPlayerData.PlayerRank);
-		int num2 = Mathf.FloorToInt((float)Random.Range(15, 21) * 100f * num);
+		float multiplier = 1f;
+		multiplier += (CPlayerData.PlayerRank - 1f) * 0.1f + 1.5f * CPlayerData.CalculatePartGradeForumla(CPlayerData.PlayerRank);
+		int coinGain = Mathf.FloorToInt(Random.Range(15, 21) * 100f * multiplier);
 		if (customCoinGain != 0)
 		{
-			num2 = customCoinGain;
+			coinGain = customCoinGain;
 		}
-		return num2;
+		return coinGain;
 	}
 
 	private void EvaluateNormalBoxContent(int customCoinGain, int customGemGain)
@@ -505,12 +505,7 @@ public class CrateBox : MonoBehaviour
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
 		Debug.Log(this.m_PartGainList.Count);
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Normal, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Normal, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateTournamentBoxContent(int customCoinGain, int customGemGain, int tier)
@@ -520,7 +515,7 @@ public class CrateBox : MonoBehaviour
 		crateGradeStar.m_GradeStar = tier;
 		// Integer division splits tier into grade and stars, for example tier 12 gives grade 2 and
 		// 2 stars. The first part uses this exact split; the eight parts after it are randomized.
-		crateGradeStar.m_Grade = Mathf.FloorToInt((float)(tier / 5));
+		crateGradeStar.m_Grade = Mathf.FloorToInt(tier / 5);
 		crateGradeStar.m_Stars = tier - 5 * crateGradeStar.m_Grade;
 		this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		for (int i = 0; i < 8; i++)
@@ -529,12 +524,7 @@ public class CrateBox : MonoBehaviour
 			print("Star" + crateGradeStar.m_Stars);
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Tournament, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Tournament, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateSuperBoxContent(int customCoinGain, int customGemGain)
@@ -543,7 +533,7 @@ public class CrateBox : MonoBehaviour
 		int playerRank = this.GetPlayerRank();
 		CrateGradeStar crateGradeStar = default(CrateGradeStar);
 		crateGradeStar.m_GradeStar = playerRank;
-		crateGradeStar.m_Grade = Mathf.FloorToInt((float)(playerRank / 5));
+		crateGradeStar.m_Grade = Mathf.FloorToInt(playerRank / 5);
 		crateGradeStar.m_Stars = playerRank - 5 * crateGradeStar.m_Grade;
 		this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		for (int i = 0; i < 8; i++)
@@ -552,12 +542,7 @@ public class CrateBox : MonoBehaviour
 			print("Star" + crateGradeStar.m_Stars);
 			this.GenerateRandomPart(crateGradeStar.m_Stars, crateGradeStar.m_Grade, EPartSlot.None);
 		}
-		int num = 0;
-		if (customGemGain != 0)
-		{
-			num = customGemGain;
-		}
-		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Super, this.CalculateCoinGain(customCoinGain), num));
+		CEventManager.QueueEvent(new CEventUI_OpenWeaponGainedUI(this.m_PartGainList, ECrateType.Super, this.CalculateCoinGain(customCoinGain), customGemGain));
 	}
 
 	private void EvaluateCoreBoxContent(int customCoinGain, int customGemGain)
@@ -652,12 +637,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EWeapon> list = this.EvaluateUnlockedWeapon();
 		int index = Random.Range(0, list.Count);
-		EWeapon eweapon = list[index];
+		EWeapon weapon = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_Data[(int)eweapon].m_Name,
+			m_Name = InventoryBase.m_Data[(int)weapon].m_Name,
 			m_PartType = EPartSlot.Weapon,
-			m_WeaponIndex = eweapon,
+			m_WeaponIndex = weapon,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -669,12 +654,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EChip> list = this.EvaluateUnlockedChip();
 		int index = Random.Range(0, list.Count);
-		EChip echip = list[index];
+		EChip chip = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_ChipData[(int)echip].m_Name,
+			m_Name = InventoryBase.m_ChipData[(int)chip].m_Name,
 			m_PartType = EPartSlot.Chip,
-			m_ChipIndex = echip,
+			m_ChipIndex = chip,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -686,12 +671,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EHead> list = this.EvaluateUnlockedHead();
 		int index = Random.Range(0, list.Count);
-		EHead ehead = list[index];
+		EHead head = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_HeadData[(int)ehead].m_Name,
+			m_Name = InventoryBase.m_HeadData[(int)head].m_Name,
 			m_PartType = EPartSlot.Head,
-			m_HeadIndex = ehead,
+			m_HeadIndex = head,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -703,12 +688,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<ECore> list = this.EvaluateUnlockedCore();
 		int index = Random.Range(0, list.Count);
-		ECore ecore = list[index];
+		ECore core = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_CoreData[(int)ecore].m_Name,
+			m_Name = InventoryBase.m_CoreData[(int)core].m_Name,
 			m_PartType = EPartSlot.Core,
-			m_CoreIndex = ecore,
+			m_CoreIndex = core,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -720,12 +705,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<EArm> list = this.EvaluateUnlockedArm();
 		int index = Random.Range(0, list.Count);
-		EArm earm = list[index];
+		EArm arm = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_ArmData[(int)earm].m_Name,
+			m_Name = InventoryBase.m_ArmData[(int)arm].m_Name,
 			m_PartType = EPartSlot.Arm,
-			m_ArmIndex = earm,
+			m_ArmIndex = arm,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -737,12 +722,12 @@ public class CrateBox : MonoBehaviour
 	{
 		List<ELeg> list = this.EvaluateUnlockedLeg();
 		int index = Random.Range(0, list.Count);
-		ELeg eleg = list[index];
+		ELeg leg = list[index];
 		BasePartDataStruct basePartDataStruct = new BasePartDataStruct
 		{
-			m_Name = InventoryBase.m_LegData[(int)eleg].m_Name,
+			m_Name = InventoryBase.m_LegData[(int)leg].m_Name,
 			m_PartType = EPartSlot.Leg,
-			m_LegIndex = eleg,
+			m_LegIndex = leg,
 			m_PartGrade = gradeAmount
 		};
 		basePartDataStruct.EvaluatePartStars(starAmount, false);
@@ -784,13 +769,12 @@ public class CrateBox : MonoBehaviour
 
 	public void OnPressBuyCrateBoxButton(int index)
 	{
-		this.AddToCrateList(1, index);
+		this.AddToCrateList((int)ECrateType.Normal, index);
 	}
 
 	private List<EWeapon> EvaluateUnlockedWeapon()
 	{
 		List<EWeapon> list = new List<EWeapon>();
-		new List<EWeapon>();
 		if (PlayFabLogin.m_ChampionshipTier >= 1)
 		{
 			list.Add(EWeapon.Ball);
@@ -948,7 +932,7 @@ public class CrateBox : MonoBehaviour
 		// time.
 		if (CPlayerData.CrateTimePassed < 0.0)
 		{
-			CPlayerData.CrateTimePassed = (double)this.m_CrateWaitTime;
+			CPlayerData.CrateTimePassed = this.m_CrateWaitTime;
 		}
 	}
 
