@@ -972,28 +972,28 @@ public class TagTeamScreen_UI: MonoBehaviour {
     {
         // This is the time left in the round in seconds. For example, 10800 - 3600 = 7200 is shown
         // as "0d 2h 00m 00s".
-        float wintime = (float)(m_TagTeamWaitTime - CPlayerData.TagTeamTimePassed);
+        float secondsLeft = (float)(m_TagTeamWaitTime - CPlayerData.TagTeamTimePassed);
 
         // Once the round time has run out, this fires every frame while loaded. TimerReached
         // either opens the prize screen or resets the time passed to 0.
-        if (wintime < 0)
+        if (secondsLeft < 0)
         {
-            wintime = 0;
+            secondsLeft = 0;
 
             m_HasReachedTime = true;
             TimerReached();
             return;
         }
 
-        int days = (int)(wintime / 86400f);
+        int days = (int)(secondsLeft / 86400f);
 
         // For 93784 seconds, the value is 93784 / 3600 = 26.05, and mod 24 gives 2 hours alongside
         // the 1 day.
-        int hours = (int)(wintime / 3600f % 24); //%24 because 1 day only is 24 hours.
+        int hours = (int)(secondsLeft / 3600f % 24); //%24 because 1 day only is 24 hours.
 
-        int minutes = (int)(wintime / 60f % 60); //%60 because 1 hour only is 60 minutes
+        int minutes = (int)(secondsLeft / 60f % 60); //%60 because 1 hour only is 60 minutes
 
-        float seconds = (int)(wintime % 60f); //%60 because 1 minute only is 60 seconds
+        float seconds = (int)(secondsLeft % 60f); //%60 because 1 minute only is 60 seconds
 
         string dayString = days.ToString();
 
